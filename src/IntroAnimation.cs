@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class IntroAnimation : MonoBehaviour {
+    
+    private void LaunchScene()
+    {
+        SceneManager.LoadScene("PatchWords");
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InviteRewards : MonoBehaviour {
+    
+    public void disablegameobject()
+    {
+        gameObject.SetActive(false);
+    }
+}
