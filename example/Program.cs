@@ -54,7 +54,9 @@ public static class Program
             }
             catch (Exception e)
             {
-                Console.WriteLine("error: " + (e is TargetInvocationException ? e.InnerException : e).Message);
+                Exception inner = e is TargetInvocationException ? e.InnerException : e;
+                Console.WriteLine("error: " + inner.Message);
+                Debug.LogError(inner);
             }
             PrintChanges();
         }
@@ -187,10 +189,29 @@ public static class Program
         if (main == null) return lines;
         lines.Add("screens: " + string.Join(", ", main.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.gameObject.name)));
         foreach (TMP_Text label in main.GetComponentsInChildren<TMP_Text>())
-            if (label.enabled && !string.IsNullOrEmpty(label.text)) lines.Add(PathOf(label.transform, main.transform) + ": " + label.text);
+            if (label.enabled && !string.IsNullOrEmpty(label.text) && Shown(label.transform)) lines.Add(PathOf(label.transform, main.transform) + ": " + label.text);
         foreach (UnityEngine.UI.Text label in main.GetComponentsInChildren<UnityEngine.UI.Text>())
-            if (label.enabled && !string.IsNullOrEmpty(label.text)) lines.Add(PathOf(label.transform, main.transform) + ": " + label.text);
+            if (label.enabled && !string.IsNullOrEmpty(label.text) && Shown(label.transform)) lines.Add(PathOf(label.transform, main.transform) + ": " + label.text);
+        GameObject board = GameObject.Find("GameBoard(Clone)");
+        if (board != null)
+        {
+            GameControll game = board.GetComponent<GameControll>();
+            // The word slots, a letter shown once its text is scaled up or a found or hint clip played on it.
+            lines.Add("board: " + string.Join(" ", game.wordBoard.GetComponentsInChildren<WordContainer>().Select(w =>
+                "[" + string.Join(" ", w.GetComponentsInChildren<WordScript>().Take(w.totalLetters).Select(l =>
+                    Shown(l.letterText.transform) || l.GetComponent<Animator>().Played.Any(c => c == "WordsAnimation" || c == "Hint") ? l.letterText.text : "_")) + "]")));
+            if (game.connectingPanel != null)
+                lines.Add("wheel: " + string.Join(" ", game.connectingPanel.transform.Cast<Transform>().Select(tile =>
+                    tile.gameObject.name + tile.localPosition)));
+        }
         return lines;
+    }
+
+    /// <summary>False when the label or a parent is scaled to nothing.</summary>
+    static bool Shown(Transform t)
+    {
+        for (; t != null; t = t.parent) if (t.localScale.x == 0 || t.localScale.y == 0) return false;
+        return true;
     }
 
     static string PathOf(Transform t, Transform root)

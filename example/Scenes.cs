@@ -127,14 +127,17 @@ public static partial class Scenes
     /// GameObject, or one carrying the engine or UI component the field asks for. References to the
     /// game's own scripts are left as they are.
     /// </summary>
-    public static void Wire(Component c)
+    public static void Wire(Component c, params string[] runtimeOnly)
     {
         for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || runtimeOnly.Contains(f.Name)) continue;
                 object value = f.GetValue(c);
                 if (value is UnityEngine.Object o && o) continue;
+                // Unity's serializer never leaves a list or array field null.
+                if (value == null && f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                else if (value == null && f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
                 if (f.FieldType == typeof(GameObject))
                     f.SetValue(c, Ui(f.Name, c.transform));
                 else if (typeof(Transform).IsAssignableFrom(f.FieldType))
