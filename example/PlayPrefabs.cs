@@ -25,6 +25,12 @@ public static partial class Scenes
         }
     }
 
+    /// <summary>The fixed text a panel shows (its heading, as drawn in the prefab).</summary>
+    static void Title(GameObject panel, string text)
+    {
+        Child("Title", panel.transform).GetComponent<TextMeshProUGUI>().text = text;
+    }
+
     static GameObject Child(string name, Transform parent, bool active = true)
     {
         GameObject go = Ui(name, parent);
@@ -90,6 +96,7 @@ public static partial class Scenes
     static GameObject Letter()
     {
         GameObject letter = Ui("Letter", null, typeof(LayoutElement));
+        letter.GetComponent<Animator>().enabled = false;
         WordScript script = letter.AddComponent<WordScript>();
         script.bgRext = (RectTransform)Child("BG", letter.transform).transform;
         script.hintBorder = Child("HintBorder", letter.transform).GetComponent<Image>();
@@ -166,6 +173,7 @@ public static partial class Scenes
         game.selectedWordContainer = Child("SelectedWord", t);
         game.selectedWordContainer.AddComponent<HorizontalLayoutGroup>();
         game.QuitPanel = Child("QuitPanel", t, false);
+        Title(game.QuitPanel, "Paused");
         Wire(game.QuitPanel.AddComponent<QuitActions>());
         game.cliamPanel = Child("ClaimPanel", t, false);
         game.claimpanelinst = game.cliamPanel.AddComponent<Cliam>();

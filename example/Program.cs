@@ -163,7 +163,9 @@ public static class Program
         WordManager previous = null;
         foreach (string letter in letters)
         {
-            WordManager tile = Find("WordManager").Cast<WordManager>().FirstOrDefault(w => w.gameObject.name == letter && !used.Contains(w));
+            // A tile not yet in this trace, else the same tile again (tracing back over it).
+            List<WordManager> tiles = Find("WordManager").Cast<WordManager>().Where(w => w.gameObject.name == letter).ToList();
+            WordManager tile = tiles.FirstOrDefault(w => !used.Contains(w)) ?? tiles.FirstOrDefault();
             if (tile == null) throw new Exception("no tile " + letter);
             var data = new PointerEventData { position = tile.transform.position };
             if (previous == null) tile.OnPointerDown(data);
@@ -197,12 +199,13 @@ public static class Program
         {
             GameControll game = board.GetComponent<GameControll>();
             // The word slots, a letter shown once its text is scaled up or a found or hint clip played on it.
-            lines.Add("board: " + string.Join(" ", game.wordBoard.GetComponentsInChildren<WordContainer>().Select(w =>
-                "[" + string.Join(" ", w.GetComponentsInChildren<WordScript>().Take(w.totalLetters).Select(l =>
-                    Shown(l.letterText.transform) || l.GetComponent<Animator>().Played.Any(c => c == "WordsAnimation" || c == "Hint") ? l.letterText.text : "_")) + "]")));
+            lines.Add("board: " + string.Join(" | ", game.wordBoard.transform.Cast<Transform>().Select(row => string.Join(" ",
+                row.GetComponentsInChildren<WordContainer>().Select(w => "[" + string.Join(" ",
+                    w.GetComponentsInChildren<WordScript>().Take(w.totalLetters).Select(l =>
+                        Shown(l.letterText.transform) || l.GetComponent<Animator>().Played.Any(c => c == "WordsAnimation" || c == "Hint") ? l.letterText.text : "_")) + "]")))));
             if (game.connectingPanel != null)
                 lines.Add("wheel: " + string.Join(" ", game.connectingPanel.transform.Cast<Transform>().Select(tile =>
-                    tile.gameObject.name + tile.localPosition)));
+                    tile.gameObject.name + "@" + Mathf.RoundToInt(tile.localPosition.x) + "," + Mathf.RoundToInt(tile.localPosition.y))));
         }
         return lines;
     }

@@ -40,6 +40,43 @@ public static class Play
         }
     }
 
+    /// <summary>A data folder whose save puts the front level at the given cluster and level.</summary>
+    public static string At(int cluster, int level, int chips = 100)
+    {
+        string data = NewData();
+        Save(data, new CloudData { chips = chips, currentCluster = "Cluster " + cluster, currentLevel = level.ToString() });
+        return data;
+    }
+
+    /// <summary>From the start to the board of a level: Play, the cluster, the level, the end of the loading clip.</summary>
+    public static string ToLevel(int cluster, int level)
+    {
+        return "wait 10; call PanelManager.enableCallTodestroy; call PanelManager.removeToDestroy; "
+            + "call PanelManager.addLevelsPanel \"Cluster " + cluster + "\"; wait 1; call \"Level " + level + ":Level.startaftrbtnanim\"; wait 2; "
+            + "call GameBoard(Clone):PanelManager.removeLoaginAfterAnim; wait 2";
+    }
+
+    /// <summary>What each show printed, in order.</summary>
+    public static System.Collections.Generic.List<string> Shows(string output)
+    {
+        var shows = new System.Collections.Generic.List<string>();
+        foreach (string line in output.Split('\n'))
+        {
+            if (line.StartsWith("screens:")) shows.Add("");
+            if (shows.Count > 0 && !line.StartsWith("+ ") && !line.StartsWith("- ")) shows[shows.Count - 1] += line.TrimEnd('\r') + "\n";
+        }
+        return shows;
+    }
+
+    /// <summary>The last line that starts with the prefix.</summary>
+    public static string Last(string output, string prefix)
+    {
+        string found = null;
+        foreach (string line in output.Split('\n'))
+            if (line.TrimStart('+', ' ').StartsWith(prefix)) found = line.TrimStart('+', ' ').TrimEnd('\r');
+        return found;
+    }
+
     public static CloudData Saved(string data)
     {
         return JsonUtility.FromJson<CloudData>(File.ReadAllText(Path.Combine(data, "Save.json")));
