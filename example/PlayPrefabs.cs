@@ -16,6 +16,14 @@ public static partial class Scenes
         Prefab(GameBoard());
         Prefab(Shop());
         Prefab(AdRewards(null));
+        Prefab(LevelCompleteScreen());
+        Prefab(SilkwormScreen());
+        ClusterComplete cluster = Add<ClusterComplete>("ClusterComplete", null);
+        Title(cluster.gameObject, "Cluster Complete");
+        Prefab(cluster.gameObject);
+        FacebookLogin_ClusterComplete offer = Add<FacebookLogin_ClusterComplete>("FbLoginClusComplete", null);
+        Title(offer.gameObject, "Connect with Facebook");
+        Prefab(offer.gameObject);
         foreach (string name in new[] { "DrawLine", "DrawLine1" })
         {
             // The tutorial's dotted line: dots that the tutorial lights one by one.
@@ -176,7 +184,11 @@ public static partial class Scenes
         Title(game.QuitPanel, "Paused");
         Wire(game.QuitPanel.AddComponent<QuitActions>());
         game.cliamPanel = Child("ClaimPanel", t, false);
+        Title(game.cliamPanel, "Extra Words");
         game.claimpanelinst = game.cliamPanel.AddComponent<Cliam>();
+        game.progressBar = game.claimpanelinst.progressBar = Child("ProgressBar", game.cliamPanel.transform).GetComponent<Image>();
+        game.ClaimBt = Child("ClaimButton", game.cliamPanel.transform).GetComponent<Button>();
+        game.ClaimBt.GetComponent<TextMeshProUGUI>().text = "Claim";
         Wire(game.claimpanelinst);
         game.Claimpanelinst = game.cliamPanel;
         game.Alert = Child("Alert", t, false);
@@ -203,6 +215,26 @@ public static partial class Scenes
     {
         AddRewardClaim claim = Add<AddRewardClaim>("AdRewards", parent);
         return claim.gameObject;
+    }
+
+    static GameObject LevelCompleteScreen()
+    {
+        LevelComplete screen = Add<LevelComplete>("LevelComplete", null);
+        Title(screen.gameObject, "Level Complete");
+        screen.NextButton.GetComponent<TextMeshProUGUI>().text = "Next";
+        screen.NextButton.onClick.AddListener(screen.OnNextButtonClicked);
+        Add<rewardclaimScript>("RewardClaim", screen.transform).gameObject.SetActive(false);
+        return screen.gameObject;
+    }
+
+    static GameObject SilkwormScreen()
+    {
+        SilkwormRewardClaiming screen = Ui("LevelCompletewithsilkworms", null).AddComponent<SilkwormRewardClaiming>();
+        Title(screen.gameObject, "Silkworms Collected");
+        screen.rewardclaimObj = Child("RewardPanel", screen.transform, false);
+        Add<rewardclaimScript>("RewardClaim", screen.rewardclaimObj.transform);
+        Wire(screen);
+        return screen.gameObject;
     }
 
     static GameObject Shop()

@@ -138,9 +138,17 @@ public static class Program
     {
         int dot = target.LastIndexOf('.');
         string method = target.Substring(dot + 1);
-        List<Component> found = Find(target.Substring(0, dot));
-        if (found.Count == 0) throw new Exception("no active " + target.Substring(0, dot));
-        Component component = found[found.Count - 1];
+        string type = target.Substring(0, dot);
+        int index = -1;
+        if (type.Contains('#'))
+        {
+            index = int.Parse(type.Substring(type.IndexOf('#') + 1));
+            type = type.Substring(0, type.IndexOf('#'));
+        }
+        List<Component> found = Find(type);
+        if (found.Count == 0) throw new Exception("no active " + type);
+        // The newest instance, or with "#k" the k-th in hierarchy order.
+        Component component = index >= 0 ? found[index] : found[found.Count - 1];
         MethodInfo m = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
             .Where(x => x.Name == method).OrderBy(x => x.GetParameters().Length == Math.Min(args.Length, 1) ? 0 : 1).First();
         ParameterInfo[] ps = m.GetParameters();
@@ -191,7 +199,9 @@ public static class Program
         if (main == null) return lines;
         lines.Add("screens: " + string.Join(", ", main.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.gameObject.name)));
         foreach (TMP_Text label in main.GetComponentsInChildren<TMP_Text>())
-            if (label.enabled && !string.IsNullOrEmpty(label.text) && Shown(label.transform)) lines.Add(PathOf(label.transform, main.transform) + ": " + label.text);
+            if (label.enabled && !string.IsNullOrEmpty(label.text) && Shown(label.transform)) lines.Add(PathOf(label.transform, main.transform) + ": " + label.text + Off(label.transform));
+        foreach (UnityEngine.UI.Image bar in main.GetComponentsInChildren<UnityEngine.UI.Image>())
+            if (bar.FillSet) lines.Add(PathOf(bar.transform, main.transform) + ": fill " + bar.fillAmount.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
         foreach (UnityEngine.UI.Text label in main.GetComponentsInChildren<UnityEngine.UI.Text>())
             if (label.enabled && !string.IsNullOrEmpty(label.text) && Shown(label.transform)) lines.Add(PathOf(label.transform, main.transform) + ": " + label.text);
         GameObject board = GameObject.Find("GameBoard(Clone)");
@@ -201,13 +211,30 @@ public static class Program
             // The word slots, a letter shown once its text is scaled up or a found or hint clip played on it.
             lines.Add("board: " + string.Join(" | ", game.wordBoard.transform.Cast<Transform>().Select(row => string.Join(" ",
                 row.GetComponentsInChildren<WordContainer>().Select(w => "[" + string.Join(" ",
-                    w.GetComponentsInChildren<WordScript>().Take(w.totalLetters).Select(l =>
-                        Shown(l.letterText.transform) || l.GetComponent<Animator>().Played.Any(c => c == "WordsAnimation" || c == "Hint") ? l.letterText.text : "_")) + "]")))));
+                    w.GetComponentsInChildren<WordScript>().Select(Slot)) + "]")))));
             if (game.connectingPanel != null)
                 lines.Add("wheel: " + string.Join(" ", game.connectingPanel.transform.Cast<Transform>().Select(tile =>
                     tile.gameObject.name + "@" + Mathf.RoundToInt(tile.localPosition.x) + "," + Mathf.RoundToInt(tile.localPosition.y))));
         }
         return lines;
+    }
+
+    /// <summary>
+    /// A letter slot: its letter once the game shows it (text scaled up, or a found or hint clip
+    /// played on it), "_" while hidden, "." for an unused slot; then $ for a coin, ~ for the
+    /// silkworm, ! for a timer on it.
+    /// </summary>
+    static string Slot(WordScript l)
+    {
+        string shown = l.isEmpty ? "." : Shown(l.letterText.transform) || l.GetComponent<Animator>().Played.Any(c => c == "WordsAnimation" || c == "Hint") ? l.letterText.text : "_";
+        return shown + (l.coinWords.activeSelf ? "$" : "") + (l.silkwormwords.activeSelf ? "~" : "") + (l.timer.activeSelf ? "!" : "");
+    }
+
+    /// <summary>" (off)" for the label of a button that cannot be pressed.</summary>
+    static string Off(Transform t)
+    {
+        UnityEngine.UI.Button button = t.GetComponent<UnityEngine.UI.Button>();
+        return button != null && (!button.enabled || !button.interactable) ? " (off)" : "";
     }
 
     /// <summary>False when the label or a parent is scaled to nothing.</summary>

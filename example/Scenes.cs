@@ -46,12 +46,24 @@ public static partial class Scenes
         manager.touchesBg = Ui("TouchesBg", manager.MainPanel.transform);
         manager.touchesBg.SetActive(false);
         RateUs rateUs = Add<RateUs>("RateUs", manager.MainPanel.transform);
+        rateUs.Submit.GetComponent<TextMeshProUGUI>().text = "Submit";
+        rateUs.Cancel.GetComponent<TextMeshProUGUI>().text = "Later";
+        Child("Title", rateUs.transform).GetComponent<TextMeshProUGUI>().text = "Rate Us";
         rateUs.stars = Enumerable.Range(1, 5).Select(i => Ui("Star" + i, rateUs.transform)).ToList();
+        foreach (GameObject star in rateUs.stars)
+        {
+            Ui("Off", star.transform);
+            Ui("On", star.transform).SetActive(false);
+        }
+        rateUs.Submit.SetActive(false);
+        rateUs.Cancel.SetActive(false);
         manager.rateUsPanel = rateUs.gameObject;
         manager.rateUsPanel.SetActive(false);
 
         GameObject audio = new GameObject("AudioManager");
-        audio.AddComponent<AudioManager>().timedWordaudioSource = audio.AddComponent<AudioSource>();
+        // The background music's source; the timed-word tick adds its own when first needed.
+        audio.AddComponent<AudioSource>();
+        audio.AddComponent<AudioManager>();
 
         GameObject fb = new GameObject("FBManager");
         fb.AddComponent<FBManager>();

@@ -31,6 +31,7 @@ public class LevelComplete : MonoBehaviour
     public void MoveToNextCluster()
     {
         MovetoMap();
-        GameManager.instance.disableTouchesMap = true;
+        GameManager.instance.packName = Data.Instance.m_CurrentCluster;
+        GameManager.instance.currentClusterDisplayName = Data.Instance.GetClusterNameWithClusterNumber(Data.Instance.m_CurrentCluster);
     }
 }

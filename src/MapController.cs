@@ -23,13 +23,14 @@ public class MapController : MonoBehaviour
     }
 
     /// <summary>
-    /// Back to the map after the cluster-complete popups: touches and scrolling come back and the
-    /// coins shown are brought up to date.
+    /// Back to the map after the cluster-complete popups: the touch blocker goes, touches and
+    /// scrolling come back and the coins shown are brought up to date.
     /// </summary>
     public void CallAfterClusterNextPressed()
     {
         GameManager.instance.islevelUp = false;
         GameManager.instance.disableTouchesMap = false;
+        GameManager.instance.touchesBg.SetActive(false);
         GameManager.instance.CurrentActivescreen = GameManager.Screens.Map;
         EnableScrollRect();
         GetComponent<PanelManager>().CoinsText.text = Data.Instance.m_Chips.ToString();

@@ -16,7 +16,10 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
+        float fill = 1f;
+        /// <summary>True once a script has set the fill (a bar rather than a picture).</summary>
+        public bool FillSet { get; private set; }
+        public float fillAmount { get { return fill; } set { fill = value; FillSet = true; } }
         public bool preserveAspect;
         public void SetNativeSize() { }
     }

@@ -87,6 +87,13 @@ public static class Play
         File.WriteAllText(Path.Combine(data, "Save.json"), JsonUtility.ToJson(record));
     }
 
+    /// <summary>Marks every tutorial step as done, as a player past them has it.</summary>
+    public static string NoTutorials(string data)
+    {
+        File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"false\":\"true\",\"TUT1_1\":\"true\",\"TUT1_2\":\"true\"}");
+        return data;
+    }
+
     public static string Prefs(string data)
     {
         return File.ReadAllText(Path.Combine(data, "PlayerPrefs.json"));

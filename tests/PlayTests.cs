@@ -58,9 +58,10 @@ public class PlayTests
         string[] rows = Play.Last(output, "board:").Substring(7).Split(" | ");
         Assert.Equal(6, rows.Length);
         Assert.All(rows, row => Assert.Equal(3, row.Split('[').Length - 1));
-        // Eighteen words, three letters long first and seven last, laid down the columns.
-        Assert.StartsWith("[_ _ _]", rows[0]);
-        Assert.EndsWith("[_ _ _ _ _ _ _]", rows[5]);
+        // Eighteen words, three letters long first and seven last ("." marks an unused slot).
+        Assert.StartsWith("[_ _ _ ", rows[0]);
+        Assert.Equal(3, rows[0].Split(']')[0].Count(c => c == '_'));
+        Assert.Equal(7, rows[5].Split('[').Last().Count(c => c == '_'));
     }
 
     [Fact]
