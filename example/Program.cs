@@ -227,7 +227,9 @@ public static class Program
     static string Slot(WordScript l)
     {
         string shown = l.isEmpty ? "." : Shown(l.letterText.transform) || l.GetComponent<Animator>().Played.Any(c => c == "WordsAnimation" || c == "Hint") ? l.letterText.text : "_";
-        return shown + (l.coinWords.activeSelf ? "$" : "") + (l.silkwormwords.activeSelf ? "~" : "") + (l.timer.activeSelf ? "!" : "");
+        return shown + (l.coinWords && l.coinWords.activeSelf && l.coinWords.GetComponent<CoinClaim>().coinImage.activeSelf ? "$" : "")
+            + (l.silkwormwords && l.silkwormwords.activeSelf && l.silkwormwords.GetComponent<SilkWormClaim>().SilkwormImage.activeSelf ? "~" : "")
+            + (l.timer && l.timer.activeSelf ? "!" : "");
     }
 
     /// <summary>" (off)" for the label of a button that cannot be pressed.</summary>

@@ -119,9 +119,11 @@ public class EndTests
             + "trace H O E; wait 1; trace O H M; wait 1; trace H O M E; wait 3; show; call SilkwormRewardClaiming.OnButtonTap; call SilkwormRewardClaiming.EnableRewardClaiming; "
             + "call rewardclaimScript.PlayHudBounceEffectAfterCoinCollected; wait 3; call SilkwormRewardClaiming.showlevelcompleteafterrewardclaiming; wait 1; show", "--seed", "1");
         var shows = Play.Shows(output);
+        // With this seed the silkworm starts on HEM, the first word.
         Assert.Contains("board: [_~ _ _]", shows[0]);
         Assert.Contains("LevelCompletewithsilkworms(Clone)/ScoreTextZ: 1", shows[1]);
         Assert.Contains("screens: Map(Clone), GameBoard(Clone), LevelComplete(Clone)", shows[2]);
+        // HOME, a coin word, was found without its coin clip; the silkworm pays 7.
         Assert.Equal(107, Play.Saved(data).chips);
     }
 }

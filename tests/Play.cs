@@ -56,6 +56,29 @@ public static class Play
             + "call GameBoard(Clone):PanelManager.removeLoaginAfterAnim; wait 2";
     }
 
+    /// <summary>The word slots of a board line, each a list of its letter slots.</summary>
+    public static System.Collections.Generic.List<string[]> Slots(string board)
+    {
+        var words = new System.Collections.Generic.List<string[]>();
+        foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(board, @"\[([^\]]*)\]"))
+            words.Add(m.Groups[1].Value.Split(' '));
+        return words;
+    }
+
+    /// <summary>The index of the first word slot holding the mark.</summary>
+    public static int WordWith(string board, string mark)
+    {
+        return Slots(board).FindIndex(w => System.Array.Exists(w, l => l.Contains(mark)));
+    }
+
+    /// <summary>"#k" of the first letter of a word slot: letters count across the board in order.</summary>
+    public static int FirstLetter(string board, int word)
+    {
+        int index = 0;
+        for (int i = 0; i < word; i++) index += Slots(board)[i].Length;
+        return index;
+    }
+
     /// <summary>What each show printed, in order.</summary>
     public static System.Collections.Generic.List<string> Shows(string output)
     {
