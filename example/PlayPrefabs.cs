@@ -213,7 +213,13 @@ public static partial class Scenes
     /// <summary>The claim-coins popup ("AdRewards"), on its own or inside a board.</summary>
     static GameObject AdRewards(Transform parent)
     {
-        AddRewardClaim claim = Add<AddRewardClaim>("AdRewards", parent);
+        AddRewardClaim claim = Ui("AdRewards", parent).AddComponent<AddRewardClaim>();
+        claim.rewards = claim.gameObject;
+        Wire(claim);
+        claim.claim.GetComponent<TextMeshProUGUI>().text = "Claim";
+        claim.lowerBar.SetActive(false);
+        claim.rewradclaim.SetActive(false);
+        claim.pixeldustfx.SetActive(false);
         return claim.gameObject;
     }
 

@@ -267,6 +267,11 @@ public class GameManager : MonoBehaviour
         }
         LoadingBg = Spawn("Loading");
         Spawn("GameBoard");
+        // The map waits, hidden, under the board until the player goes back to it.
+        if (mapObjectins != null)
+        {
+            mapObjectins.SetActive(false);
+        }
         toDestroy = GameObject.Find("LevelPanel(Clone)");
         startLevelClicked = true;
         PreviousActivescreen = CurrentActivescreen;
@@ -286,6 +291,7 @@ public class GameManager : MonoBehaviour
         {
             addMaptoView();
         }
+        mapObjectins.SetActive(true);
         currentLevel = mapObjectins;
         AudioManager.instance.BGMusic("music_menu loop");
     }

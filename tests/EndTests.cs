@@ -11,7 +11,7 @@ public class EndTests
         string data = Play.NoTutorials(Play.At(1, 3));
         string output = Play.Run(data, Play.ToLevel(1, 3) + "; trace T E N; wait 2; trace N E T; wait 3; show; call LevelComplete.OnNextButtonClicked; wait 2; show");
         var shows = Play.Shows(output);
-        Assert.Contains("screens: Map(Clone), GameBoard(Clone), LevelComplete(Clone)", shows[0]);
+        Assert.Contains("screens: GameBoard(Clone), LevelComplete(Clone)", shows[0]);
         Assert.Equal("4", Play.Saved(data).currentLevel);
         Assert.Contains("\"CurrentLevel\":\"4\"", Play.Prefs(data));
         Assert.Contains("GameBoard(Clone)/totalLevelsText: 4 / 5", shows[1]);
@@ -122,7 +122,7 @@ public class EndTests
         // With this seed the silkworm starts on HEM, the first word.
         Assert.Contains("board: [_~ _ _]", shows[0]);
         Assert.Contains("LevelCompletewithsilkworms(Clone)/ScoreTextZ: 1", shows[1]);
-        Assert.Contains("screens: Map(Clone), GameBoard(Clone), LevelComplete(Clone)", shows[2]);
+        Assert.Contains("screens: GameBoard(Clone), LevelComplete(Clone)", shows[2]);
         // HOME, a coin word, was found without its coin clip; the silkworm pays 7.
         Assert.Equal(107, Play.Saved(data).chips);
     }

@@ -21,7 +21,7 @@ public class PlayTests
         string output = Play.Run(data, "wait 10; call PanelManager.enableCallTodestroy; call PanelManager.removeToDestroy; call PanelManager.addLevelsPanel \"Cluster 1\"; wait 1; show; "
             + "call \"Level 4:Level.startaftrbtnanim\"; wait 2; call GameBoard(Clone):PanelManager.removeLoaginAfterAnim; wait 1; show");
         Assert.Contains("LevelPanel(Clone)/LevelsScroll/Levels/Level 5/levelTextC: Level 5", output);
-        Assert.Equal("screens: Map(Clone), GameBoard(Clone)", Play.Last(output, "screens:"));
+        Assert.Equal("screens: GameBoard(Clone)", Play.Last(output, "screens:"));
         // ART, RAT, ARTS, STAR: the shorter words first, two to a row.
         Assert.Equal("board: [_ _ _] [_ _ _ _] | [_ _ _] [_ _ _ _]", Play.Last(output, "board:"));
         Assert.Equal("wheel: R@0,200 A@200,0 T@0,-200 S@-200,0", Play.Last(output, "wheel:"));
@@ -73,7 +73,7 @@ public class PlayTests
         Assert.Equal(1, boards[0].Count(char.IsLetter) - "board".Length);
         Assert.Contains("GameBoard(Clone)/coinsText: 5", output);
         Assert.Equal(5, Play.Saved(data).chips);
-        Assert.Equal("screens: Map(Clone), GameBoard(Clone), Shop(Clone)", Play.Last(output, "screens:"));
+        Assert.Equal("screens: GameBoard(Clone), Shop(Clone)", Play.Last(output, "screens:"));
         Assert.Equal(boards[0], boards[1]);
     }
 
