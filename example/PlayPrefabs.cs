@@ -15,6 +15,8 @@ public static partial class Scenes
         Prefab(LevelPanel());
         Prefab(GameBoard());
         Prefab(Shop());
+        Prefab(ContactUs());
+        Prefab(DailyRewards());
         Prefab(AdRewards(null));
         Prefab(LevelCompleteScreen());
         Prefab(SilkwormScreen());
@@ -245,9 +247,47 @@ public static partial class Scenes
 
     static GameObject Shop()
     {
-        ShopManager shop = Add<ShopManager>("Shop", null);
+        ShopManager shop = Ui("Shop", null).AddComponent<ShopManager>();
+        Title(shop.gameObject, "Shop");
+        Wire(shop, "purchasingItem");
         StoreItem item = Add<StoreItem>("InappPanel", null);
         Prefab(item.gameObject);
         return shop.gameObject;
+    }
+
+    static GameObject ContactUs()
+    {
+        contactManager contact = Add<contactManager>("contactUs", null);
+        Title(contact.gameObject, "Contact Us");
+        SendMail mail = contact.ShopPanel.AddComponent<SendMail>();
+        mail.sendmailbtnobj = Child("SendButton", contact.ShopPanel.transform);
+        mail.sendmailbtnobj.GetComponent<TextMeshProUGUI>().text = "Send";
+        return contact.gameObject;
+    }
+
+    /// <summary>The 7-day calendar: day i pays 10 x i coins, day 7 two free hints.</summary>
+    static GameObject DailyRewards()
+    {
+        DailyRewardClaim reward = Ui("DailyRewards", null).AddComponent<DailyRewardClaim>();
+        Title(reward.gameObject, "Daily Reward");
+        reward.Panel = Child("Days", reward.transform);
+        reward.Panel.AddComponent<DayClaim>();
+        for (int day = 1; day <= 7; day++)
+        {
+            DayInformation info = Add<DayInformation>("Day" + day, reward.Panel.transform);
+            info.cointext.text = day < 7 ? (10 * day).ToString() : "2";
+            info.TodayImg.GetComponent<TextMeshProUGUI>().text = "Today";
+            info.TodayImg.SetActive(false);
+            info.CheckMarkImg.GetComponent<TextMeshProUGUI>().text = "Claimed";
+            info.CheckMarkImg.SetActive(false);
+        }
+        reward.RewardClaim = Child("RewardClaim", reward.transform, false);
+        Child("Coins", reward.RewardClaim.transform);
+        rewardclaimScript claim = Add<rewardclaimScript>("Claim", reward.RewardClaim.transform);
+        claim.dailyRewardClaimScript = reward;
+        Wire(reward);
+        claim.cointextofcoincollect = reward.cointextofcoincollect;
+        Child("ClaimButton", reward.transform).GetComponent<TextMeshProUGUI>().text = "Claim";
+        return reward.gameObject;
     }
 }

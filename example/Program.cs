@@ -60,6 +60,7 @@ public static class Program
             }
             PrintChanges();
         }
+        Engine.Quit();
         web?.Dispose();
         return 0;
     }
@@ -198,6 +199,8 @@ public static class Program
         GameObject main = GameManager.instance != null ? GameManager.instance.MainPanel : null;
         if (main == null) return lines;
         lines.Add("screens: " + string.Join(", ", main.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.gameObject.name)));
+        AudioSource music = AudioManager.instance != null ? AudioManager.instance.GetComponent<AudioSource>() : null;
+        if (music != null && music.clip != null) lines.Add("music: " + music.clip.name + (music.isPlaying ? " playing" : " stopped"));
         foreach (TMP_Text label in main.GetComponentsInChildren<TMP_Text>())
             if (label.enabled && !string.IsNullOrEmpty(label.text) && Shown(label.transform)) lines.Add(PathOf(label.transform, main.transform) + ": " + label.text + Off(label.transform));
         foreach (UnityEngine.UI.Image bar in main.GetComponentsInChildren<UnityEngine.UI.Image>())
@@ -253,8 +256,11 @@ public static class Program
         return string.Join("/", names);
     }
 
+    static int heard;
+
     static void PrintChanges()
     {
+        for (; heard < AudioSource.History.Count; heard++) Console.WriteLine("sound: " + AudioSource.History[heard]);
         List<string> now = Snapshot();
         foreach (string s in lastScreen.Except(now)) Console.WriteLine("- " + s);
         foreach (string s in now.Except(lastScreen)) Console.WriteLine("+ " + s);

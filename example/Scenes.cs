@@ -68,6 +68,10 @@ public static partial class Scenes
         GameObject fb = new GameObject("FBManager");
         fb.AddComponent<FBManager>();
 
+        // The store's listing, as set up in its console for the products the game sells.
+        var listing = (System.Collections.Generic.Dictionary<string, object>)MiniJSON.Json.Deserialize(System.IO.File.ReadAllText(System.IO.Path.Combine(Engine.ResourcesPath, "Data", "InApp.json")));
+        foreach (System.Collections.Generic.Dictionary<string, object> product in (System.Collections.Generic.List<object>)listing["InAppInfo"])
+            UnityEngine.Purchasing.UnityPurchasing.Listing[(string)product["productID"]] = decimal.Parse((string)product["priceInUSD"], System.Globalization.CultureInfo.InvariantCulture);
         GameObject iap = new GameObject("InAppPurchase");
         iap.AddComponent<InAppPurchase>();
 
@@ -176,6 +180,7 @@ public static partial class Scenes
             Prefab(popup.gameObject);
         }
         GameObject invite = Add<InvitePopUp>("InvitePopupPanel", null).gameObject;
+        Child("Title", invite.transform).GetComponent<TextMeshProUGUI>().text = "Invite Friends";
         Prefab(invite);
         Engine.Registered["Prefab/InvitePopupPanel"] = invite;
         Prefab(Ui("Loading", null));
@@ -191,8 +196,15 @@ public static partial class Scenes
         panel.BottomHud.transform.SetParent(t, false);
         foreach (string button in new[] { "SettingsHud", "ShopHud", "ContactUsHud" }) Ui(button, panel.BottomHud.transform);
         panel.settingsPanel = Ui("SettingsPanel", t);
-        Add<Settings>("Settings", panel.settingsPanel.transform);
+        Settings settings = Add<Settings>("Settings", panel.settingsPanel.transform);
+        foreach (var label in new[] { (settings.musicOn, "Music On"), (settings.musicOff, "Music Off"), (settings.soundsOn, "Sounds On"),
+                                      (settings.soundsOff, "Sounds Off"), (settings.notificationOn, "Notifications On"), (settings.notificationOff, "Notifications Off") })
+        {
+            label.Item1.text = label.Item2;
+            label.Item1.enabled = false;
+        }
         Wire(panel);
+        Title(panel.alerts, "Do you want to quit?");
         panel.alerts.SetActive(false);
         MainBoardHudManager hud = panel.gameObject.AddComponent<MainBoardHudManager>();
         hud.coinsText = panel.CoinsText;

@@ -171,6 +171,12 @@ public class GameManager : MonoBehaviour
         }
     }
 
+    // The record is kept when the game closes, with whatever changed since the last save.
+    void OnApplicationQuit()
+    {
+        Google.CloudSave.Instance.SaveData();
+    }
+
     /// <summary>
     /// Reads Resources "Data/Puzzles": cluster display names and, per "Cluster N", its level rows.
     /// </summary>

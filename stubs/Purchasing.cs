@@ -92,11 +92,21 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
+        /// <summary>The store's own listing of prices in US dollars, by product id (set up by the host, as a store console is).</summary>
+        public static readonly Dictionary<string, decimal> Listing = new Dictionary<string, decimal>();
+
         /// <summary>Set only by tests: purchases then go through ProcessPurchase.</summary>
         public static bool PaymentsAccepted { get; set; }
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
+            foreach (var p in builder.products)
+                if (Listing.TryGetValue(p.definition.id, out var price))
+                {
+                    p.metadata.localizedPrice = price;
+                    p.metadata.localizedPriceString = "$" + price.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+                    p.metadata.isoCurrencyCode = "USD";
+                }
             var store = new LocalStore { listener = listener, products = new ProductCollection { all = builder.products.ToArray() } };
             listener.OnInitialized(store, store);
         }

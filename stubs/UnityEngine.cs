@@ -125,6 +125,15 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The application is closing: every live behaviour hears OnApplicationQuit, once.</summary>
+        public static void Quit()
+        {
+            if (quit) return;
+            quit = true;
+            foreach (var mb in AllBehaviours()) if (mb.awoke) mb.Send("OnApplicationQuit");
+        }
+        static bool quit;
+
         internal static IEnumerable<MonoBehaviour> AllBehaviours()
         {
             foreach (var go in Live.ToArray())
@@ -705,7 +714,7 @@ namespace UnityEngine
         public static RuntimePlatform platform = RuntimePlatform.Android;
         public static readonly List<string> OpenedUrls = new List<string>();
         public static void OpenURL(string url) { OpenedUrls.Add(url); Engine.UrlHandler?.Invoke(url); }
-        public static void Quit() { Engine.QuitHandler?.Invoke(); }
+        public static void Quit() { Engine.Quit(); Engine.QuitHandler?.Invoke(); }
         public static bool isEditor { get { return false; } }
         public static string version = "1.0";
     }

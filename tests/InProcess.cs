@@ -1,6 +1,6 @@
 // Tests that run the game's code inside the test process share its static state (the data
 // folder, CloudSave, Data, GameManager.instance), so they run one after another on one folder that
-// the fixture sets up first, with the web pointed at a closed loopback port.
+// the fixture sets up first, online through the loopback web stand-in.
 using System;
 using System.IO;
 using UnityEngine;
@@ -13,7 +13,7 @@ public class InProcessFixture
 
     public InProcessFixture()
     {
-        Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:9");
+        Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + new WebStandIn().Port);
         Data = Play.NewData();
         Application.persistentDataPath = Data;
         Google.CloudSave unused = Google.CloudSave.Instance;
