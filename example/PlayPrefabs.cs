@@ -215,7 +215,7 @@ public static partial class Scenes
     /// <summary>The claim-coins popup ("AdRewards"), on its own or inside a board.</summary>
     static GameObject AdRewards(Transform parent)
     {
-        AddRewardClaim claim = Ui("AdRewards", parent).AddComponent<AddRewardClaim>();
+        AddRewardClaim claim = Ui("AdRewards", parent, typeof(Canvas)).AddComponent<AddRewardClaim>();
         claim.rewards = claim.gameObject;
         Wire(claim);
         claim.claim.GetComponent<TextMeshProUGUI>().text = "Claim";

@@ -201,8 +201,9 @@ public static class Program
         lines.Add("screens: " + string.Join(", ", main.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.gameObject.name)));
         AudioSource music = AudioManager.instance != null ? AudioManager.instance.GetComponent<AudioSource>() : null;
         if (music != null && music.clip != null) lines.Add("music: " + music.clip.name + (music.isPlaying ? " playing" : " stopped"));
-        foreach (TMP_Text label in main.GetComponentsInChildren<TMP_Text>())
-            if (label.enabled && !string.IsNullOrEmpty(label.text) && Shown(label.transform)) lines.Add(PathOf(label.transform, main.transform) + ": " + label.text + Off(label.transform));
+        // The friends' reward popups stand on their own panel, beside the main one.
+        foreach (TMP_Text label in main.GetComponentsInChildren<TMP_Text>().Concat(GameManager.instance.RewardsPanel.GetComponentsInChildren<TMP_Text>()))
+            if (label.enabled && !string.IsNullOrEmpty(label.text) && Shown(label.transform)) lines.Add(PathOf(label.transform, Above(label.transform, "MainPanel") ? main.transform : main.transform.parent) + ": " + label.text + Off(label.transform));
         foreach (UnityEngine.UI.Image bar in main.GetComponentsInChildren<UnityEngine.UI.Image>())
             if (bar.FillSet) lines.Add(PathOf(bar.transform, main.transform) + ": fill " + bar.fillAmount.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
         foreach (UnityEngine.UI.Text label in main.GetComponentsInChildren<UnityEngine.UI.Text>())

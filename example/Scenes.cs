@@ -196,7 +196,11 @@ public static partial class Scenes
         panel.BottomHud.transform.SetParent(t, false);
         foreach (string button in new[] { "SettingsHud", "ShopHud", "ContactUsHud" }) Ui(button, panel.BottomHud.transform);
         panel.settingsPanel = Ui("SettingsPanel", t);
-        Settings settings = Add<Settings>("Settings", panel.settingsPanel.transform);
+        Settings settings = Ui("Settings", panel.settingsPanel.transform).AddComponent<Settings>();
+        FacebookProfileItem friend = Add<FacebookProfileItem>("FriendScore", null);
+        settings.scoreFrnds = friend.gameObject;
+        Wire(settings);
+        settings.LeaderBoard.SetActive(false);
         foreach (var label in new[] { (settings.musicOn, "Music On"), (settings.musicOff, "Music Off"), (settings.soundsOn, "Sounds On"),
                                       (settings.soundsOff, "Sounds Off"), (settings.notificationOn, "Notifications On"), (settings.notificationOff, "Notifications Off") })
         {

@@ -1,7 +1,8 @@
 // Stand-in for the Facebook SDK (Facebook.Unity, Facebook.MiniJSON): Init works; log-in signs in one
-// local user; graph calls, app requests and shares are answered from a small store kept in
-// facebook.json under the data folder, which the calls themselves fill (a test or player may add
-// friends there). Log-in fails when the store says "loginFails".
+// local user (the log-in dialog answers a moment later); graph calls, app requests and shares are
+// answered from a small store kept in facebook.json under the data folder, which the calls
+// themselves fill (a test or player may add friends there). Log-in fails when the store says
+// "loginFails".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -85,7 +86,13 @@ namespace Facebook.Unity
         }
         public static void ActivateApp() { }
 
+        /// <summary>The log-in dialog answers a moment later, as the real one does.</summary>
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
+        {
+            Engine.Schedule(0.1f, () => LogIn(callback));
+        }
+
+        static void LogIn(FacebookDelegate<ILoginResult> callback)
         {
             var store = Load();
             if (store.ContainsKey("loginFails")) { callback?.Invoke(new Result { Error = "login failed", RawResult = "" }); return; }
