@@ -201,6 +201,8 @@ public static class Program
         lines.Add("screens: " + string.Join(", ", main.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.gameObject.name)));
         AudioSource music = AudioManager.instance != null ? AudioManager.instance.GetComponent<AudioSource>() : null;
         if (music != null && music.clip != null) lines.Add("music: " + music.clip.name + (music.isPlaying ? " playing" : " stopped"));
+        AudioSource tick = AudioManager.instance != null ? AudioManager.instance.timedWordaudioSource : null;
+        if (tick != null && tick.clip != null) lines.Add("tick: " + tick.clip.name + (tick.isPlaying ? " playing" : " stopped") + " at volume " + tick.volume);
         // The friends' reward popups stand on their own panel, beside the main one.
         foreach (TMP_Text label in main.GetComponentsInChildren<TMP_Text>().Concat(GameManager.instance.RewardsPanel.GetComponentsInChildren<TMP_Text>()))
             if (label.enabled && !string.IsNullOrEmpty(label.text) && Shown(label.transform)) lines.Add(PathOf(label.transform, Above(label.transform, "MainPanel") ? main.transform : main.transform.parent) + ": " + label.text + Off(label.transform));

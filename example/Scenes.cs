@@ -19,7 +19,7 @@ public static partial class Scenes
     public static void Build(string name)
     {
         Engine.Building = true;
-        GameObject[] roots = name == "Intro" ? BuildIntro() : BuildMain();
+        GameObject[] roots = name == "Intro" ? BuildIntro() : BuildMain(name);
         Engine.Building = false;
         foreach (GameObject root in roots) Engine.Wake(root);
     }
@@ -32,14 +32,15 @@ public static partial class Scenes
         return new[] { intro };
     }
 
-    static GameObject[] BuildMain()
+    static GameObject[] BuildMain(string name)
     {
         if (prefabs.Count == 0) BuildPrefabs();
 
         GameObject gm = new GameObject("GameManager");
         GameManager manager = gm.AddComponent<GameManager>();
-        manager.MainPanel = Ui("MainPanel", gm.transform, typeof(Canvas));
-        manager.RewardsPanel = Ui("RewardsPanel", gm.transform);
+        GameObject canvas = new GameObject("Canvas");
+        manager.MainPanel = Ui("MainPanel", canvas.transform, typeof(Canvas));
+        manager.RewardsPanel = Ui("RewardsPanel", canvas.transform);
         manager.loadingPanel = Ui("LoadingPanel", manager.MainPanel.transform);
         manager.noInternetAlertObject = Ui("NoInternetAlert", manager.MainPanel.transform);
         manager.noInternetAlertObject.SetActive(false);
@@ -92,7 +93,15 @@ public static partial class Scenes
                 f.SetValue(database, new PrefabResource { prefabs = PrefabsOf(f.Name) });
         }
 
-        return new[] { gm, audio, fb, iap, ads.gameObject, db };
+        // Tools: the cheat panel and the puzzle-from-letters panel.
+        Cheat cheat = new GameObject("Cheat").AddComponent<Cheat>();
+        Wire(cheat);
+        GameObject dict = new GameObject("WordGameDict");
+        Wire(dict.AddComponent<WordGameDict>());
+        // The "Game" scene is the main scene with a board of its own.
+        if (name == "Game") UnityEngine.Object.Instantiate(prefabs["GameBoard"], manager.MainPanel.transform, false);
+
+        return new[] { gm, canvas, audio, fb, iap, ads.gameObject, db, cheat.gameObject, dict };
     }
 
     /// <summary>Which prefabs each ResourceDatabase field holds, by the asset names the scripts ask for.</summary>

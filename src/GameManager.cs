@@ -133,11 +133,55 @@ public class GameManager : MonoBehaviour
     {
         if (instance != null && instance != this)
         {
+            // The scene was loaded again (the cheat's reload, or the "Game" scene): the manager
+            // kept from before takes this scene's panels and this copy goes.
+            instance.TakeOverScene(this);
             Destroy(gameObject);
             return;
         }
         instance = this;
         DontDestroyOnLoad(gameObject);
+    }
+
+    /// <summary>
+    /// Works on a newly loaded scene's panels: a scene that brings its own board plays the letters
+    /// last gathered by getAllCahracters; any other shows the main board from the saved record.
+    /// </summary>
+    void TakeOverScene(GameManager scene)
+    {
+        MainPanel = scene.MainPanel;
+        RewardsPanel = scene.RewardsPanel;
+        loadingPanel = scene.loadingPanel;
+        noInternetAlertObject = scene.noInternetAlertObject;
+        touchesBg = scene.touchesBg;
+        rateUsPanel = scene.rateUsPanel;
+        puzzleManager = null;
+        mapObjectins = null;
+        mapObject = null;
+        if (MainPanel.GetComponentInChildren<GameControll>() != null)
+        {
+            PlayTypedLetters();
+            return;
+        }
+        isGameStart = false;
+        startGame();
+    }
+
+    /// <summary>
+    /// The level of a board built from typed letters: one tile a letter, the words found for them,
+    /// no modifiers; it counts as level 1 of the unlocked cluster.
+    /// </summary>
+    void PlayTypedLetters()
+    {
+        packName = playingCluster = Data.Instance.m_CurrentCluster;
+        playingLevel = "1";
+        playingLevelID = string.Empty;
+        inputLetters = new List<string>(allCharacters);
+        commonLetter = coinWords = extraWords = timedletters = specialletter = specialwords = string.Empty;
+        silkwormwords = timedWords = 0;
+        timedletter_sec = 0;
+        CurrentActivescreen = Screens.GamePlay;
+        loadingPanel.SetActive(false);
     }
 
     void Start()
@@ -416,11 +460,24 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The level's letters one character at a time.
+    /// The letters one character at a time, and the words of Resources "Data/Words" that they
+    /// spell (each letter used once).
     /// </summary>
     public void getAllCahracters(string letters)
     {
-        allCharacters = letters.Select(c => c.ToString().ToUpper()).ToList();
+        allCharacters = letters.ToUpper().Select(c => c.ToString()).ToList();
+        TextAsset list = (TextAsset)Resources.Load("Data/Words", typeof(TextAsset));
+        List<string> words = new List<string>();
+        foreach (string line in list.text.Split('\n'))
+        {
+            string word = line.Trim().ToUpper();
+            List<string> left = new List<string>(allCharacters);
+            if (word.Length >= 2 && word.All(c => left.Remove(c.ToString())))
+            {
+                words.Add(word);
+            }
+        }
+        allWords = string.Join(",", words);
     }
 
     /// <summary>

@@ -64,7 +64,7 @@ namespace UnityEngine
                 string name = pendingScene;
                 pendingScene = null;
                 foreach (var go in Live.ToArray())
-                    if (go.transform.parent == null && !go.keep) Object.DestroyNow(go);
+                    if (go.transform.parent == null && !go.keep && !go.asset) Object.DestroyNow(go);
                 Timers.RemoveAll(t => t.owner != null && !t.owner);
                 SceneBuilder?.Invoke(name);
             }
@@ -89,9 +89,9 @@ namespace UnityEngine
             Time.unscaledTime += dt;
             FrameCount++;
             foreach (var mb in AllBehaviours())
-                if (!mb.started && mb.isActiveAndEnabled) { mb.started = true; mb.Send("Start"); }
+                if (!mb.started && mb.isActiveAndEnabled && !Doomed(mb)) { mb.started = true; mb.Send("Start"); }
             foreach (var mb in AllBehaviours())
-                if (mb.started && mb.isActiveAndEnabled) mb.Send("Update");
+                if (mb.started && mb.isActiveAndEnabled && !Doomed(mb)) mb.Send("Update");
             foreach (var t in Timers.ToArray())
             {
                 if (t.dead) continue;
@@ -113,6 +113,13 @@ namespace UnityEngine
             EndOfFrame();
             inFrame = false;
             FlushScene();
+        }
+
+        static bool Doomed(Component c)
+        {
+            if (c.doomed) return true;
+            for (var t = c.transform; t != null; t = t.parent) if (t.gameObject.doomed) return true;
+            return false;
         }
 
         static void EndOfFrame()
@@ -161,7 +168,9 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
 
-        public static void Destroy(Object obj) { if (obj) Engine.DestroyQueue.Add(obj); }
+        public static void Destroy(Object obj) { if (obj) { obj.doomed = true; Engine.DestroyQueue.Add(obj); } }
+        /// <summary>Set by Destroy: the object goes at frame end, and gets no Start or Update before then.</summary>
+        internal bool doomed;
         public static void Destroy(Object obj, float t) { if (obj) Engine.Schedule(t, () => Destroy(obj)); }
         public static void DestroyImmediate(Object obj) { DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj)
@@ -406,10 +415,8 @@ namespace UnityEngine
 
         internal GameObject CloneTree(Dictionary<object, object> map, Transform parent)
         {
-            bool was = Engine.Building;
-            Engine.Building = false;
+            // A clone made while a scene is being built stays dormant until the scene wakes.
             var go = new GameObject(name);
-            Engine.Building = was;
             go.active = active;
             map[this] = go;
             var src = transform;

@@ -55,6 +55,7 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public string text = "";
+        public void SetTextWithoutNotify(string input) { text = input; }
     }
 
     public class LayoutGroup : Behaviour { }

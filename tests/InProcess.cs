@@ -10,6 +10,7 @@ public class InProcessFixture
 {
     public readonly string Data;
     public readonly string FirstSave;
+    public readonly bool LoggedBeforeInit;
 
     public InProcessFixture()
     {
@@ -18,6 +19,9 @@ public class InProcessFixture
         Application.persistentDataPath = Data;
         Google.CloudSave unused = Google.CloudSave.Instance;
         FirstSave = File.ReadAllText(Path.Combine(Data, "Save.json"));
+        // Before AnalyticsManager.Init nothing is logged (checked first, while nothing has run it).
+        AnalyticsManager.FireAnalyticsEvent(AnalyticsEventType.APP_QUIT, new System.Collections.Generic.Dictionary<string, object>());
+        LoggedBeforeInit = File.Exists(Path.Combine(Data, "LogFile.txt"));
     }
 }
 
