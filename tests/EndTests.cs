@@ -56,6 +56,17 @@ public class EndTests
     }
 
     [Fact]
+    public void RateUsFromTheSettingsCanBePutOffWithoutRating()
+    {
+        string data = Play.NewData();
+        string output = Play.Run(data, "wait 10; call Settings.OnRateBtnAction; show; call RateUs.OnLaterClick; call RateUs.OnLaterAction; show");
+        var shows = Play.Shows(output);
+        Assert.Contains("RateUs/Title: Rate Us", shows[0]);
+        Assert.DoesNotContain("RateUs", shows[1]);
+        Assert.DoesNotContain("rated", Play.Prefs(data));
+    }
+
+    [Fact]
     public void AfterAnOddClusterTheFacebookOfferCanBePutOff()
     {
         string data = Play.NoTutorials(Play.At(4, 8));
