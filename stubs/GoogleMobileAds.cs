@@ -12,7 +12,7 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public static readonly AdSize SmartBanner = new AdSize(), Banner = new AdSize();
+        public static readonly AdSize SmartBanner = new AdSize();
     }
 
     public class AdRequest
@@ -22,7 +22,6 @@ namespace GoogleMobileAds.Api
         {
             readonly AdRequest request = new AdRequest();
             public Builder AddKeyword(string keyword) { request.Keywords.Add(keyword); return this; }
-            public Builder AddTestDevice(string id) { return this; }
             public AdRequest Build() { return request; }
         }
     }

@@ -31,7 +31,6 @@ namespace GooglePlayGames
         }
         public bool authenticated { get { return signedIn; } }
         public string id { get { return signedIn ? LocalPlayerId : "0"; } }
-        public string userName { get { return signedIn ? "Local Player" : ""; } }
         public string GetUserId() { return id; }
         public void SignOut() { signedIn = false; }
 
@@ -88,7 +87,7 @@ namespace GooglePlayGames
 
 namespace GooglePlayGames.BasicApi
 {
-    public enum DataSource { ReadCacheOrNetwork, ReadNetworkOnly }
+    public enum DataSource { ReadCacheOrNetwork }
 
     public class PlayGamesClientConfiguration
     {

@@ -35,7 +35,6 @@ namespace UnityEngine.Purchasing
         public string localizedPriceString { get; internal set; } = "";
         public decimal localizedPrice { get; internal set; }
         public string localizedTitle { get; internal set; } = "";
-        public string isoCurrencyCode { get; internal set; } = "";
     }
 
     public class Product
@@ -105,7 +104,6 @@ namespace UnityEngine.Purchasing
                 {
                     p.metadata.localizedPrice = price;
                     p.metadata.localizedPriceString = "$" + price.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
-                    p.metadata.isoCurrencyCode = "USD";
                 }
             var store = new LocalStore { listener = listener, products = new ProductCollection { all = builder.products.ToArray() } };
             listener.OnInitialized(store, store);

@@ -11,9 +11,4 @@ namespace TMPro
     }
 
     public class TextMeshProUGUI : TMP_Text { }
-
-    public class TMP_InputField : Selectable
-    {
-        public string text = "";
-    }
 }

@@ -46,17 +46,6 @@ namespace DG.Tweening
                 return true;
             }, duration);
         }
-
-        public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
-        {
-            Vector3 start = target.localScale;
-            return new Tweener(t =>
-            {
-                if (!target) return false;
-                target.localScale = Vector3.Lerp(start, endValue, t);
-                return true;
-            }, duration);
-        }
     }
 
     public static class TweenSettingsExtensions

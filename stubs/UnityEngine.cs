@@ -27,7 +27,6 @@ namespace UnityEngine
         internal static readonly List<Timer> Timers = new List<Timer>();
         internal static readonly List<Object> DestroyQueue = new List<Object>();
         static string pendingScene;
-        public static int FrameCount;
 
         internal class Timer
         {
@@ -86,8 +85,6 @@ namespace UnityEngine
             inFrame = true;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += dt;
-            FrameCount++;
             foreach (var mb in AllBehaviours())
                 if (!mb.started && mb.isActiveAndEnabled && !Doomed(mb)) { mb.started = true; mb.Send("Start"); }
             foreach (var mb in AllBehaviours())
@@ -197,7 +194,6 @@ namespace UnityEngine
             go.transform.position = position;
             return o;
         }
-        public static Object Instantiate(Object original) { return CloneObject(original, null); }
 
         static Object CloneObject(Object original, Transform parent)
         {
@@ -460,8 +456,6 @@ namespace UnityEngine
             foreach (var c in components.ToArray())
                 if (c is MonoBehaviour mb) mb.Send(method, arg);
         }
-        public void BroadcastMessage(string method) { foreach (var go in Hierarchy()) go.SendMessage(method); }
-        public string tag { get; set; } = "Untagged";
     }
 
     public class Component : Object
@@ -479,7 +473,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public void SendMessage(string method) { go.SendMessage(method); }
         public void SendMessage(string method, object arg) { go.SendMessage(method, arg); }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
     }
 
     public class Behaviour : Component
@@ -515,11 +508,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
     public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
-    }
 
     public class MonoBehaviour : Behaviour
     {
@@ -590,7 +578,6 @@ namespace UnityEngine
             bool Handle(object y)
             {
                 if (y is WaitForSeconds w) waitUntil = Time.time + w.seconds;
-                else if (y is WaitForSecondsRealtime wr) waitUntil = Time.time + wr.seconds;
                 else if (y is Coroutine c) waitingFor = c;
                 else if (y is IEnumerator ie) waitingFor = StartCoroutine(ie);
                 return false;
@@ -616,13 +603,11 @@ namespace UnityEngine
         }
         public void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; routines.Remove(co); } }
         public void StopCoroutine(IEnumerator routine) { foreach (var co in routines.ToArray()) if (co.routine == routine) { co.done = true; routines.Remove(co); } }
-        public void StopAllCoroutines() { foreach (var co in routines) co.done = true; routines.Clear(); }
 
         public void Invoke(string methodName, float time) { Engine.Schedule(time, () => Send(methodName), this, methodName); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Schedule(time, () => Send(methodName), this, methodName, repeatRate); }
         public void CancelInvoke(string methodName) { foreach (var t in Engine.Timers) if (t.owner == this && t.name == methodName) t.dead = true; }
         public void CancelInvoke() { foreach (var t in Engine.Timers) if (t.owner == this && t.name != null) t.dead = true; }
-        public bool IsInvoking(string methodName) { return Engine.Timers.Any(t => !t.dead && t.owner == this && t.name == methodName); }
         public static void print(object message) { Debug.Log(message); }
     }
 
@@ -649,9 +634,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public int GetSiblingIndex() { return parentT == null ? 0 : parentT.children.IndexOf(this); }
-        public void SetSiblingIndex(int i) { if (parentT != null) { parentT.children.Remove(this); parentT.children.Insert(Math.Min(i, parentT.children.Count), this); } }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -671,7 +653,6 @@ namespace UnityEngine
             set { localPosition = parentT == null ? value : value - parentT.position; }
         }
         public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-        public Vector3 lossyScale { get { return localScale; } }
 
         public Transform Find(string path)
         {
@@ -684,7 +665,6 @@ namespace UnityEngine
             return t;
         }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-        public void Translate(Vector3 v) { localPosition += v; }
     }
 
     public class RectTransform : Transform
@@ -698,19 +678,14 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime, time, unscaledTime, timeScale = 1f;
-        public static float fixedDeltaTime = 0.02f;
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static int frameCount { get { return Engine.FrameCount; } }
+        public static float deltaTime, time, timeScale = 1f;
     }
 
     public static class Debug
     {
         public static TextWriter Output = Console.Error;
         public static void Log(object message) { Output.WriteLine(message); }
-        public static void LogWarning(object message) { Output.WriteLine("warning: " + message); }
         public static void LogError(object message) { Output.WriteLine("error: " + message); }
-        public static void LogException(Exception e) { Output.WriteLine("exception: " + e); }
     }
 
     public enum RuntimePlatform { OSXPlayer, WindowsPlayer, IPhonePlayer, Android, LinuxPlayer, WindowsEditor, OSXEditor }
@@ -719,11 +694,8 @@ namespace UnityEngine
     {
         public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-data");
         public static RuntimePlatform platform = RuntimePlatform.Android;
-        public static readonly List<string> OpenedUrls = new List<string>();
-        public static void OpenURL(string url) { OpenedUrls.Add(url); Engine.UrlHandler?.Invoke(url); }
+        public static void OpenURL(string url) { Engine.UrlHandler?.Invoke(url); }
         public static void Quit() { Engine.Quit(); Engine.QuitHandler?.Invoke(); }
-        public static bool isEditor { get { return false; } }
-        public static string version = "1.0";
     }
 
     public static class Screen
@@ -736,7 +708,6 @@ namespace UnityEngine
     public static class Input
     {
         public static readonly HashSet<KeyCode> Held = new HashSet<KeyCode>();
-        public static Vector3 mousePosition;
         public static bool MouseHeld;
         public static bool GetKey(KeyCode key) { return Held.Contains(key); }
         public static bool GetMouseButton(int button) { return MouseHeld; }
@@ -766,7 +737,6 @@ namespace UnityEngine
         static void Put(string key, object v) { Store[key] = JsonSerializer.SerializeToElement(v); Save(); }
         public static void SetString(string key, string value) { Put(key, value); }
         public static void SetInt(string key, int value) { Put(key, value); }
-        public static void SetFloat(string key, float value) { Put(key, value); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string def)
         {
@@ -777,12 +747,7 @@ namespace UnityEngine
         {
             return Store.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.Number ? (int)e.GetDouble() : def;
         }
-        public static float GetFloat(string key, float def = 0)
-        {
-            return Store.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.Number ? (float)e.GetDouble() : def;
-        }
         public static bool HasKey(string key) { return Store.ContainsKey(key); }
-        public static void DeleteKey(string key) { Store.Remove(key); Save(); }
         public static void DeleteAll() { Store.Clear(); Save(); }
         public static void Save()
         {
@@ -866,7 +831,6 @@ namespace UnityEngine
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static float Distance(Vector2 a, Vector2 b) { return (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y)); }
         public override string ToString() { return "(" + x + ", " + y + ")"; }
     }
 
@@ -888,7 +852,6 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Vector3 v && this == v; }
         public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
         public override string ToString() { return "(" + x.ToString("0.0") + ", " + y.ToString("0.0") + ", " + z.ToString("0.0") + ")"; }
     }
@@ -899,7 +862,6 @@ namespace UnityEngine
         public static Quaternion identity { get { return new Quaternion { w = 1 }; } }
         public Vector3 eulerAngles;
         public static Quaternion Euler(Vector3 e) { return new Quaternion { w = 1, eulerAngles = e }; }
-        public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
     }
 
     public struct Rect
@@ -913,7 +875,6 @@ namespace UnityEngine
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color white { get { return new Color(1, 1, 1, 1); } }
-        public static Color black { get { return new Color(0, 0, 0, 1); } }
         public static Color red { get { return new Color(1, 0, 0, 1); } }
         public static Color green { get { return new Color(0, 1, 0, 1); } }
         public static Color blue { get { return new Color(0, 0, 1, 1); } }
@@ -936,18 +897,10 @@ namespace UnityEngine
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int f) { return Math.Abs(f); }
         public static float Clamp01(float t) { return t < 0 ? 0 : t > 1 ? 1 : t; }
-        public static float Clamp(float v, float a, float b) { return v < a ? a : v > b ? b : v; }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static float InverseLerp(float a, float b, float v) { return a == b ? 0 : Clamp01((v - a) / (b - a)); }
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-        public static float Max(float a, float b) { return Math.Max(a, b); }
-        public static float Min(float a, float b) { return Math.Min(a, b); }
-        public static float Sin(float f) { return (float)Math.Sin(f); }
-        public static float Cos(float f) { return (float)Math.Cos(f); }
-        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
     }
 
     public static class Random
@@ -955,7 +908,6 @@ namespace UnityEngine
         public static System.Random Source = new System.Random();
         public static int Range(int min, int max) { return max <= min ? min : Source.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)Source.NextDouble() * (max - min); }
-        public static float value { get { return (float)Source.NextDouble(); } }
     }
 
     public class Sprite : Object
@@ -1020,7 +972,6 @@ namespace UnityEngine
         public float speed = 1f;
         public RuntimeAnimatorController runtimeAnimatorController;
         public List<string> Played = new List<string>();
-        public string CurrentState { get { return Played.Count > 0 ? Played[Played.Count - 1] : null; } }
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         internal override void AfterClone()
         {
@@ -1033,7 +984,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetTrigger(string name) { parameters[name] = true; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && (bool)v; }
         public void Rebind() { }
     }
 
@@ -1046,14 +996,12 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, mute, playOnAwake;
-        public float volume = 1f, spatialBlend, pitch = 1f;
+        public bool loop;
+        public float volume = 1f, spatialBlend;
         public bool isPlaying { get; private set; }
         public static readonly List<string> History = new List<string>();
         public void Play() { isPlaying = true; History.Add(clip != null ? clip.name : "(none)"); }
-        public void PlayOneShot(AudioClip c) { History.Add(c != null ? c.name : "(none)"); }
         public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
     }
 
@@ -1088,7 +1036,6 @@ namespace UnityEngine
         internal override void AfterClone() { points = (Vector3[])points.Clone(); }
         public int positionCount { get { return points.Length; } set { Array.Resize(ref points, value); } }
         public void SetPosition(int index, Vector3 p) { points[index] = p; }
-        public Vector3 GetPosition(int index) { return points[index]; }
     }
 
     public class ParticleSystem : Component
@@ -1101,7 +1048,6 @@ namespace UnityEngine
     public class Canvas : Behaviour
     {
         public int sortingOrder;
-        public bool overrideSorting;
     }
 
     public class Camera : Behaviour
@@ -1109,7 +1055,6 @@ namespace UnityEngine
         static Camera mainCamera;
         public static Camera main { get { if (mainCamera == null) mainCamera = new GameObject("Main Camera").AddComponent<Camera>(); return mainCamera; } }
         public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
-        public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
     }
 
     /// <summary>No outside network: a request finishes at once with an error unless the host set a handler.</summary>
@@ -1126,7 +1071,6 @@ namespace UnityEngine
             if (bytes == null && error == null) error = "no connection";
         }
         public WWW(string url, WWWForm form) : this(url) { }
-        public bool isDone { get { return true; } }
         public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
         public Texture2D texture { get { var t = new Texture2D(2, 2); if (bytes != null) t.LoadImage(bytes); return t; } }
         public void Dispose() { }
@@ -1136,7 +1080,6 @@ namespace UnityEngine
     {
         public readonly Dictionary<string, byte[]> Fields = new Dictionary<string, byte[]>();
         public void AddBinaryData(string fieldName, byte[] contents, string fileName) { Fields[fieldName] = contents; }
-        public void AddField(string fieldName, string value) { Fields[fieldName] = System.Text.Encoding.UTF8.GetBytes(value); }
     }
 
     public static class Social
@@ -1153,7 +1096,6 @@ namespace UnityEngine.SocialPlatforms
         void Authenticate(Action<bool> callback);
         bool authenticated { get; }
         string id { get; }
-        string userName { get; }
     }
 
     public interface ISocialPlatform
@@ -1168,7 +1110,6 @@ namespace UnityEngine.SocialPlatforms
         public void Authenticate(Action<bool> callback) { callback(false); }
         public bool authenticated { get { return false; } }
         public string id { get { return "0"; } }
-        public string userName { get { return ""; } }
     }
 }
 
@@ -1210,25 +1151,15 @@ namespace UnityEngine.Video
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     public class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
-        public int ListenerCount { get { return listeners.Count; } }
     }
 
-    public class UnityEvent<T0>
-    {
-        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
-        public void Invoke(T0 arg) { foreach (var l in listeners.ToArray()) l(arg); }
-    }
 }
 
 namespace UnityEngine.Networking { public class UnityWebRequest { } }

@@ -8,7 +8,6 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
-        public bool raycastTarget = true;
     }
 
     public class MaskableGraphic : Graphic { }
@@ -20,13 +19,7 @@ namespace UnityEngine.UI
         /// <summary>True once a script has set the fill (a bar rather than a picture).</summary>
         public bool FillSet { get; private set; }
         public float fillAmount { get { return fill; } set { fill = value; FillSet = true; } }
-        public bool preserveAspect;
         public void SetNativeSize() { }
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture;
     }
 
     public class Text : MaskableGraphic
@@ -47,11 +40,6 @@ namespace UnityEngine.UI
         internal override void AfterClone() { onClick = new ButtonClickedEvent(); }
     }
 
-    public class Toggle : Selectable
-    {
-        public bool isOn;
-    }
-
     public class InputField : Selectable
     {
         public string text = "";
@@ -66,8 +54,6 @@ namespace UnityEngine.UI
     }
 
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class GridLayoutGroup : LayoutGroup { }
 
     public class LayoutElement : Behaviour
     {
@@ -94,15 +80,11 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position;
-        public Vector2 delta;
-        public GameObject pointerEnter, pointerPress;
     }
 
     public interface IEventSystemHandler { }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
 }
