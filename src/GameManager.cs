@@ -349,7 +349,8 @@ public class GameManager : MonoBehaviour
     public void addShop()
     {
         PurchaseSuccess = false;
-        SecondBackScreen = PreviousActivescreen;
+        // Where a popup over the shop goes back to once the shop is gone.
+        SecondBackScreen = CurrentActivescreen;
         PreviousActivescreen = CurrentActivescreen;
         CurrentActivescreen = Screens.Shop;
         Spawn("Shop");
@@ -388,10 +389,6 @@ public class GameManager : MonoBehaviour
     public void addPopUptextPanel(string msg, string source, bool fbPrompt, bool watchVideo)
     {
         string prefabName = watchVideo ? "WatchVideoPopUpPanel" : fbPrompt ? "FbPopupPanel" : "PopupPanel";
-        if (CurrentActivescreen != Screens.Shop)
-        {
-            SecondBackScreen = PreviousActivescreen;
-        }
         PreviousActivescreen = CurrentActivescreen;
         GameObject popup = Spawn(prefabName);
         PopupPanel panel = popup.GetComponent<PopupPanel>();
