@@ -76,8 +76,8 @@ public static class Program
                 RunFrames((int)Math.Ceiling(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) / FrameTime));
                 return true;
             case "show":
-                foreach (string s in Snapshot()) Console.WriteLine(s);
                 lastScreen = Snapshot();
+                foreach (string s in lastScreen) Console.WriteLine(s);
                 return true;
             case "call":
                 Call(words[1], words.Skip(2).ToArray());

@@ -513,13 +513,9 @@ namespace UnityEngine
     {
         internal bool awoke, started;
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        readonly List<Coroutine> routines = new List<Coroutine>();
+        List<Coroutine> routines = new List<Coroutine>();
 
-        internal override void AfterClone()
-        {
-            var f = typeof(MonoBehaviour).GetField("routines", BindingFlags.Instance | BindingFlags.NonPublic);
-            f.SetValue(this, new List<Coroutine>());
-        }
+        internal override void AfterClone() { routines = new List<Coroutine>(); }
 
         internal static MethodInfo Find(Type type, string name)
         {
@@ -972,11 +968,11 @@ namespace UnityEngine
         public float speed = 1f;
         public RuntimeAnimatorController runtimeAnimatorController;
         public List<string> Played = new List<string>();
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        Dictionary<string, object> parameters = new Dictionary<string, object>();
         internal override void AfterClone()
         {
             Played = new List<string>();
-            typeof(Animator).GetField("parameters", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(this, new Dictionary<string, object>());
+            parameters = new Dictionary<string, object>();
         }
         public void Play(string stateName) { Played.Add(stateName); }
         public void Play(string stateName, int layer) { Play(stateName); }
