@@ -337,13 +337,22 @@ public class GameManager : MonoBehaviour
             Destroy(board);
         }
         puzzleManager = null;
+        ShowMap();
+        currentLevel = mapObjectins;
+        AudioManager.instance.BGMusic("music_menu loop");
+    }
+
+    /// <summary>
+    /// Brings the map that waited under the board back, with the balance as it is now.
+    /// </summary>
+    void ShowMap()
+    {
         if (mapObjectins == null)
         {
             addMaptoView();
         }
         mapObjectins.SetActive(true);
-        currentLevel = mapObjectins;
-        AudioManager.instance.BGMusic("music_menu loop");
+        mapObjectins.GetComponent<PanelManager>().CoinsText.text = Data.Instance.m_Chips.ToString();
     }
 
     public void addShop()
@@ -406,6 +415,8 @@ public class GameManager : MonoBehaviour
         if (clusterCompleted)
         {
             clusterCompleted = false;
+            // The cluster-complete screen and its popups work the map under it.
+            ShowMap();
             object_clusterComplete = Spawn("ClusterComplete");
         }
     }

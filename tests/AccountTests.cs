@@ -86,8 +86,12 @@ public class AccountTests
     public void ClusterCompleteSharePostsWhenLoggedInAndAsksToLogInOtherwise()
     {
         string finish = Play.ToLevel(1, 5) + "; trace P O T; wait 2; trace T O P; wait 2; trace S T O P; wait 2; trace S P O T; wait 3; call ClusterComplete.OnShareButtonPressed; call ClusterComplete.ShareBtnAction; wait 1; show";
-        string loggedOut = Play.Run(Play.NoTutorials(Play.At(1, 5)), finish, "--online");
-        Assert.Contains("FbPopupPanel(Clone)/Paneltext: Connect Your Account", loggedOut);
+        string loggedOut = Play.Run(Play.NoTutorials(Play.At(1, 5)), finish + "; call PopupPanel.onConnectClick; wait 2; show", "--online");
+        Assert.Contains("FbPopupPanel(Clone)/Paneltext: Connect Your Account", Play.Shows(loggedOut)[0]);
+        // Logging in from there pays and closes the popup over the map under the cluster-complete screen.
+        Assert.Contains("AdRewards(Clone)/score: 500", Play.Shows(loggedOut)[1]);
+        Assert.DoesNotContain("FbPopupPanel", Play.Shows(loggedOut)[1]);
+        Assert.DoesNotContain("error:", loggedOut);
 
         string data = Play.NoTutorials(Play.At(1, 5));
         Play.Run(data, "wait 10; " + LogIn + "; call AddRewardClaim.onClaimButtonClicked; wait 3; call Map(Clone):PanelManager.addMainbg; " + finish.Substring(8), "--online");

@@ -105,12 +105,14 @@ public class PlayTests
     public void PauseResumesOrQuitsToTheMapKeepingProgress()
     {
         string data = Play.At(1, 4);
-        string output = Play.Run(data, Play.ToLevel(1, 4) + "; trace R A T; wait 2; call GameControll.OnQuitPress; show; call GameControll.OnQuitclosebuttonPress; wait 2; show; "
+        string output = Play.Run(data, Play.ToLevel(1, 4) + "; trace R A T; wait 2; call GameControll.showHintWord; wait 2; call GameControll.OnQuitPress; show; call GameControll.OnQuitclosebuttonPress; wait 2; show; "
             + "call GameControll.OnQuitPress; call GameControll.BackToWordSelection; wait 2; show");
         var shows = Play.Shows(output);
         Assert.Contains("GameBoard(Clone)/QuitPanel/Title: Paused", shows[0]);
         Assert.DoesNotContain("QuitPanel", shows[1]);
         Assert.Equal("screens: Map(Clone)", Play.Last(output, "screens:"));
+        // The map that waited under the board shows the balance the hint left.
+        Assert.Equal("Map(Clone)/CoinsText: 75", Play.Last(output, "Map(Clone)/CoinsText:"));
         Assert.Equal("4", Play.Saved(data).currentLevel);
         Assert.Equal("Cluster 1", Play.Saved(data).currentCluster);
     }
