@@ -1,6 +1,6 @@
 /*
  * The level-complete screen (LevelComplete(Clone)). Next builds the board of the unlocked front
- * level in place; MovetoMap leaves for the map; MoveToNextCluster is the cluster-complete
+ * level in place, as the level being played; MovetoMap leaves for the map; MoveToNextCluster is the cluster-complete
  * screen's way back to the map.
  */
 using UnityEngine;
@@ -17,6 +17,12 @@ public class LevelComplete : MonoBehaviour
         GameControll controller = GameManager.instance.puzzleManager.GetComponent<GameControll>();
         Destroy(gameObject);
         GameManager.instance.LevelComplete = null;
+        // The next board is the front level: it is played as when started from the map, with
+        // its own video-ad rewards.
+        GameManager.instance.packName = GameManager.instance.playingCluster = Data.Instance.m_CurrentCluster;
+        GameManager.instance.currentClusterDisplayName = Data.Instance.GetClusterNameWithClusterNumber(Data.Instance.m_CurrentCluster);
+        GameManager.instance.isVideoAdRewarded = false;
+        GameManager.instance.isSpecialLevel = false;
         controller.startTheGame();
     }
 

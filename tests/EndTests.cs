@@ -19,6 +19,22 @@ public class EndTests
     }
 
     [Fact]
+    public void NextAfterAReplayPlaysTheFrontLevelWithItsOwnVideoAds()
+    {
+        string data = Play.NoTutorials(Play.At(3, 3));
+        string ads = string.Concat(Enumerable.Repeat("; call PanelManager.OnVideoAdBtnClick; wait 3; call AddRewardClaim.onClaimButtonClicked; wait 3", 5));
+        string output = Play.Run(data, Play.ToLevel(2, 1) + ads + "; trace D E N; wait 2; trace E N D; wait 2; trace D I N E; wait 3; "
+            + "call LevelComplete.OnNextButtonClicked; wait 2; call PanelManager.OnVideoAdBtnClick; wait 3; show; "
+            + "call AddRewardClaim.onClaimButtonClicked; wait 3; trace G A M E; wait 2; trace G E M; wait 2; trace M A G; wait 3", "--online");
+        string show = Play.Shows(output)[0];
+        Assert.Contains("GameBoard(Clone)/totalLevelsText: 3 / 5", show);
+        Assert.Contains("GameBoard(Clone)/VideoAdButton/VideoCount: 4", show);
+        Assert.DoesNotContain("already rewarded", show);
+        Assert.Equal("4", Play.Saved(data).currentLevel);
+        Assert.Equal(130, Play.Saved(data).chips);
+    }
+
+    [Fact]
     public void ReplayingAnEarlierLevelKeepsProgressAndLeavesForTheMap()
     {
         string data = Play.NoTutorials(Play.At(1, 3));
