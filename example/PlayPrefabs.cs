@@ -231,6 +231,8 @@ public static partial class Scenes
         Title(screen.gameObject, "Level Complete");
         screen.NextButton.GetComponent<TextMeshProUGUI>().text = "Next";
         screen.NextButton.onClick.AddListener(screen.OnNextButtonClicked);
+        screen.SpecialLevelButton.GetComponent<TextMeshProUGUI>().text = "Special Level";
+        screen.SpecialLevelButton.onClick.AddListener(screen.OnSpecialLevelButtonClicked);
         Add<rewardclaimScript>("RewardClaim", screen.transform).gameObject.SetActive(false);
         return screen.gameObject;
     }

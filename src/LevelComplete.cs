@@ -1,7 +1,8 @@
 /*
  * The level-complete screen (LevelComplete(Clone)). Next builds the board of the unlocked front
- * level in place, as the level being played; MovetoMap leaves for the map; MoveToNextCluster is the cluster-complete
- * screen's way back to the map.
+ * level in place, as the level being played; the special-level button rebuilds the finished
+ * board with its special letter and words; MovetoMap leaves for the map; MoveToNextCluster is the
+ * cluster-complete screen's way back to the map.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,6 +11,13 @@ public class LevelComplete : MonoBehaviour
 {
     public Button sharebutton;
     public Button NextButton;
+    public Button SpecialLevelButton;
+
+    // A level with a special letter offers its special words, until they are being played.
+    void Start()
+    {
+        SpecialLevelButton.gameObject.SetActive(GameManager.instance.isSpecialLevel && !GameManager.instance.isspeciallevelplaying);
+    }
 
     public void OnNextButtonClicked()
     {
@@ -24,6 +32,15 @@ public class LevelComplete : MonoBehaviour
         GameManager.instance.isVideoAdRewarded = false;
         GameManager.instance.isSpecialLevel = false;
         controller.startTheGame();
+    }
+
+    public void OnSpecialLevelButtonClicked()
+    {
+        AudioManager.instance.playButtonSound("generic_button tap");
+        GameControll controller = GameManager.instance.puzzleManager.GetComponent<GameControll>();
+        Destroy(gameObject);
+        GameManager.instance.LevelComplete = null;
+        controller.startTheGamewhenSpecialwordsareadded();
     }
 
     public void MovetoMap()

@@ -109,6 +109,25 @@ public class ModifierTests
     }
 
     [Fact]
+    public void LevelCompleteOfASpecialLevelOffersItsSpecialWordsWithoutMovingProgressAgain()
+    {
+        string data = Play.NoTutorials(Play.At(4, 1));
+        string output = Play.Run(data, Play.ToLevel(4, 1) + "; trace C O L D; wait 1; trace C O D; wait 1; trace O L D; wait 3; show; "
+            + "call LevelComplete.OnSpecialLevelButtonClicked; wait 2; show; trace S C O L D; wait 3; show; "
+            + "call LevelComplete.OnNextButtonClicked; wait 2; trace R I N G; wait 2; trace G R I N; wait 2; trace R I G; wait 3; show");
+        var shows = Play.Shows(output);
+        Assert.Contains("LevelComplete(Clone)/SpecialLevelButton: Special Level", shows[0]);
+        // COD, COLD | OLD found; SCOLD, with the special letter S on the wheel, left to find.
+        Assert.Equal("board: [C O D] [C O L D .] | [O L D] [_ _ _ _ _]", Board(output, 1));
+        Assert.Contains(" S@", Play.Last(shows[1], "wheel:"));
+        Assert.StartsWith("screens: GameBoard(Clone), LevelComplete(Clone)\n", shows[2]);
+        // The special words once found, Next is the level after the first finish: level 2, then 3.
+        Assert.Contains("GameBoard(Clone)/totalLevelsText: 2 / 8", shows[3]);
+        Assert.DoesNotContain("SpecialLevelButton", shows[3]);
+        Assert.Equal("3", Play.Saved(data).currentLevel);
+    }
+
+    [Fact]
     public void FirstLevelTutorialWalksItsStepsAndDoesNotComeBack()
     {
         string data = Play.NewData();
