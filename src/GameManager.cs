@@ -415,8 +415,10 @@ public class GameManager : MonoBehaviour
         if (clusterCompleted)
         {
             clusterCompleted = false;
-            // The cluster-complete screen and its popups work the map under it.
+            // The cluster-complete screen and its popups work the map under it. It reads the
+            // unlocked cluster as packName and still shows the finished one's display name.
             ShowMap();
+            packName = Data.Instance.m_CurrentCluster;
             object_clusterComplete = Spawn("ClusterComplete");
         }
     }

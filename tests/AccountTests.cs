@@ -40,7 +40,7 @@ public class AccountTests
         Assert.Contains("FbPopupPanel(Clone)/Paneltext: Connect Your Account", Play.Shows(popup)[0]);
         Assert.Contains("AdRewards(Clone)/score: 500", Play.Shows(popup)[1]);
 
-        string offer = Play.Run(Play.NoTutorials(Play.At(4, 8)), Play.ToLevel(4, 8) + "; trace W I N D; wait 2; trace D I N; wait 2; trace W I N; wait 3; "
+        string offer = Play.Run(Play.NoTutorials(Play.At(3, 5)), Play.ToLevel(3, 5) + "; trace B O A T; wait 2; trace O A T; wait 2; trace T A B; wait 2; trace B A T; wait 3; "
             + "call ClusterComplete.NextBtnAction; wait 1; call FacebookLogin_ClusterComplete.OnLoginClick; wait 2; show", "--online");
         Assert.Contains("AdRewards(Clone)/score: 500", offer);
         Assert.DoesNotContain("FbLoginClusComplete", Play.Shows(offer)[0]);

@@ -60,15 +60,16 @@ public class EndTests
     [Fact]
     public void AfterAnEvenClusterTheRateUsPopupAsksForStars()
     {
-        string data = Play.NoTutorials(Play.At(3, 5));
-        string output = Play.Run(data, Play.ToLevel(3, 5) + "; trace B O A T; wait 2; trace O A T; wait 2; trace T A B; wait 2; trace B A T; wait 3; "
+        string data = Play.NoTutorials(Play.At(2, 5));
+        string output = Play.Run(data, Play.ToLevel(2, 5) + "; trace H A T; wait 2; trace A T; wait 3; show; "
             + "call ClusterComplete.NextBtnAction; wait 1; show; call RateUs.OnStarOnClick 5; call RateUs.OnSubmitClick; call RateUs.OnSubmitAction; wait 1; show");
         var shows = Play.Shows(output);
-        Assert.Contains("RateUs/Title: Rate Us", shows[0]);
-        Assert.DoesNotContain("RateUs/Submit", shows[0]);
+        Assert.Contains("ClusterComplete(Clone)/clusterName:  ' DENIM ' ", shows[0]);
+        Assert.Contains("RateUs/Title: Rate Us", shows[1]);
+        Assert.DoesNotContain("RateUs/Submit", shows[1]);
         Assert.Contains("opened http://play.google.com/store/apps/details", output);
         Assert.Contains("\"rated\":\"true\"", Play.Prefs(data));
-        Assert.StartsWith("screens: Map(Clone)\n", shows[1]);
+        Assert.StartsWith("screens: Map(Clone)\n", shows[2]);
     }
 
     [Fact]
@@ -85,13 +86,14 @@ public class EndTests
     [Fact]
     public void AfterAnOddClusterTheFacebookOfferCanBePutOff()
     {
-        string data = Play.NoTutorials(Play.At(4, 8));
-        string output = Play.Run(data, Play.ToLevel(4, 8) + "; trace W I N D; wait 2; trace D I N; wait 2; trace W I N; wait 3; "
+        string data = Play.NoTutorials(Play.At(3, 5));
+        string output = Play.Run(data, Play.ToLevel(3, 5) + "; trace B O A T; wait 2; trace O A T; wait 2; trace T A B; wait 2; trace B A T; wait 3; show; "
             + "call ClusterComplete.NextBtnAction; wait 1; show; call FacebookLogin_ClusterComplete.OnLaterClick; wait 1; show");
         var shows = Play.Shows(output);
-        Assert.Contains("FbLoginClusComplete(Clone)/Title: Connect with Facebook", shows[0]);
-        Assert.StartsWith("screens: Map(Clone)\n", shows[1]);
-        Assert.Equal("Cluster 5", Play.Saved(data).currentCluster);
+        Assert.Contains("ClusterComplete(Clone)/clusterName:  ' SILK ' ", shows[0]);
+        Assert.Contains("FbLoginClusComplete(Clone)/Title: Connect with Facebook", shows[1]);
+        Assert.StartsWith("screens: Map(Clone)\n", shows[2]);
+        Assert.Equal("Cluster 4", Play.Saved(data).currentCluster);
     }
 
     static string Claim(CloudData record)
