@@ -186,6 +186,8 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(popup.fbConnect);
                 popup.fbConnect = null;
             }
+            // Its watch button calls GameManager.OnWatchVideoClicked.
+            if (name == "WatchVideoPopUpPanel") Child("WatchButton", popup.transform).GetComponent<TextMeshProUGUI>().text = "Watch";
             Prefab(popup.gameObject);
         }
         GameObject invite = Add<InvitePopUp>("InvitePopupPanel", null).gameObject;

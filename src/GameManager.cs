@@ -408,6 +408,24 @@ public class GameManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The watch button of the popup that offers a rewarded video: it closes the popup and shows
+    /// the video, whose reward AdsManager.ADRewards puts up over the screen beneath.
+    /// </summary>
+    public void OnWatchVideoClicked()
+    {
+        popuppanelinst.GetComponent<PopupPanel>().AddMainBg();
+        if (!isinternetAvailable)
+        {
+            addPopUptextPanel("Please Check your Internet Connection", "Ads", false, false);
+            return;
+        }
+        OnWatchButtonClicked = true;
+        AdsManager.Instance.CacheVideoAD();
+        AdsManager.Instance.isShowingVideoAd = true;
+        AdsManager.Instance.ShowVideoAD();
+    }
+
     public void showLevelComplete()
     {
         oldLevel = !LevelNumberChanged && !clusterCompleted;

@@ -94,6 +94,25 @@ public class MenuTests
     }
 
     [Fact]
+    public void TheWatchVideoPopupShowsTheVideoAndPaysItsClaim()
+    {
+        string data = Play.NewData();
+        string output = Play.Run(data, "wait 10; call PanelManager.enableCallTodestroy; call PanelManager.removeToDestroy; call Map(Clone):PanelManager.showShop; wait 1; "
+            + "call ShopManager.OnCloseButtonClicked; call ShopManager.destroyShopWithDelay; wait 1; call GameManager.OnWatchVideoClicked; wait 3; show; "
+            + "call AddRewardClaim.onClaimButtonClicked; wait 3; show", "--online");
+        var shows = Play.Shows(output);
+        Assert.Contains("AdRewards(Clone)/score: 5", shows[0]);
+        Assert.DoesNotContain("WatchVideoPopUpPanel", shows[0]);
+        Assert.Contains("Map(Clone)/CoinsText: 105", shows[1]);
+        Assert.Equal(105, Play.Saved(data).chips);
+
+        string offline = Play.Run(Play.NewData(), "wait 10; call GameManager.addPopUptextPanel \"Get rewards for watching a video\" \"\" False True; wait 1; "
+            + "call GameManager.OnWatchVideoClicked; wait 3; show");
+        Assert.Contains("PopupPanel(Clone)/Paneltext: Please Check your Internet Connection", offline);
+        Assert.DoesNotContain("AdRewards", offline);
+    }
+
+    [Fact]
     public void ContactUsOpensAndClosesBackToTheMainBoard()
     {
         string output = Play.Run(Play.NewData(), "wait 10; call PanelManager.showContactShop; wait 1; show; call contactManager.OnContatUSCloseButtonClicked; wait 1; "
