@@ -264,6 +264,13 @@ public static partial class Scenes
         SendMail mail = contact.ShopPanel.AddComponent<SendMail>();
         mail.sendmailbtnobj = Child("SendButton", contact.ShopPanel.transform);
         mail.sendmailbtnobj.GetComponent<TextMeshProUGUI>().text = "Send";
+        mail.contactAddress = "support@example.com";
+        // The alert carries a contactManager of its own, whose close sequence ends in destroyShopWithDelay.
+        contactManager alert = Add<contactManager>("WrongEmail", null);
+        Title(alert.gameObject, "Please enter a valid e-mail address");
+        alert.emailCloseButtonobj.GetComponent<TextMeshProUGUI>().text = "OK";
+        mail.wrongEmailPrefab = alert.gameObject;
+        Wire(mail);
         return contact.gameObject;
     }
 

@@ -126,6 +126,37 @@ public class MenuTests
     }
 
     [Fact]
+    public void ContactUsSendsEachMessageByMailAndAlertsOnAWrongEmail()
+    {
+        string output = Play.Run(Play.NewData(), "wait 10; call PanelManager.showContactShop; wait 1; "
+            + "call emailField:InputField.SetTextWithoutNotify ann@mail.test; call messageField:InputField.SetTextWithoutNotify \"Hints & shuffle?\"; call SendMail.OnSendMailClicked; "
+            + "call messageField:InputField.SetTextWithoutNotify \"Level 4 is hard\"; call SendMail.OnSendMailClicked; "
+            + "call emailField:InputField.SetTextWithoutNotify \"\"; call SendMail.OnSendMailClicked; wait 1; show; "
+            + "call contactManager.OnEmailAlertButtonClicked; wait 1; call contactManager.destroyShopWithDelay; wait 1; show", "--online");
+        Assert.Contains("opened mailto:support@example.com?subject=Message%20from%20ann%40mail.test&body=Hints%20%26%20shuffle%3F\n", output);
+        Assert.Contains("opened mailto:support@example.com?subject=Message%20from%20ann%40mail.test&body=Level%204%20is%20hard\n", output);
+        var shows = Play.Shows(output);
+        Assert.StartsWith("screens: MainBoard(Clone), contactUs(Clone), WrongEmail(Clone)\n", shows[0]);
+        Assert.StartsWith("screens: MainBoard(Clone), contactUs(Clone)\n", shows[1]);
+        Assert.Equal(2, output.Split("opened mailto:").Length - 1);
+    }
+
+    [Theory]
+    [InlineData("ann@mail.test", true)]
+    [InlineData("a.b-c@mail.co.uk", true)]
+    [InlineData("", false)]
+    [InlineData("ann", false)]
+    [InlineData("ann@mail", false)]
+    [InlineData("@mail.test", false)]
+    [InlineData("ann@@mail.test", false)]
+    [InlineData("ann smith@mail.test", false)]
+    [InlineData("ann@mail.", false)]
+    public void AnEmailNeedsANameAnAtAndADottedDomain(string email, bool valid)
+    {
+        Assert.Equal(valid, SendMail.IsValidEmail(email));
+    }
+
+    [Fact]
     public void SettingsSwitchTheSoundsAndSurviveARestart()
     {
         string data = Play.NewData();
