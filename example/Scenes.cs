@@ -93,15 +93,17 @@ public static partial class Scenes
                 f.SetValue(database, new PrefabResource { prefabs = PrefabsOf(f.Name) });
         }
 
-        // Tools: the cheat panel and the puzzle-from-letters panel.
+        // Tools: the cheat panel, the puzzle-from-letters panel and the session-file encryptor.
         Cheat cheat = new GameObject("Cheat").AddComponent<Cheat>();
         Wire(cheat);
         GameObject dict = new GameObject("WordGameDict");
         Wire(dict.AddComponent<WordGameDict>());
+        GameObject encrypt = new GameObject("EncryptTester");
+        encrypt.AddComponent<EncryptTester>();
         // The "Game" scene is the main scene with a board of its own.
         if (name == "Game") UnityEngine.Object.Instantiate(prefabs["GameBoard"], manager.MainPanel.transform, false);
 
-        return new[] { gm, canvas, audio, fb, iap, ads.gameObject, db, cheat.gameObject, dict };
+        return new[] { gm, canvas, audio, fb, iap, ads.gameObject, db, cheat.gameObject, dict, encrypt };
     }
 
     /// <summary>Which prefabs each ResourceDatabase field holds, by the asset names the scripts ask for.</summary>

@@ -265,6 +265,12 @@ public class GameManager : MonoBehaviour
         CurrentActivescreen = Screens.MainMenu;
         PreviousActivescreen = Screens.MainMenu;
         AudioManager.instance.BGMusic("music_menu loop");
+        // A Facebook log-in kept from an earlier run brings the profile and the friends back.
+        if (isinternetAvailable && FBManager.mInstance.LoginCheck())
+        {
+            FBManager.mInstance.GetProfile();
+            FBManager.mInstance.GetFriendsList();
+        }
     }
 
     GameObject Spawn(string prefabName)

@@ -1,5 +1,5 @@
 // Stand-in for the Facebook SDK (Facebook.Unity, Facebook.MiniJSON): Init works; log-in signs in one
-// local user (the log-in dialog answers a moment later); graph calls, app requests and shares are
+// local user (the log-in dialog answers a moment later), whose token is kept until log-out; graph calls, app requests and shares are
 // answered from a small store kept in facebook.json under the data folder, which the calls
 // themselves fill (a test or player may add friends there). Log-in fails when the store says
 // "loginFails".
@@ -82,6 +82,10 @@ namespace Facebook.Unity
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
         {
             IsInitialized = true;
+            // The SDK keeps the access token of the last log-in until log-out.
+            var store = Load();
+            if (store.ContainsKey("token"))
+                AccessToken.CurrentAccessToken = new AccessToken { UserId = ((Dictionary<string, object>)store["me"])["id"].ToString(), TokenString = store["token"].ToString() };
             onInitComplete?.Invoke();
         }
         public static void ActivateApp() { }
@@ -98,11 +102,19 @@ namespace Facebook.Unity
             if (store.ContainsKey("loginFails")) { callback?.Invoke(new Result { Error = "login failed", RawResult = "" }); return; }
             var me = (Dictionary<string, object>)store["me"];
             AccessToken.CurrentAccessToken = new AccessToken { UserId = me["id"].ToString(), TokenString = "local-" + me["id"] };
+            store["token"] = AccessToken.CurrentAccessToken.TokenString;
+            Store(store);
             callback?.Invoke(Result.Of(new Dictionary<string, object> { { "user_id", me["id"] }, { "access_token", AccessToken.CurrentAccessToken.TokenString } }));
         }
         public static void LogInWithPublishPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback) { LogInWithReadPermissions(permissions, callback); }
 
-        public static void LogOut() { AccessToken.CurrentAccessToken = null; }
+        public static void LogOut()
+        {
+            AccessToken.CurrentAccessToken = null;
+            var store = Load();
+            store.Remove("token");
+            Store(store);
+        }
 
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, IDictionary<string, string> formData = null)
         {

@@ -67,6 +67,15 @@ public class AccountTests
         Assert.Contains("RewardsPanel/Cid/score: 250", later);
         Assert.DoesNotContain("RewardsPanel/Ann", later);
         Assert.Contains("203", Play.Saved(data).fbFriendList);
+
+        // The log-in lasts across a restart, and the friends come back to the map; so does a log-out.
+        string kept = Play.Run(data, "wait 10; show; call PanelManager.enableCallTodestroy; call PanelManager.removeToDestroy; wait 1; show; "
+            + "call Map(Clone):PanelManager.addMainbg; wait 1; " + LogIn, "--online");
+        Assert.Contains("Settings/fbstatustext: Disconnect", Play.Shows(kept)[0]);
+        Assert.Contains("Map(Clone)/ScrollView/Viewport/Content/Cluster 2/Level 2/Friends/201: Ann", Play.Shows(kept)[1]);
+        string loggedOut = Play.Run(data, "wait 10; show; call PanelManager.enableCallTodestroy; call PanelManager.removeToDestroy; wait 1; show", "--online");
+        Assert.Contains("Settings/fbstatustext: Connect", Play.Shows(loggedOut)[0]);
+        Assert.DoesNotContain("Friends/", Play.Shows(loggedOut)[1]);
     }
 
     [Fact]

@@ -42,18 +42,19 @@ public class SaveAndFileTests
     [Fact]
     public void SessionFileIsEncryptedAndDecryptedBack()
     {
-        string dir = Path.Combine(fixture.Data, "ATMOODocs", "ServerDB");
+        // Through the tool object in the main scene, as a developer calls it.
+        string data = Play.NewData();
+        string dir = Path.Combine(data, "ATMOODocs", "ServerDB");
         Directory.CreateDirectory(dir);
         string json = "{\"session\":\"abc\",\"level\":7}";
         File.WriteAllText(Path.Combine(dir, "SessionDb.json"), json);
-        EncryptTester tester = new GameObject("Encryption").AddComponent<EncryptTester>();
 
-        tester.EncryptSessionFile();
+        Play.Run(data, "wait 10; call EncryptTester.EncryptSessionFile");
         byte[] cipher = File.ReadAllBytes(Path.Combine(dir, "SessionDb.talsarel.me"));
         Assert.DoesNotContain("session", System.Text.Encoding.UTF8.GetString(cipher));
 
         File.Delete(Path.Combine(dir, "SessionDb.json"));
-        tester.DecryptSessionFile();
+        Play.Run(data, "wait 10; call EncryptTester.DecryptSessionFile");
         Assert.Equal(json, File.ReadAllText(Path.Combine(dir, "SessionDb.json")));
     }
 
