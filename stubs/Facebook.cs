@@ -1,8 +1,8 @@
 // Stand-in for the Facebook SDK (Facebook.Unity, Facebook.MiniJSON): Init works; log-in signs in one
-// local user (the log-in dialog answers a moment later), whose token is kept until log-out; graph calls, app requests and shares are
+// local user (the log-in dialog answers a moment later); graph calls, app requests and shares are
 // answered from a small store kept in facebook.json under the data folder, which the calls
-// themselves fill (a test or player may add friends there). Log-in fails when the store says
-// "loginFails".
+// themselves fill (a test or player may add friends there). The store keeps the log-in's token
+// until log-out, so Init finds it again. Log-in fails when the store says "loginFails".
 using System;
 using System.Collections.Generic;
 using System.IO;
