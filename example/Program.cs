@@ -29,6 +29,7 @@ public static class Program
         {
             if (args[i] == "--data") data = args[++i];
             else if (args[i] == "--online") online = true;
+            else if (args[i] == "--close-videos-early") AppLovin.UserClosesEarly = true;
             else if (args[i] == "--seed") UnityEngine.Random.Source = new System.Random(int.Parse(args[++i]));
         }
         Directory.CreateDirectory(data);

@@ -46,6 +46,7 @@ public class AdsManager : MonoBehaviour
     GameObject rewardsPanel;
     public bool isShowingVideoAd;
     private ADNW currentActiveAdsNw;
+    private ADNW currentBannerAdsNw;
     private static AdsManager _instance;
     GameObject mng;
 
@@ -131,7 +132,7 @@ public class AdsManager : MonoBehaviour
             CacheVideoAD();
             checkedVideoAvailabilty++;
         }
-        else
+        else if (isVideo)
         {
             GameManager.instance.addPopUptextPanel("Currently Ads are not available please try after sometime", "Ads", false, false);
             isShowingVideoAd = false;
@@ -152,8 +153,8 @@ public class AdsManager : MonoBehaviour
         if (PlayerPrefs.GetString("noads") == "true")
             return;
 
-        currentActiveAdsNw = (ADNW)UnityEngine.Random.Range(0, 2);
-        switch (currentActiveAdsNw)
+        currentBannerAdsNw = (ADNW)UnityEngine.Random.Range(0, 2);
+        switch (currentBannerAdsNw)
         {
             case ADNW.Admob:
 
@@ -187,7 +188,7 @@ public class AdsManager : MonoBehaviour
 
         CacheBannerAD();
 
-        switch (currentActiveAdsNw)
+        switch (currentBannerAdsNw)
         {
             case ADNW.Admob:
                 admmobBannerView.Show();
@@ -202,7 +203,7 @@ public class AdsManager : MonoBehaviour
 
     public void HideBannerAD()
     {
-        switch (currentActiveAdsNw)
+        switch (currentBannerAdsNw)
         {
             case ADNW.Admob:
                 if (admmobBannerView != null)
@@ -299,7 +300,7 @@ public class AdsManager : MonoBehaviour
         switch (currentActiveAdsNw)
         {
             case ADNW.Admob:
-                if (admobInterstitial.IsLoaded())
+                if (admobInterstitial != null && admobInterstitial.IsLoaded())
                 {
                     admobInterstitial.Show();
                 }
@@ -397,9 +398,9 @@ public class AdsManager : MonoBehaviour
         if (loadedApplovinAd)
         {
             isRewardApproved = false;
-            PausePW();
             if (AppLovin.IsIncentInterstitialReady())
             {
+                PausePW();
                 AppLovin.ShowRewardedInterstitial();
             }
 
@@ -488,7 +489,7 @@ public class AdsManager : MonoBehaviour
                 mng = board.GetComponent<PanelManager>().adRewards;
 
         }
-        else if (GameManager.instance.OnWatchButtonClicked)
+        else if (GameManager.instance.OnWatchButtonClicked && isRewardApproved)
         {
             Debug.Log("Inside else part of Adrewards ============");
             if (board != null)
@@ -698,7 +699,6 @@ public class AdsManager : MonoBehaviour
             case "HIDDENINTER":
                 break;
             case "HIDDENREWARDED":
-                isRewardApproved = true;
                 ADRewards();
                 break;
             case "VIDEOBEGAN":

@@ -42,7 +42,7 @@ public class AnalyticsManager : MonoBehaviour
             File.Delete(filePath);
         }
 
-        existingData = currentLogToWrite;
+        existingData += currentLogToWrite + "\n";
 
         File.WriteAllText(filePath, existingData);
         Debug.Log("The data stored  ////////" + existingData);

@@ -46,7 +46,7 @@ public sealed class CryptoString
      public static string Encrypt(string originalStr)
          {
          //Encode it to bytes
-         byte[] toEncrypt = System.Text.Encoding.ASCII.GetBytes(originalStr);
+         byte[] toEncrypt = System.Text.Encoding.UTF8.GetBytes(originalStr);
          byte[] encryptedBytes = new byte[0];
          using (System.IO.MemoryStream inputStream = new System.IO.MemoryStream(toEncrypt.Length))
          using (System.Security.Cryptography.RijndaelManaged rdProvider = new System.Security.Cryptography.RijndaelManaged())
@@ -73,6 +73,7 @@ public sealed class CryptoString
          {
          byte[] encryptedBytes = System.Convert.FromBase64String(encryptedStr);
          byte[] toDecrypt = new byte[encryptedBytes.Length];
+         int length = 0, read;
          using (System.Security.Cryptography.RijndaelManaged rdProvider = new System.Security.Cryptography.RijndaelManaged())
          using (System.IO.MemoryStream inputStream = new System.IO.MemoryStream(encryptedBytes))
              {
@@ -80,9 +81,10 @@ public sealed class CryptoString
                  throw new System.NullReferenceException("savedKey and savedIV must be non-null.");
              using (System.Security.Cryptography.ICryptoTransform transform = rdProvider.CreateDecryptor((byte[])savedKey.Clone(), (byte[])savedIV.Clone()))
              using (System.Security.Cryptography.CryptoStream cryptoStream = new System.Security.Cryptography.CryptoStream(inputStream, transform, System.Security.Cryptography.CryptoStreamMode.Read))
-                 cryptoStream.Read(toDecrypt, 0, toDecrypt.Length);
+                 while ((read = cryptoStream.Read(toDecrypt, length, toDecrypt.Length - length)) > 0)
+                     length += read;
              }
-         string originalString = System.Text.Encoding.ASCII.GetString(toDecrypt);
+         string originalString = System.Text.Encoding.UTF8.GetString(toDecrypt, 0, length);
 
          return originalString;
          }

@@ -262,7 +262,7 @@ public class FBManager : MonoBehaviour {		//singleton pattern
         }
         if (tempAddRewardsObj != null)
         {
-            if (GameManager.instance.onShareButtonClicked)
+            if (GameManager.instance.onShareButtonClicked && mapPanelManager != null)
             {
                 mapPanelManager.AddFriendsToCluster();
             }
@@ -275,7 +275,8 @@ public class FBManager : MonoBehaviour {		//singleton pattern
         }
         if (FacebookLogincallBack != null)
         {
-            mapPanelManager.AddFriendsToCluster();
+            if (mapPanelManager != null)
+                mapPanelManager.AddFriendsToCluster();
             this.Invoke("FacebookLoginCallBack", 4);
         }
     }
@@ -377,13 +378,13 @@ public class FBManager : MonoBehaviour {		//singleton pattern
     }
     public void GetFriendsList()
     {
-        FB.API("/me/friends?fields=id,name,picture.width(180).height(180),limit=1000", HttpMethod.GET, this.FriendsCallBack);//me/friends
+        FB.API("/me/friends?fields=id,name,picture.width(180).height(180),score&limit=1000", HttpMethod.GET, this.FriendsCallBack);//me/friends
     }
     public void FriendsCallBack(IGraphResult res)
     {
         AppFriends.Clear();
         Dictionary<string, object> tempDict = Json.Deserialize(res.RawResult) as Dictionary<string, object>;
-        if (tempDict.ContainsKey("data"))
+        if (tempDict != null && tempDict.ContainsKey("data"))
         {
             var arr = tempDict["data"] as List<object>;
             for (int i = 0; i < arr.Count; i++)
@@ -460,7 +461,7 @@ public class FBManager : MonoBehaviour {		//singleton pattern
                         PWFriends pwFriends = AppFriends[i];
                         if (GameManager.instance.RewardsPanel.transform.Find(pwFriends.name) != null) //already same FB name there for friends
                         {
-                            return;
+                            continue;
                         }
                         CloudSave.Instance.Data.fbFriendList.Add(AppFriends[i].id);
                         GameObject iap = Instantiate(ResourceDatabase.Instance().GetPrefab("AdRewards"));

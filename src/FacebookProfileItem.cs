@@ -50,10 +50,11 @@ public class FacebookProfileItem : MonoBehaviour
             WWW www = new WWW(fbFriendInfo.profilePictureURL);
             
             yield return www;
-            if (www.texture != null)
+            if (string.IsNullOrEmpty(www.error))
             {
-                profilePic.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
-                byte[] bytes = www.texture.EncodeToPNG();
+                Texture2D texture = www.texture;
+                profilePic.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+                byte[] bytes = texture.EncodeToPNG();
                 File.WriteAllBytes(Application.persistentDataPath + "/" + fbFriendInfo.id + ".png", bytes);
             }
             www.Dispose();
@@ -63,9 +64,10 @@ public class FacebookProfileItem : MonoBehaviour
         {
             WWW www = new WWW("file://" + path);
             yield return www;
-            if (www.texture != null)
+            if (string.IsNullOrEmpty(www.error))
             {
-                profilePic.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
+                Texture2D texture = www.texture;
+                profilePic.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                
             }
             www.Dispose();

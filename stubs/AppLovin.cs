@@ -1,5 +1,7 @@
 // Stand-in for the legacy AppLovin plugin (global AppLovin class): ads load at once and their events
 // reach the listener object by name through onAppLovinEventReceived, as the plugin's messages do.
+// With UserClosesEarly (the host's --close-videos-early) the player closes each rewarded video
+// before its reward.
 using UnityEngine;
 
 public static class AppLovin
@@ -7,6 +9,7 @@ public static class AppLovin
     static string listener;
     static bool interstitial, rewarded;
     public static bool BannerShown { get; private set; }
+    public static bool UserClosesEarly;
 
     static void Tell(string eventName)
     {
@@ -33,6 +36,6 @@ public static class AppLovin
     {
         if (!rewarded) return;
         rewarded = false;
-        Tell("DISPLAYEDREWARDED"); Tell("VIDEOBEGAN"); Tell("REWARDAPPROVED"); Tell("VIDEOSTOPPED"); Tell("HIDDENREWARDED");
+        Tell("DISPLAYEDREWARDED"); Tell("VIDEOBEGAN"); Tell(UserClosesEarly ? "USERCLOSEDEARLY" : "REWARDAPPROVED"); Tell("VIDEOSTOPPED"); Tell("HIDDENREWARDED");
     }
 }

@@ -2,7 +2,9 @@
 // local user (the log-in dialog answers a moment later); graph calls, app requests and shares are
 // answered from a small store kept in facebook.json under the data folder, which the calls
 // themselves fill (a test or player may add friends there). The store keeps the log-in's token
-// until log-out, so Init finds it again. Log-in fails when the store says "loginFails".
+// until log-out, so Init finds it again. Log-in fails when the store says "loginFails", and graph
+// calls fail as on a lost connection when it says "graphFails". A friend's score is sent when the
+// query's fields ask for it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -120,8 +122,10 @@ namespace Facebook.Unity
         {
             if (!IsLoggedIn) { callback?.Invoke(new Result { Error = "not logged in", RawResult = "{}" , ResultDictionary = new Dictionary<string, object>() }); return; }
             var store = Load();
+            if (store.ContainsKey("graphFails")) { callback?.Invoke(new Result { Error = "network error", RawResult = "" }); return; }
             var me = (Dictionary<string, object>)store["me"];
             string path = query.Split('?')[0];
+            string[] fields = query.Split('?', '&').Where(p => p.StartsWith("fields=")).Select(p => p.Substring(7).Split(',')).FirstOrDefault() ?? new string[0];
             object body;
             if (method == HttpMethod.POST && path == "/me/scores")
             {
@@ -142,7 +146,7 @@ namespace Facebook.Unity
                         { "id", f["id"].ToString() }, { "name", f["name"].ToString() },
                         { "picture", new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", "local://picture/" + f["id"] } } } } }
                     };
-                    if (f.ContainsKey("score"))
+                    if (f.ContainsKey("score") && fields.Contains("score"))
                         row["score"] = new Dictionary<string, object> { { "data", new List<object> { new Dictionary<string, object> { { "score", f["score"] } } } } };
                     data.Add(row);
                 }

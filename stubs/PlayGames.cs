@@ -1,6 +1,7 @@
 // Stand-in for the Google Play Games plugin (GooglePlayGames, .BasicApi, .BasicApi.SavedGame):
 // sign-in succeeds as one local player unless SignInFails is set; each saved-game slot is a file
-// under <data folder>/cloud/, opened, read and committed as the real client would.
+// under <data folder>/cloud/, opened, read and committed as the real client would; a slot whose
+// folder cannot be made fails to open, as on a lost connection.
 using System;
 using System.IO;
 using UnityEngine;
@@ -55,7 +56,8 @@ namespace GooglePlayGames
         public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy,
             Action<SavedGameRequestStatus, ISavedGameMetadata> completedCallback)
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(PathOf(filename)));
+            try { Directory.CreateDirectory(Path.GetDirectoryName(PathOf(filename))); }
+            catch (IOException) { completedCallback(SavedGameRequestStatus.InternalError, null); return; }
             completedCallback(SavedGameRequestStatus.Success, new Metadata { Filename = filename, IsOpen = true });
         }
 

@@ -28,6 +28,13 @@ public class AccountTests
         Assert.DoesNotContain("AdRewards", shows[3]);
         Assert.Equal(600, Play.Saved(data).chips);
 
+        // Graph calls that fail leave the log-in and its reward standing.
+        string failing = Play.NewData();
+        File.WriteAllText(Path.Combine(failing, "facebook.json"), "{\"graphFails\":true,\"friends\":[{\"id\":\"201\",\"name\":\"Ann\"}]}");
+        string lost = Play.Run(failing, "wait 10; " + LogIn + "; show", "--online");
+        Assert.DoesNotContain("error:", lost);
+        Assert.Contains("AdRewards(Clone)/score: 500", lost);
+
         string offline = Play.Run(Play.NewData(), "wait 10; call PanelManager.OnFbBtnAction; wait 1; show");
         Assert.Contains("PopupPanel(Clone)/Paneltext: Please check your internet connection.", offline);
     }
@@ -61,6 +68,8 @@ public class AccountTests
         Assert.Contains("Map(Clone)/ScrollView/Viewport/Content/Cluster 2/Level 2/Friends/201: Ann", shows[1]);
         Assert.Contains("Map(Clone)/ScrollView/Viewport/Content/Cluster 3/Level 2/Friends/202: Bob", shows[1]);
         Assert.DoesNotContain("Friends/", shows[2]);
+        // No picture could be fetched, so none is kept.
+        Assert.False(File.Exists(Path.Combine(data, "201.png")));
 
         File.WriteAllText(Path.Combine(data, "facebook.json"), File.ReadAllText(Path.Combine(data, "facebook.json")).Replace("\"friends\":[", "\"friends\":[{\"id\":\"203\",\"name\":\"Cid\",\"score\":\"1\"},"));
         string later = Play.Run(data, "wait 10; " + LogIn + "; show", "--online");
@@ -138,6 +147,14 @@ public class AccountTests
         string newer = Cloud(Play.NewData(), new CloudData { PlayerID = "local-player-1", TotalTimePlayed = 500, chips = 900 });
         Play.Save(newer, new CloudData { PlayerID = "local-player-1", TotalTimePlayed = 300, chips = 150 });
         Assert.Contains("MainBoard(Clone)/CoinsText: 900", Play.Run(newer, "wait 10; show", "--online"));
+    }
+
+    [Fact]
+    public void SignInWhoseSlotFailsToOpenStillStartsTheGame()
+    {
+        string data = Play.NewData();
+        File.WriteAllText(Path.Combine(data, "cloud"), "");
+        Assert.Contains("MainBoard(Clone)/CoinsText: 100", Play.Run(data, "wait 10; show", "--online"));
     }
 
     [Fact]

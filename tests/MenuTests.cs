@@ -73,6 +73,11 @@ public class MenuTests
 
         string offline = Play.Run(Play.NoTutorials(Play.At(1, 4)), Play.ToLevel(1, 4) + "; call GameBoard(Clone):PanelManager.OnVideoAdBtnClick; wait 1; show");
         Assert.Contains("PopupPanel(Clone)/Paneltext: Please Check your Internet Connection", offline);
+
+        // A video closed before its end pays nothing and leaves the count as it was.
+        string early = Play.Run(Play.NoTutorials(Play.At(1, 4)), Play.ToLevel(1, 4) + "; call GameBoard(Clone):PanelManager.OnVideoAdBtnClick; wait 3; show", "--online", "--close-videos-early");
+        Assert.DoesNotContain("AdRewards/headingText", early);
+        Assert.Contains("GameBoard(Clone)/VideoAdButton/VideoCount: 5", Play.Shows(early)[0]);
     }
 
     [Fact]
@@ -110,6 +115,10 @@ public class MenuTests
             + "call GameManager.OnWatchVideoClicked; wait 3; show");
         Assert.Contains("PopupPanel(Clone)/Paneltext: Please Check your Internet Connection", offline);
         Assert.DoesNotContain("AdRewards", offline);
+
+        string early = Play.Run(Play.NewData(), "wait 10; call GameManager.addPopUptextPanel \"Get rewards for watching a video\" \"\" False True; wait 1; "
+            + "call GameManager.OnWatchVideoClicked; wait 3; show", "--online", "--close-videos-early");
+        Assert.DoesNotContain("AdRewards", early);
     }
 
     [Fact]

@@ -40,6 +40,14 @@ public class SaveAndFileTests
     }
 
     [Fact]
+    public void CryptoStringDecryptsBackToTheTextAlone()
+    {
+        CryptoString.Key = System.Text.Encoding.UTF8.GetBytes("0123456789abcdef");
+        CryptoString.IV = System.Text.Encoding.UTF8.GetBytes("fedcba9876543210");
+        Assert.Equal("level 7", CryptoString.Decrypt(CryptoString.Encrypt("level 7")));
+    }
+
+    [Fact]
     public void SessionFileIsEncryptedAndDecryptedBack()
     {
         // Through the tool object in the main scene, as a developer calls it.

@@ -24,6 +24,12 @@ public class StartTests
         Assert.Contains("MainBoard(Clone)/CoinsText: 250", second);
         // Cluster 1's five levels and three of cluster 2, less the one being played.
         Assert.Contains("MainBoard(Clone)/LevelsText: 7/23", second);
+
+        // A save that does not parse starts over from the starting record.
+        string corrupt = Play.NewData();
+        File.WriteAllText(Path.Combine(corrupt, "Save.json"), "{\"chips\":250,");
+        Assert.Contains("MainBoard(Clone)/CoinsText: 100", Play.Run(corrupt, "wait 10; show"));
+        Assert.Equal(100, Play.Saved(corrupt).chips);
     }
 
     [Fact]

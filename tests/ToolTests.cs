@@ -74,13 +74,13 @@ public class InProcessToolTests
     }
 
     [Fact]
-    public void AnalyticsLogKeepsTheLastEventWithItsParametersOnceInitialised()
+    public void AnalyticsLogKeepsEachEventWithItsParametersOnceInitialised()
     {
         Assert.False(fixture.LoggedBeforeInit);
         AnalyticsManager.Init();
         AnalyticsManager.FireAnalyticsEvent(AnalyticsEventType.HINT_USED, new Dictionary<string, object> { { "levelNo", "3" } });
         AnalyticsManager.FireAnalyticsEvent(AnalyticsEventType.SHUFFLE_TAP, new Dictionary<string, object> { { "levelNo", "4" }, { "score", 120 } });
-        Assert.Equal("SHUFFLE_TAP{\"levelNo\":\"4\",\"score\":120}", File.ReadAllText(Path.Combine(fixture.Data, "LogFile.txt")));
+        Assert.EndsWith("HINT_USED{\"levelNo\":\"3\"}\nSHUFFLE_TAP{\"levelNo\":\"4\",\"score\":120}\n", File.ReadAllText(Path.Combine(fixture.Data, "LogFile.txt")));
         Assert.Contains("SHUFFLE_TAP {\"levelNo\":\"4\",\"score\":\"120\"}", MonoSingleton<Flurry>.Instance.Sent);
     }
 

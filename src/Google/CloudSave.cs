@@ -107,13 +107,14 @@ namespace Google
                 }
                 else
                 {
-                    // If reading or parsing throws, the catch below leaves Data as it was.
+                    // If reading or parsing throws, the catch below starts a fresh record.
                     Data = JsonUtility.FromJson<CloudData>(fromJson);
                 }
                 Debug.Log("<<CloudSave>> Load data  : ===== " + Data.chips);
             }
             catch (System.Exception)
             {
+                Data = new CloudData();
             }
         }
 
@@ -146,12 +147,15 @@ namespace Google
                     ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(
                         Constants.SAVE_FILE, DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseUnmerged, (status, game) =>
                         {
-                            // If opening the slot fails, nothing is committed, so
-                            // CommitUpdateCallback does not run and cannot start the game on this
-                            // path.
+                            // If opening the slot fails, nothing is committed, and
+                            // CommitUpdateCallback is told so, which starts the game all the same.
                             if (status == SavedGameRequestStatus.Success)
                             {
                                 ((PlayGamesPlatform)Social.Active).SavedGame.CommitUpdate(game, metaData, bytes, CommitUpdateCallback);
+                            }
+                            else
+                            {
+                                CommitUpdateCallback(status, game);
                             }
                         });
                 }
@@ -230,11 +234,15 @@ namespace Google
                     ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(
                         Constants.SAVE_FILE, DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseUnmerged, (status, game) =>
                         {
-                            // The slot is read only when it opened successfully; the read result
-                            // reaches ReadBinaryDataCallback.
+                            // The slot is read only when it opened successfully; the read result,
+                            // or the failure to open, reaches ReadBinaryDataCallback.
                             if (status == SavedGameRequestStatus.Success)
                             {
                                 ((PlayGamesPlatform)Social.Active).SavedGame.ReadBinaryData(game, ReadBinaryDataCallback);
+                            }
+                            else
+                            {
+                                ReadBinaryDataCallback(status, null);
                             }
                         });
                 }
@@ -331,6 +339,11 @@ namespace Google
                 // Writes the chosen record locally and back to the slot; this runs only after a
                 // successful read.
                 SaveData();
+            }
+            else
+            {
+                // Nothing was read: the local record stays, and the game starts all the same.
+                CommitUpdateCallback(status, null);
             }
         }
 
