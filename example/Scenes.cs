@@ -214,6 +214,8 @@ public static partial class Scenes
         settings.scoreFrnds = friend.gameObject;
         Wire(settings);
         settings.LeaderBoard.SetActive(false);
+        settings.loginBtn.GetComponent<TextMeshProUGUI>().text = "Facebook";
+        settings.CloseButton.GetComponent<TextMeshProUGUI>().text = "Close";
         foreach (var label in new[] { (settings.musicOn, "Music On"), (settings.musicOff, "Music Off"), (settings.soundsOn, "Sounds On"),
                                       (settings.soundsOff, "Sounds Off"), (settings.notificationOn, "Notifications On"), (settings.notificationOff, "Notifications Off") })
         {

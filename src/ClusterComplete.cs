@@ -170,6 +170,7 @@ public class ClusterComplete : MonoBehaviour
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
         tex.Apply();
         byte[] screenshot = tex.EncodeToPNG(); ;
+        Destroy(tex);
 
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddBinaryData("image", screenshot, name);

@@ -115,10 +115,9 @@ public class DailyRewardClaim : MonoBehaviour
 
     void DisableDailyReward()
     {
-        mapobj.GetComponent<PanelManager>().ShowInvitePopUp();
         if (mapobj != null)
         {
-            
+            mapobj.GetComponent<PanelManager>().ShowInvitePopUp();
             mapobj.GetComponent<PanelManager>().resetdate();
         }
         Destroy(gameObject);

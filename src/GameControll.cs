@@ -2246,10 +2246,6 @@ public class GameControll : MonoBehaviour
             {
                 StartCoroutine(UpdateSilkWormWords());
             }
-            else
-            {
-                return;
-            }
 
             if (!string.IsNullOrEmpty(timedWord) && timedWord != toCheck)
             {
@@ -2492,6 +2488,7 @@ public class GameControll : MonoBehaviour
             if (isWordFound == false)
             {
                 showHintWord();
+                return;
             }
             else
             {
@@ -3040,6 +3037,7 @@ public class GameControll : MonoBehaviour
             tuttext.SetActive(false);
             handImg.SetActive(false);
             PlayerPrefs.SetString("TUT3_5", "true");
+            yield break;
         }
         handImg.transform.position = timedWordObject.transform.GetChild(0).transform.position - new Vector3(0, 0.4f, 0);
         if (timedWordObject.GetComponent<WordContainer>() != null)

@@ -64,6 +64,10 @@ public class InvitePopUp : MonoBehaviour
 					Debug.Log("Made buttons interactable");
 				});
 			}
+			else
+			{
+				isInviteFrndsBtnPressed = false;
+			}
 
 			if (isFirstLaunch)
 			{

@@ -138,7 +138,6 @@ public class Level : MonoBehaviour
         levelbuttoninst.crossbutton.interactable = false;
         GameManager.instance.isspeciallevelplaying = false;
         GameManager.instance.isSpecialLevel = false;
-        GameManager.instance.addGameBoard();
 
         // Looked up again because the later steps dereference levelbuttoninst without a null
         // check.

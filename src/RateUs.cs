@@ -10,7 +10,7 @@ public class RateUs : MonoBehaviour
     public GameObject Submit;
     public GameObject Cancel;
 
-    void OnAwake()
+    void Awake()
     {
         DisableBtns();
     }

@@ -298,6 +298,8 @@ public class Settings : MonoBehaviour
 	public void OnRateBtnAction(){
         GameManager.instance.CurrentActivescreen = GameManager.Screens.RateUs;
         israteusbtnpresses = false;
+        loginBtn.GetComponent<Button>().interactable = true;
+        CloseButton.interactable = true;
         GameManager.instance.launchedRateUSFromSettings = true;
         GameManager.instance.ShowRateUs();
 
@@ -385,7 +387,7 @@ public class Settings : MonoBehaviour
 
     }
 
-    void Disable()
+    void OnDisable()
     {
         CancelInvoke("checkStatus");
     }

@@ -181,7 +181,7 @@ public class TimedLetters: MonoBehaviour
 
         
             // Iterates a copy because allWords loses each solved word inside the loop. The body
-            // runs for every matching character, not once per word.
+            // runs once per word, at its first matching character.
             foreach (var i in allwords.ToList())
             {
                 Debug.Log(i);
@@ -219,7 +219,7 @@ public class TimedLetters: MonoBehaviour
                         if (!firsttime)
                         {
                             int count = GameManager.instance.inputLetters.Count;
-                            for (int n = 0; n < count; n++)
+                            for (int n = count - 1; n >= 0; n--)
                             {
                                 var x = GameManager.instance.puzzleManager.GetComponent<GameControll>().connectingPanel.transform.GetChild(n).gameObject;
                                 if (x.transform.GetChild(1).GetComponent<TextMeshProUGUI>().text == timedletter)
@@ -252,6 +252,7 @@ public class TimedLetters: MonoBehaviour
                                 }
                             }
                         }
+                        break;
                     }
                 }
             }

@@ -76,10 +76,13 @@ public class EndTests
     public void RateUsFromTheSettingsCanBePutOffWithoutRating()
     {
         string data = Play.NewData();
-        string output = Play.Run(data, "wait 10; call Settings.OnRateBtnAction; show; call RateUs.OnLaterClick; call RateUs.OnLaterAction; show");
+        string output = Play.Run(data, "wait 10; call Settings.OnRateUsClicked; wait 1; show; call RateUs.OnLaterClick; call RateUs.OnLaterAction; show");
         var shows = Play.Shows(output);
         Assert.Contains("RateUs/Title: Rate Us", shows[0]);
         Assert.DoesNotContain("RateUs", shows[1]);
+        // Back from it, the settings' buttons can be pressed again.
+        Assert.Contains("Settings/loginBtn: Facebook\n", shows[1]);
+        Assert.Contains("Settings/CloseButton: Close\n", shows[1]);
         Assert.DoesNotContain("rated", Play.Prefs(data));
     }
 
