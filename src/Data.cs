@@ -49,8 +49,8 @@ public class Data
     public int timer_level;
 
     /// <summary>
-    /// Copies the saved record into these fields; the two sets of names pair as CloudData's
-    /// comments in CloudSaveManager describe (chips, claimClount, timeWordsCount, IsSoundOn, ...).
+    /// Copies the saved record into these fields; each CloudData field (chips, claimClount,
+    /// timeWordsCount, IsSoundOn, ...) has its pair here.
     /// </summary>
     public void LoadFromCloud()
     {
