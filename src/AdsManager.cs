@@ -26,8 +26,8 @@ public class AdsManager : MonoBehaviour
     public string admob_ANDROID_RewardedVideo;
     public bool isVideoAdClaimScreenOn;
 
-    AdSize adbmobAdSize;
-    BannerView admmobBannerView;
+    AdSize admobAdSize;
+    BannerView admobBannerView;
     InterstitialAd admobInterstitial;
     RewardBasedVideoAd admobRewardBasedVideo;
     private bool rewardBasedEventHandlersSet = false;
@@ -48,7 +48,7 @@ public class AdsManager : MonoBehaviour
     private ADNW currentActiveAdsNw;
     private ADNW currentBannerAdsNw;
     private static AdsManager _instance;
-    GameObject mng;
+    GameObject rewardPopup;
 
     public static AdsManager Instance
     {
@@ -158,16 +158,16 @@ public class AdsManager : MonoBehaviour
         {
             case ADNW.Admob:
 
-                if (admmobBannerView != null)
-                    admmobBannerView.Destroy();
+                if (admobBannerView != null)
+                    admobBannerView.Destroy();
                 // Create a smart banner at the bottom of the screen.
-                admmobBannerView = new BannerView(admob_bannerunitid, AdSize.SmartBanner, AdPosition.Bottom);
+                admobBannerView = new BannerView(admob_bannerunitid, AdSize.SmartBanner, AdPosition.Bottom);
                 // Register for ad events.
-                admmobBannerView.OnAdLoaded += HandleOnAdLoaded;
-                admmobBannerView.OnAdFailedToLoad += HandleOnAdFailedToLoad;
-                admmobBannerView.OnAdOpening += HandleAdOpened;
+                admobBannerView.OnAdLoaded += HandleOnAdLoaded;
+                admobBannerView.OnAdFailedToLoad += HandleOnAdFailedToLoad;
+                admobBannerView.OnAdOpening += HandleAdOpened;
                 // Load a banner ad.
-                admmobBannerView.LoadAd(CreateAdRequest());
+                admobBannerView.LoadAd(CreateAdRequest());
 
                 break;
             case ADNW.Applovin:
@@ -191,7 +191,7 @@ public class AdsManager : MonoBehaviour
         switch (currentBannerAdsNw)
         {
             case ADNW.Admob:
-                admmobBannerView.Show();
+                admobBannerView.Show();
                 break;
             case ADNW.Applovin:
                 AppLovin.ShowAd(-10000f, -50000f);
@@ -206,8 +206,8 @@ public class AdsManager : MonoBehaviour
         switch (currentBannerAdsNw)
         {
             case ADNW.Admob:
-                if (admmobBannerView != null)
-                    admmobBannerView.Hide();
+                if (admobBannerView != null)
+                    admobBannerView.Hide();
                 break;
             case ADNW.Applovin:
                 AppLovin.HideAd();
@@ -386,8 +386,8 @@ public class AdsManager : MonoBehaviour
 
     public void HIDEAD()
     {
-        if (admmobBannerView != null)
-            admmobBannerView.Hide();
+        if (admobBannerView != null)
+            admobBannerView.Hide();
 
         AppLovin.HideAd();
             
@@ -448,11 +448,11 @@ public class AdsManager : MonoBehaviour
     public void Destroy()
     {
         DestroyInterstetial();
-        if (admmobBannerView != null)
+        if (admobBannerView != null)
         {
-            admmobBannerView.Hide();
-            admmobBannerView.Destroy();
-            admmobBannerView = null;
+            admobBannerView.Hide();
+            admobBannerView.Destroy();
+            admobBannerView = null;
         }
         AppLovin.HideAd();
     }
@@ -462,7 +462,7 @@ public class AdsManager : MonoBehaviour
         Dictionary<string, object> data = new Dictionary<string, object>();
         isShowingVideoAd = false;
 
-        mng = null;
+        rewardPopup = null;
   
         GameObject board = GameObject.Find("GameBoard(Clone)");
 
@@ -486,7 +486,7 @@ public class AdsManager : MonoBehaviour
             {
                 game.videoCountObj.GetComponent<TextMeshProUGUI>().text = GameManager.instance.currentVideoAdsWatched.ToString();
             }
-                mng = board.GetComponent<PanelManager>().adRewards;
+                rewardPopup = board.GetComponent<PanelManager>().adRewards;
 
         }
         else if (GameManager.instance.OnWatchButtonClicked && isRewardApproved)
@@ -494,12 +494,12 @@ public class AdsManager : MonoBehaviour
             Debug.Log("Inside else part of Adrewards ============");
             if (board != null)
             {
-                mng = board.GetComponent<PanelManager>().adRewards;
+                rewardPopup = board.GetComponent<PanelManager>().adRewards;
             }
             else
             {
-                mng = Instantiate(ResourceDatabase.Instance().GetPrefab("AdRewards"));
-                mng.transform.SetParent(GameManager.instance.MainPanel.transform, false);
+                rewardPopup = Instantiate(ResourceDatabase.Instance().GetPrefab("AdRewards"));
+                rewardPopup.transform.SetParent(GameManager.instance.MainPanel.transform, false);
             }
 
             GameManager.instance.PreviousActivescreen = GameManager.instance.CurrentActivescreen;
@@ -512,8 +512,8 @@ public class AdsManager : MonoBehaviour
             data.Add("clusterName", GameManager.instance.currentClusterDisplayName);
         }
         data.Add("score", Data.Instance.m_Chips);
-        if (mng != null)
-            data.Add("reward", mng.GetComponent<AddRewardClaim>().noofcoinstoreward);
+        if (rewardPopup != null)
+            data.Add("reward", rewardPopup.GetComponent<AddRewardClaim>().noofcoinstoreward);
         data.Add("entry_point", GameManager.instance.CurrentActivescreen);
         AnalyticsManager.FireAnalyticsEvent(AnalyticsEventType.VIDEOAD_WATCHED, data);
         SetAdrewards();
@@ -526,15 +526,15 @@ public class AdsManager : MonoBehaviour
     {
 
         isShowingVideoAd = false;
-        Debug.Log("The mng in the Adrewards==========="+mng);
-        if (mng != null)
+        Debug.Log("The reward popup in the Adrewards==========="+rewardPopup);
+        if (rewardPopup != null)
         {
             isVideoAdClaimScreenOn = true;
-            mng.SetActive(true);
+            rewardPopup.SetActive(true);
 
-            mng.GetComponent<AddRewardClaim>().InIt("Watch more videos to earn more Rewards", 5, string.Empty, false);
-            mng.GetComponent<Animator>().enabled = true;
-            mng.GetComponent<Animator>().Play("Rewards");
+            rewardPopup.GetComponent<AddRewardClaim>().InIt("Watch more videos to earn more Rewards", 5, string.Empty, false);
+            rewardPopup.GetComponent<Animator>().enabled = true;
+            rewardPopup.GetComponent<Animator>().Play("Rewards");
         }
     }
 
@@ -568,8 +568,6 @@ public class AdsManager : MonoBehaviour
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
         isRewardApproved = true;
     }
 

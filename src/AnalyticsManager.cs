@@ -7,7 +7,7 @@ using System.IO;
 
 public class AnalyticsManager : MonoBehaviour
 {
-    static bool isIntialized = false;
+    static bool isInitialized = false;
 
     public static void StartAnalyticsManager()
     {
@@ -21,7 +21,7 @@ public class AnalyticsManager : MonoBehaviour
 
     public static void Init()
     {
-        isIntialized = true;
+        isInitialized = true;
     }
 
     public static void WriteDebugLogsIntoFile(string EventName, Dictionary<string, object> param)
@@ -50,7 +50,7 @@ public class AnalyticsManager : MonoBehaviour
 
     public static void FireAnalyticsEvent(AnalyticsEventType EventName, Dictionary<string, object> param)
     {
-        if (!isIntialized)
+        if (!isInitialized)
             return;
 
         WriteDebugLogsIntoFile(EventName.ToString(), param);
@@ -76,7 +76,7 @@ public class AnalyticsManager : MonoBehaviour
 
     static void CreateAndFireSKEvent(string EventName, string Category, string SubCategory, string SubSubCategory, Dictionary<string, object> param)
     {
-        if (isIntialized)
+        if (isInitialized)
         {
             Hashtable extra;
 

@@ -83,23 +83,23 @@ public class AudioManager : MonoBehaviour
 
     public void BGMusic(string clipName)
     {
-        AudioSource BgaudioSouce = gameObject.GetComponent<AudioSource>();
+        AudioSource BgaudioSource = gameObject.GetComponent<AudioSource>();
         isMusicOn = Data.Instance.isMusicOn;
         if (!isMusicOn)
         {
             Data.Instance.isMusicOn = isMusicOn;
             Google.CloudSave.Instance.Data.IsMusicOn = Data.Instance.isMusicOn;
-            if (BgaudioSouce.isPlaying)
+            if (BgaudioSource.isPlaying)
             {
-                BgaudioSouce.Stop();
+                BgaudioSource.Stop();
             }
             return;
         }
 
         AudioClip ac = null;
-        BgaudioSouce.loop = true;
-        BgaudioSouce.spatialBlend = 0;
-        BgaudioSouce.volume = 0.7f;
+        BgaudioSource.loop = true;
+        BgaudioSource.spatialBlend = 0;
+        BgaudioSource.volume = 0.7f;
         if (AudioClipsList.ContainsKey(clipName))
         {
             ac = AudioClipsList[clipName];
@@ -111,18 +111,18 @@ public class AudioManager : MonoBehaviour
         }
         if (ac)
         {
-            if (BgaudioSouce.isPlaying && BgaudioSouce.clip == ac) return;
-            BgaudioSouce.clip = ac;
-            BgaudioSouce.Play();
+            if (BgaudioSource.isPlaying && BgaudioSource.clip == ac) return;
+            BgaudioSource.clip = ac;
+            BgaudioSource.Play();
         }
     }
 
     public void PauseMusic()
     {
-        AudioSource BgaudioSouce = gameObject.GetComponent<AudioSource>();
-        if (BgaudioSouce.isPlaying)
+        AudioSource BgaudioSource = gameObject.GetComponent<AudioSource>();
+        if (BgaudioSource.isPlaying)
         {
-            BgaudioSouce.Pause();
+            BgaudioSource.Pause();
         }
     }
 

@@ -41,8 +41,8 @@ public class ClusterComplete : MonoBehaviour
         clusterno = int.Parse(ClusterNo);
         clusterno--;
 
-        Sprite c = (Sprite)Resources.Load("PackIcons/"+ "icon_" + clusterno.ToString(), typeof(Sprite));
-        clusterImage.sprite = c;
+        Sprite clusterIcon = (Sprite)Resources.Load("PackIcons/"+ "icon_" + clusterno.ToString(), typeof(Sprite));
+        clusterImage.sprite = clusterIcon;
         clusterImage.SetNativeSize();        
     }
     
@@ -98,9 +98,9 @@ public class ClusterComplete : MonoBehaviour
 
     void ShowFbPopUp()
     {
-        GameObject _scorePanel = Instantiate(ResourceDatabase.Instance().GetPrefab("FbLoginClusComplete"));
+        GameObject fbLoginPopUp = Instantiate(ResourceDatabase.Instance().GetPrefab("FbLoginClusComplete"));
         GameManager.instance.PreviousActivescreen = GameManager.instance.CurrentActivescreen;
-        _scorePanel.transform.SetParent(GameManager.instance.MainPanel.transform, false);
+        fbLoginPopUp.transform.SetParent(GameManager.instance.MainPanel.transform, false);
     }
     public void OnShareButtonPressed()
     {

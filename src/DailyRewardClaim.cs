@@ -8,7 +8,7 @@ public class DailyRewardClaim : MonoBehaviour
 {
  
     public GameObject Panel;
-    GameObject mapobj;
+    GameObject mainBoard;
     TimeSpan diffr;
     GameObject TodayImg;
     GameObject CheckMarkImg;
@@ -24,12 +24,12 @@ public class DailyRewardClaim : MonoBehaviour
 
     void Start()
     {
-        mapobj = GameObject.Find("MainBoard(Clone)");
+        mainBoard = GameObject.Find("MainBoard(Clone)");
 
         //Coin Text On Panel
-        if (mapobj != null)
+        if (mainBoard != null)
         {
-            mapobj.GetComponent<PanelManager>().CoinsText.text = Data.Instance.m_Chips.ToString();
+            mainBoard.GetComponent<PanelManager>().CoinsText.text = Data.Instance.m_Chips.ToString();
         }
         cointextofcoincollect.text = Data.Instance.m_Chips.ToString();
 
@@ -84,17 +84,16 @@ public class DailyRewardClaim : MonoBehaviour
                 if (diffr.Days == 7)
                 {
                     Google.CloudSave.Instance.Data.freeHint = true;
-                    var screen = Google.CloudSave.Instance.Data.countOfFreeHint;
-                    Google.CloudSave.Instance.Data.countOfFreeHint = screen + 2;
+                    Google.CloudSave.Instance.Data.countOfFreeHint += 2;
                     Invoke("DisableDailyReward", 0.7f);
                 }
                 else
                 {
                     AudioManager.instance.playButtonSound("generic_button tap");
-                    mapobj.GetComponent<PanelManager>().CoinsText.text = (cointext.text + Data.Instance.m_Chips).ToString();
+                    mainBoard.GetComponent<PanelManager>().CoinsText.text = (cointext.text + Data.Instance.m_Chips).ToString();
                     int addCoins=int.Parse(cointext.text); 
                     Globals.Instance.UpdateChips(addCoins, Data.Instance.m_Chips,1f);
-                    mapobj.GetComponent<PanelManager>().CoinsText.text = Data.Instance.m_Chips.ToString();
+                    mainBoard.GetComponent<PanelManager>().CoinsText.text = Data.Instance.m_Chips.ToString();
                     var eventData = new Dictionary<string, object>();
                     eventData.Add("rewardtype", "DailyRewards");
                     eventData.Add("Coins", Data.Instance.m_Chips.ToString());
@@ -115,10 +114,10 @@ public class DailyRewardClaim : MonoBehaviour
 
     void DisableDailyReward()
     {
-        if (mapobj != null)
+        if (mainBoard != null)
         {
-            mapobj.GetComponent<PanelManager>().ShowInvitePopUp();
-            mapobj.GetComponent<PanelManager>().resetdate();
+            mainBoard.GetComponent<PanelManager>().ShowInvitePopUp();
+            mainBoard.GetComponent<PanelManager>().resetdate();
         }
         Destroy(gameObject);
     }
@@ -127,7 +126,6 @@ public class DailyRewardClaim : MonoBehaviour
     void activecheckmark()
     {
         GameManager.instance.CurrentActivescreen = GameManager.Screens.InvitePopUp;
-        string isClaimed = Google.CloudSave.Instance.Data.Days[diffr.Days - 1];
         CheckMarkImg.SetActive(true);
         TodayImg.SetActive(false);
     
@@ -135,7 +133,6 @@ public class DailyRewardClaim : MonoBehaviour
     if (diffr.Days - 1 != 6)
         {
             RewardClaim.SetActive(true);
-            int rewardCount = RewardClaim.transform.GetChild(0).childCount;
             RewardClaim.GetComponent<Animator>().Play("AddRewardClaim");
         }
 

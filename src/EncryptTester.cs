@@ -15,8 +15,8 @@ public class EncryptTester : MonoBehaviour {
 
     public void Decrypt()
     {
-       byte[] s = File.ReadAllBytes("/Users/brabetro/Desktop/Projects/Foo.talsarel.me");
-       Debug.LogError(FileEncryptor.DecryptCipherBytesToPlainText(s));
+       byte[] bytes = File.ReadAllBytes("/Users/brabetro/Desktop/Projects/Foo.talsarel.me");
+       Debug.LogError(FileEncryptor.DecryptCipherBytesToPlainText(bytes));
     }
 
     public void DecryptSessionFile()
@@ -45,8 +45,8 @@ public class EncryptTester : MonoBehaviour {
 
         if (System.IO.File.Exists(file))
         {
-            var s = File.ReadAllText(file);
-            FileEncryptor.Write(DATA_DIR + "SessionDb.talsarel.me", s);
+            var json = File.ReadAllText(file);
+            FileEncryptor.Write(DATA_DIR + "SessionDb.talsarel.me", json);
                 Debug.Log("Successfully wrote SessionDb.talsarel.me");
         }
         else
@@ -84,7 +84,7 @@ public class FileEncryptor{
         return Convert.ToBase64String(resultArray, 0, resultArray.Length);
     }
 
-    public static string DecryptCipherBytesToPlainText(byte[] toEncryptArray)
+    public static string DecryptCipherBytesToPlainText(byte[] toDecryptArray)
     {
         var hashMD5 = new MD5CryptoServiceProvider();
         var tripleDES = new TripleDESCryptoServiceProvider();
@@ -93,14 +93,14 @@ public class FileEncryptor{
         tripleDES.Mode = CipherMode.ECB;
         tripleDES.Padding = PaddingMode.PKCS7;
         ICryptoTransform transform = tripleDES.CreateDecryptor();
-        var resultArray = transform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+        var resultArray = transform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
         tripleDES.Clear();
         return UTF8Encoding.UTF8.GetString(resultArray);
     }
 
     public static string DecryptCipherTextToPlainText(string CipherText)
     {
-        var toEncryptArray = Convert.FromBase64String(CipherText);
+        var toDecryptArray = Convert.FromBase64String(CipherText);
         var hashMD5 = new MD5CryptoServiceProvider();
         var tripleDES = new TripleDESCryptoServiceProvider();
         tripleDES.Key = hashMD5.ComputeHash(UTF8Encoding.UTF8.GetBytes(_securityKey));
@@ -108,7 +108,7 @@ public class FileEncryptor{
         tripleDES.Mode = CipherMode.ECB;
         tripleDES.Padding = PaddingMode.PKCS7;
         ICryptoTransform transform = tripleDES.CreateDecryptor();
-        var resultArray = transform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+        var resultArray = transform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
         tripleDES.Clear();
         return UTF8Encoding.UTF8.GetString(resultArray);
     }

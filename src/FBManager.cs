@@ -26,8 +26,8 @@ public class FBManager : MonoBehaviour {		//singleton pattern
     public List<PWFriends> AppFriends = new List<PWFriends>();
     public string facebookUserID;
     public bool isImageShareDone;
-    List<string> premissions = new List<string>() { "public_profile", "email", "user_friends" };
-    List<string> writepremissions = new List<string>() { "publish_actions" };
+    List<string> permissions = new List<string>() { "public_profile", "email", "user_friends" };
+    List<string> writePermissions = new List<string>() { "publish_actions" };
     bool isUserFBLogin;
     public string photoURL;
     public PanelManager mapPanelManager;
@@ -74,15 +74,15 @@ public class FBManager : MonoBehaviour {		//singleton pattern
             Debug.Log("the error for FB login======" + result.Error);
             isUserFBLogin = true;
             Settings.isfbbtnpressed = false;
-            GameObject obj = GameObject.Find("MainBoard(Clone)");
-            FacebookLogin_ClusterComplete obj1 = FindObjectOfType<FacebookLogin_ClusterComplete>();
-            if (obj1!=null)
+            GameObject mainBoard = GameObject.Find("MainBoard(Clone)");
+            FacebookLogin_ClusterComplete clusterCompleteLogin = FindObjectOfType<FacebookLogin_ClusterComplete>();
+            if (clusterCompleteLogin!=null)
             {
-                StartCoroutine(obj1.EnableAnimation());
+                StartCoroutine(clusterCompleteLogin.EnableAnimation());
             }
-            else if (obj!=null)
+            else if (mainBoard!=null)
             {
-                obj.GetComponent<PanelManager>().setButtonsInteractable();
+                mainBoard.GetComponent<PanelManager>().setButtonsInteractable();
             }
         }
         AudioManager.instance.ResumeMusic();
@@ -120,15 +120,15 @@ public class FBManager : MonoBehaviour {		//singleton pattern
             Debug.Log("the error for FB login======" + result);
             isUserFBLogin = true;
             Settings.isfbbtnpressed = false;
-            var tempObj = FindObjectOfType<FacebookLogin_ClusterComplete>();
-            GameObject obj = GameObject.Find("MainBoard(Clone)");
-            if (tempObj != null)
+            var clusterCompleteLogin = FindObjectOfType<FacebookLogin_ClusterComplete>();
+            GameObject mainBoard = GameObject.Find("MainBoard(Clone)");
+            if (clusterCompleteLogin != null)
             {
-                StartCoroutine(tempObj.EnableAnimation());
+                StartCoroutine(clusterCompleteLogin.EnableAnimation());
             }
-            else if (obj != null)
+            else if (mainBoard != null)
             {
-                obj.GetComponent<PanelManager>().setButtonsInteractable();
+                mainBoard.GetComponent<PanelManager>().setButtonsInteractable();
             }
         }
         isUserFBLogin = true;
@@ -144,19 +144,19 @@ public class FBManager : MonoBehaviour {		//singleton pattern
             this.GetFriendsList();
             Data.Instance.isFacebookLoggedin = true;
             FacebookLogin_ClusCompCallBack();
-            GameObject temmainBoard = GameObject.Find("MainBoard(Clone)");
+            GameObject mainBoard = GameObject.Find("MainBoard(Clone)");
             if (!CloudSave.Instance.Data.isFirstTimeFBLogin)
             {
-                GameObject iap = Instantiate(ResourceDatabase.Instance().GetPrefab("AdRewards"));
-                iap.transform.SetParent(GameManager.instance.MainPanel.transform, false);
-                iap.SetActive(true);
+                GameObject rewardPopup = Instantiate(ResourceDatabase.Instance().GetPrefab("AdRewards"));
+                rewardPopup.transform.SetParent(GameManager.instance.MainPanel.transform, false);
+                rewardPopup.SetActive(true);
                 CloudSave.Instance.Data.isFirstTimeFBLogin = true;
-                iap.GetComponent<AddRewardClaim>().InIt("Congratulations... Grab the Reward!!!",500,string.Empty,false);
-                iap.GetComponent<Animator>().enabled = true;
-                iap.GetComponent<Animator>().Play("Rewards");
-                if (temmainBoard != null)
+                rewardPopup.GetComponent<AddRewardClaim>().InIt("Congratulations... Grab the Reward!!!",500,string.Empty,false);
+                rewardPopup.GetComponent<Animator>().enabled = true;
+                rewardPopup.GetComponent<Animator>().Play("Rewards");
+                if (mainBoard != null)
                 {
-                    temmainBoard.GetComponent<PanelManager>().fbLoginObject.SetActive(false);
+                    mainBoard.GetComponent<PanelManager>().fbLoginObject.SetActive(false);
                 }
                 //analytics
                 tempDict.Clear();
@@ -181,8 +181,8 @@ public class FBManager : MonoBehaviour {		//singleton pattern
                 tempDict.Add("rewards", 500);
                 if (GameManager.instance.CurrentActivescreen == GameManager.Screens.GamePlay)
                 {
-                    GameObject temclusterComp = GameObject.Find("ClusterComplete(Clone)");
-                    if (temclusterComp == null)
+                    GameObject clusterComplete = GameObject.Find("ClusterComplete(Clone)");
+                    if (clusterComplete == null)
                     {
                         tempDict.Add("entry_point", GameManager.instance.CurrentActivescreen);
                     }
@@ -200,9 +200,9 @@ public class FBManager : MonoBehaviour {		//singleton pattern
             }
             else
             {
-                GameObject temmassObj = GameObject.Find("Map(Clone)");
-                GameObject tempClusCompObj = GameObject.Find("ClusterComplete(Clone)");
-                if (temmassObj != null && tempClusCompObj == null && temmainBoard == null)
+                GameObject mapInstance = GameObject.Find("Map(Clone)");
+                GameObject clusterComplete = GameObject.Find("ClusterComplete(Clone)");
+                if (mapInstance != null && clusterComplete == null && mainBoard == null)
                 {
                     GameManager.instance.islevelUp = true;
                     GameManager.instance.mapObjectins.GetComponent<MapController>().CallAfterClusterNextPressed();
@@ -233,8 +233,8 @@ public class FBManager : MonoBehaviour {		//singleton pattern
             tempDict.Add("score", Data.Instance.m_Chips);
             if (GameManager.instance.CurrentActivescreen == GameManager.Screens.GamePlay)
             {
-                GameObject temclusterComp = GameObject.Find("ClusterComplete(Clone)");
-                if (temclusterComp == null)
+                GameObject clusterComplete = GameObject.Find("ClusterComplete(Clone)");
+                if (clusterComplete == null)
                 {
                     tempDict.Add("entry_point", GameManager.instance.CurrentActivescreen);
                 }
@@ -254,24 +254,24 @@ public class FBManager : MonoBehaviour {		//singleton pattern
             this.isImageShareDone = true;
             Data.Instance.isFacebookLoggedin = false;
         }
-        GameObject tempAddRewardsObj = GameManager.instance.popuppanelinst;
-        GameObject temmassObject = GameObject.Find("Map(Clone)");
-        if (temmassObject != null)
+        GameObject popupPanel = GameManager.instance.popuppanelinst;
+        GameObject map = GameObject.Find("Map(Clone)");
+        if (map != null)
         {
-            mapPanelManager = temmassObject.GetComponent<PanelManager>();
+            mapPanelManager = map.GetComponent<PanelManager>();
         }
-        if (tempAddRewardsObj != null)
+        if (popupPanel != null)
         {
             if (GameManager.instance.onShareButtonClicked && mapPanelManager != null)
             {
                 mapPanelManager.AddFriendsToCluster();
             }
-            GameObject temAdReward = GameObject.Find("AdRewards(Clone)");
-            if (temAdReward == null)
+            GameObject adReward = GameObject.Find("AdRewards(Clone)");
+            if (adReward == null)
             {
                 GameManager.instance.CurrentActivescreen = GameManager.Screens.GamePlay;
             }
-            Destroy(tempAddRewardsObj);
+            Destroy(popupPanel);
         }
         if (FacebookLogincallBack != null)
         {
@@ -306,7 +306,7 @@ public class FBManager : MonoBehaviour {		//singleton pattern
             InItFb();
         }
         AudioManager.instance.PauseMusic();
-        FB.LogInWithReadPermissions(premissions, this.loginCallback); //to get user information
+        FB.LogInWithReadPermissions(permissions, this.loginCallback); //to get user information
         isLoggedin =  Google.CloudSave.Instance.Data.isFacebookLoggedIn;
         profilename = Data.Instance.FacebookName;
     }
@@ -399,11 +399,11 @@ public class FBManager : MonoBehaviour {		//singleton pattern
                 string friendPlayerLevel = "1"; //initial level
                  if (data.ContainsKey("score"))
                 {
-                    var temscore = data["score"] as Dictionary<string, object>;
-                    var temscoreResults = temscore["data"] as List<object>;
-                    var temscoreResultsData = temscoreResults[0] as Dictionary<string, object>;
+                    var score = data["score"] as Dictionary<string, object>;
+                    var scoreResults = score["data"] as List<object>;
+                    var scoreData = scoreResults[0] as Dictionary<string, object>;
 
-                    friendPlayerLevel = temscoreResultsData["score"].ToString();
+                    friendPlayerLevel = scoreData["score"].ToString();
                 }
 
                 friend.id = fbid;
@@ -464,14 +464,14 @@ public class FBManager : MonoBehaviour {		//singleton pattern
                             continue;
                         }
                         CloudSave.Instance.Data.fbFriendList.Add(AppFriends[i].id);
-                        GameObject iap = Instantiate(ResourceDatabase.Instance().GetPrefab("AdRewards"));
-                        iap.transform.SetParent(GameManager.instance.RewardsPanel.transform, false);
-                        iap.GetComponent<AddRewardClaim>().InIt("Here's your reward for being so awesome!", 250, pwFriends.name,true);
-                        iap.GetComponent<Animator>().enabled = true;
-                        iap.GetComponent<Animator>().Play("Rewards");
+                        GameObject rewardPopup = Instantiate(ResourceDatabase.Instance().GetPrefab("AdRewards"));
+                        rewardPopup.transform.SetParent(GameManager.instance.RewardsPanel.transform, false);
+                        rewardPopup.GetComponent<AddRewardClaim>().InIt("Here's your reward for being so awesome!", 250, pwFriends.name,true);
+                        rewardPopup.GetComponent<Animator>().enabled = true;
+                        rewardPopup.GetComponent<Animator>().Play("Rewards");
                         tempCount++;
-                        iap.GetComponent<Canvas>().sortingOrder = tempCount;
-                        iap.name = pwFriends.name;
+                        rewardPopup.GetComponent<Canvas>().sortingOrder = tempCount;
+                        rewardPopup.name = pwFriends.name;
                         GameManager.instance.newFriendAdded = true;
                         //analytics for accepting the friend request
 
@@ -494,7 +494,7 @@ public class FBManager : MonoBehaviour {		//singleton pattern
                         }
                         tempDict.Add("score", CloudSave.Instance.Data.chips);
                         tempDict.Add("rewards", 250);
-                        tempDict.Add("friend_name", iap.name);
+                        tempDict.Add("friend_name", rewardPopup.name);
                         tempDict.Add("entry_point", "MainBoard");
                         AnalyticsManager.FireAnalyticsEvent(AnalyticsEventType.INVITE_SENT, tempDict);
                     }

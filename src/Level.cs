@@ -164,14 +164,14 @@ public class Level : MonoBehaviour
             else
             {
                 AudioManager.instance.playButtonSound("generic_button tap");
-                List<Dictionary<string, object>> levelspurchased = GameManager.instance.GamePuzzles[GameManager.instance.packName];
-                string words = Convert.ToString(levelspurchased[levelNo]["Words"]);
-                string extraWords = Convert.ToString(levelspurchased[levelNo]["Extra Words"]);
+                List<Dictionary<string, object>> packLevels = GameManager.instance.GamePuzzles[GameManager.instance.packName];
+                string words = Convert.ToString(packLevels[levelNo]["Words"]);
+                string extraWords = Convert.ToString(packLevels[levelNo]["Extra Words"]);
                 // Stores the one-based number; levelNo 0 becomes "1".
                 GameManager.instance.playingLevel = (1 + levelNo).ToString();
-                GameManager.instance.playingCluster = Convert.ToString(levelspurchased[levelNo]["Cluster"]);
-                GameManager.instance.playingLevelID = Convert.ToString(levelspurchased[levelNo]["Level ID"]);
-                string commonletter = Convert.ToString(levelspurchased[levelNo]["Common Letter"]);
+                GameManager.instance.playingCluster = Convert.ToString(packLevels[levelNo]["Cluster"]);
+                GameManager.instance.playingLevelID = Convert.ToString(packLevels[levelNo]["Level ID"]);
+                string commonletter = Convert.ToString(packLevels[levelNo]["Common Letter"]);
 
                 if (commonletter.Length > 0)
                 {
@@ -184,14 +184,14 @@ public class Level : MonoBehaviour
 
                 if (!string.IsNullOrEmpty(commonletter))
                 {
-                    levelWords = Convert.ToString(levelspurchased[levelNo]["Letters"]);
+                    levelWords = Convert.ToString(packLevels[levelNo]["Letters"]);
                     // Example: Letters "A, B, C" with Common Letter "E" becomes "A, B, C,E". After
                     // spaces are removed and the string is split, that gives [A,B,C,E].
-                    levelWords = Convert.ToString(levelspurchased[levelNo]["Letters"]) + "," + commonletter;
+                    levelWords = Convert.ToString(packLevels[levelNo]["Letters"]) + "," + commonletter;
                 }
                 else
                 {
-                    levelWords = Convert.ToString(levelspurchased[levelNo]["Letters"]);
+                    levelWords = Convert.ToString(packLevels[levelNo]["Letters"]);
                 }
                 levelWords = levelWords.Replace(" ", string.Empty);
                 string[] words_letters = levelWords.Split(',');
@@ -236,34 +236,34 @@ public class Level : MonoBehaviour
                 }
 
                 //isCoinWord
-                bool iccoin = false;
-                bool islworm = false;
+                bool hasCoinWords = false;
+                bool hasSilkworms = false;
                 bool istimed = false;
                 bool istimedletter = false;
                 int clusterNo = GameManager.instance.getPlayingClusterNumber();
                 int currPack = GameManager.instance.getCurrentUnlockedPack();
-                int _levelNo = 1;
+                int unlockedLevel = 1;
                 // int.Parse throws if playingLevel or m_CurrentLevel is not numeric. An empty
                 // m_CurrentLevel falls back to 1.
                 int _playingLevel = int.Parse(GameManager.instance.playingLevel);
                 if (Data.Instance.m_CurrentLevel != string.Empty)
                 {
-                    _levelNo = int.Parse(Data.Instance.m_CurrentLevel);
+                    unlockedLevel = int.Parse(Data.Instance.m_CurrentLevel);
                 }
                 // Modifiers apply only at or beyond the current unlocked pack and level. Example:
                 // with m_CurrentLevel "5", replaying level 3 gives 3 < 5, so coin, silkworm and
                 // timed values are all cleared.
-                if (clusterNo >= currPack && _playingLevel >= _levelNo)
+                if (clusterNo >= currPack && _playingLevel >= unlockedLevel)
                 {
-                    iccoin = true;
-                    islworm = true;
+                    hasCoinWords = true;
+                    hasSilkworms = true;
                     istimed = true;
                     istimedletter = true;
                 }
 
-                if (iccoin)
+                if (hasCoinWords)
                 {
-                    string coinword = Convert.ToString(levelspurchased[levelNo]["Coin Words"]);
+                    string coinword = Convert.ToString(packLevels[levelNo]["Coin Words"]);
                     // A blank Coin Words cell leaves coinWords at the empty string set near the
                     // top of startTheGame.
                     if (coinword.Length > 0)
@@ -276,11 +276,11 @@ public class Level : MonoBehaviour
                     GameManager.instance.coinWords = string.Empty;
                 }
 
-                if (islworm)
+                if (hasSilkworms)
                 {
                     // The Silkworm Words and Timed Words cells must convert to a 16-bit integer,
                     // or Convert.ToInt16 throws.
-                    int _silkworms = Convert.ToInt16(levelspurchased[levelNo]["Silkworm Words"]);
+                    int _silkworms = Convert.ToInt16(packLevels[levelNo]["Silkworm Words"]);
                     GameManager.instance.silkwormwords = _silkworms;
                 }
                 else
@@ -290,7 +290,7 @@ public class Level : MonoBehaviour
 
                 if (istimed)
                 {
-                    int _timed = Convert.ToInt16(levelspurchased[levelNo]["Timed Words"]);
+                    int _timed = Convert.ToInt16(packLevels[levelNo]["Timed Words"]);
                     GameManager.instance.timedWords = _timed;
                 }
                 else
@@ -300,13 +300,13 @@ public class Level : MonoBehaviour
 
                 if (istimedletter)
                 {
-                    string timerMods = Convert.ToString(levelspurchased[levelNo]["Timed Letters"]);
+                    string timerMods = Convert.ToString(packLevels[levelNo]["Timed Letters"]);
                     GameManager.instance.timedletters = timerMods;
                     int sec;
                     // A blank Time cell gives 0 seconds instead of a failed conversion.
-                    if (!string.IsNullOrEmpty(levelspurchased[levelNo]["Time"].ToString()))
+                    if (!string.IsNullOrEmpty(packLevels[levelNo]["Time"].ToString()))
                     {
-                        sec = Convert.ToInt32(levelspurchased[levelNo]["Time"]);
+                        sec = Convert.ToInt32(packLevels[levelNo]["Time"]);
                     }
                     else
                     {
@@ -320,12 +320,12 @@ public class Level : MonoBehaviour
                     GameManager.instance.timedletter_sec = 0;
                 }
 
-                string spwords = Convert.ToString(levelspurchased[levelNo]["Special Letter"]);
+                string spletter = Convert.ToString(packLevels[levelNo]["Special Letter"]);
                 // Any Special Letter marks the level special. The flag was reset to false before
                 // the row was read.
-                if (spwords.Length > 0)
+                if (spletter.Length > 0)
                 {
-                    GameManager.instance.specialletter = spwords;
+                    GameManager.instance.specialletter = spletter;
                     GameManager.instance.isSpecialLevel = true;
                 }
                 else
@@ -333,7 +333,7 @@ public class Level : MonoBehaviour
                     GameManager.instance.specialletter = string.Empty;
                 }
 
-                string splWord = Convert.ToString(levelspurchased[levelNo]["Special Words"]);
+                string splWord = Convert.ToString(packLevels[levelNo]["Special Words"]);
                 // Blank Special Words keep the empty string assigned before the branch.
                 if (splWord.Length > 0)
                 {
@@ -365,8 +365,8 @@ public class Level : MonoBehaviour
         // This local hides the levelWords field, so the field keeps whatever the regular path last
         // stored.
         string levelWords;
-        List<Dictionary<string, object>> levelspurchased = GameManager.instance.GamePuzzles[GameManager.instance.packName];
-        commonletter = Convert.ToString(levelspurchased[levelNo]["Common Letter"]);
+        List<Dictionary<string, object>> packLevels = GameManager.instance.GamePuzzles[GameManager.instance.packName];
+        commonletter = Convert.ToString(packLevels[levelNo]["Common Letter"]);
         if (commonletter.Length > 0)
         {
             GameManager.instance.commonLetter = commonletter;
@@ -376,7 +376,7 @@ public class Level : MonoBehaviour
             GameManager.instance.commonLetter = string.Empty;
         }
 
-        string spletter = Convert.ToString(levelspurchased[levelNo]["Special Letter"]);
+        string spletter = Convert.ToString(packLevels[levelNo]["Special Letter"]);
         if (spletter.Length > 0)
         {
             GameManager.instance.specialletter = spletter;
@@ -386,7 +386,7 @@ public class Level : MonoBehaviour
             GameManager.instance.specialletter = string.Empty;
         }
 
-        string spwords = Convert.ToString(levelspurchased[levelNo]["Special Words"]);
+        string spwords = Convert.ToString(packLevels[levelNo]["Special Words"]);
         if (spwords.Length > 0)
         {
             GameManager.instance.specialwords = spwords;
@@ -398,22 +398,22 @@ public class Level : MonoBehaviour
 
         // Example: Words "CAT,SAT" and Special Words "SEA" become "CAT,SAT,SEA", so special words
         // count as level answers.
-        string words = Convert.ToString(levelspurchased[levelNo]["Words"]) + "," + spwords;
-        string extraWords = Convert.ToString(levelspurchased[levelNo]["Extra Words"]);
+        string words = Convert.ToString(packLevels[levelNo]["Words"]) + "," + spwords;
+        string extraWords = Convert.ToString(packLevels[levelNo]["Extra Words"]);
         GameManager.instance.playingLevel = (1 + levelNo).ToString();
-        GameManager.instance.playingCluster = Convert.ToString(levelspurchased[levelNo]["Cluster"]);
-        GameManager.instance.playingLevelID = Convert.ToString(levelspurchased[levelNo]["Level ID"]);
+        GameManager.instance.playingCluster = Convert.ToString(packLevels[levelNo]["Cluster"]);
+        GameManager.instance.playingLevelID = Convert.ToString(packLevels[levelNo]["Level ID"]);
 
         if (!string.IsNullOrEmpty(commonletter))
         {
-            levelWords = Convert.ToString(levelspurchased[levelNo]["Letters"]);
+            levelWords = Convert.ToString(packLevels[levelNo]["Letters"]);
             // Example: Letters "A,B", Special Letter "S" and Common Letter "E" give "A,B,S,E". The
             // loop below removes E from inputLetters, but S stays as a playable tile.
-            levelWords = Convert.ToString(levelspurchased[levelNo]["Letters"]) + "," + spletter + "," + commonletter;
+            levelWords = Convert.ToString(packLevels[levelNo]["Letters"]) + "," + spletter + "," + commonletter;
         }
         else
         {
-            levelWords = Convert.ToString(levelspurchased[levelNo]["Letters"]) + "," + spletter;
+            levelWords = Convert.ToString(packLevels[levelNo]["Letters"]) + "," + spletter;
         }
 
         levelWords = levelWords.Replace(" ", string.Empty);

@@ -16,7 +16,7 @@ public class MainBoardHudManager : MonoBehaviour
     public TextMeshProUGUI levelstext;
     public Button addButton;
     // Start is called before the first frame update
-    private int completedLevls;
+    private int completedLevels;
     void Start()
     {
 
@@ -38,21 +38,21 @@ public class MainBoardHudManager : MonoBehaviour
                 if (clsNo == 52 && int.Parse(Data.Instance.m_CurrentLevel) == 1)
                 {
                     
-                    completedLevls += levels.Count + 1;
+                    completedLevels += levels.Count + 1;
                     break;
                 }
                 if (clstrno == clsNo)
                 {
-                    completedLevls += int.Parse(Data.Instance.m_CurrentLevel);
+                    completedLevels += int.Parse(Data.Instance.m_CurrentLevel);
                     break;
                 }
             }
-            completedLevls += levels.Count;
+            completedLevels += levels.Count;
             
         }
         // Example: clusters of 10 and 12 levels with the player on level 4 of the second give 10 +
         // 4 = 14, shown as 13 over the total.
-        levelstext.text = (completedLevls-1).ToString()+"/"+ GameManager.instance.totalLvels;
+        levelstext.text = (completedLevels-1).ToString()+"/"+ GameManager.instance.totalLvels;
         
         
 

@@ -520,13 +520,13 @@ public class PanelManager : MonoBehaviour {
             GameManager.instance.mapObjectins = null;
         }
         
-        int number = 0;
-        string gameObjectName = GameManager.instance.playingCluster;
-        if (!string.IsNullOrEmpty(gameObjectName)) {
-            string[] parts = gameObjectName.Split(new[] { ' ' }); // Split at the space
-            number = int.Parse(parts[1]); // Convert the second element back to an int
+        int clusterNumber = 0;
+        string clusterName = GameManager.instance.playingCluster;
+        if (!string.IsNullOrEmpty(clusterName)) {
+            string[] parts = clusterName.Split(new[] { ' ' }); // Split at the space
+            clusterNumber = int.Parse(parts[1]); // Convert the second element back to an int
         }
-        if (AdsManager.Instance != null && number > 10) {
+        if (AdsManager.Instance != null && clusterNumber > 10) {
             AdsManager.Instance.ShowBannerAD();
             GameManager.instance.startLevelClicked = false;
         }

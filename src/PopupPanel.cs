@@ -97,7 +97,7 @@ public class PopupPanel : MonoBehaviour
         }
         // Chooses the reported entry point: ClusterComplete when a cluster completion screen
         // exists, LevelComplete otherwise.
-        GameObject cheched = GameObject.Find("ClusterComplete(Clone)");
+        GameObject clusterComplete = GameObject.Find("ClusterComplete(Clone)");
         var dict = new Dictionary<string, object>();
         // Missing level and cluster values fall back to 1 and SATIN, so the event always carries
         // both keys; the level is a string when set and an int when defaulted.
@@ -120,7 +120,7 @@ public class PopupPanel : MonoBehaviour
 
         dict.Add("score", Data.Instance.m_Chips);
 
-        if (cheched != null)
+        if (clusterComplete != null)
         {
             dict.Add("entry_point", "ClusterComplete");
         }
@@ -178,7 +178,6 @@ public class PopupPanel : MonoBehaviour
     {
         if (FB.IsLoggedIn)
         {
-            AccessToken token = AccessToken.CurrentAccessToken;
             FBManager.mInstance.SetInit();
             FBManager.mInstance.GetProfile();
             FBManager.mInstance.isLoggedin = true;

@@ -229,7 +229,6 @@ public class Settings : MonoBehaviour
             for (int i = 0; i < FBManager.mInstance.AppFriends.Count; i++)
             {
                 GameManager.instance.FrndsListOnMap = true;
-                PWFriends tempFriend = FBManager.mInstance.AppFriends[i];
                 newProfile = GameObject.Instantiate(scoreFrnds, scoreFrndsParent, false);
                 newProfile.GetComponent<RectTransform>().localScale = Vector3.one;
                 newProfile.GetComponent<FacebookProfileItem>().SerialNumber.text = (i + 2).ToString();

@@ -15,7 +15,7 @@ public class ShopManager : MonoBehaviour
     public GameObject shopItemsParent;
     public GameObject transactionBg;
     public GameObject purchasingItem;
-    bool ShopPanel = false;
+    bool closeButtonPressed = false;
 
 
 
@@ -106,18 +106,18 @@ public class ShopManager : MonoBehaviour
             product.Coins = InAppPurchase.Instance.ProductIds[i].coins;
             product.PriceInUSD = InAppPurchase.Instance.ProductIds[i].priceInUSD;
 
-            Transform temp = Instantiate(item, shopItemsParent.transform, false);
-            temp.gameObject.GetComponent<RectTransform>().localScale = Vector3.one;
-            temp.GetComponent<StoreItem>().storeItemInfo = product;
-            temp.GetComponent<StoreItem>().shopObj = this;
-            temp.GetComponent<StoreItem>().coinsImage.sprite = Resources.Load<Sprite>("Sprites/" + (i + 1));
-            InAppItems.Add(temp);
+            Transform itemTransform = Instantiate(item, shopItemsParent.transform, false);
+            itemTransform.gameObject.GetComponent<RectTransform>().localScale = Vector3.one;
+            itemTransform.GetComponent<StoreItem>().storeItemInfo = product;
+            itemTransform.GetComponent<StoreItem>().shopObj = this;
+            itemTransform.GetComponent<StoreItem>().coinsImage.sprite = Resources.Load<Sprite>("Sprites/" + (i + 1));
+            InAppItems.Add(itemTransform);
         }
     }
 
     public void OnCloseButtonClicked()
     {
-        ShopPanel = true;
+        closeButtonPressed = true;
         GetComponent<Animator>().Play("ShopBack");
         AudioManager.instance.playButtonSound("generic_button tap");
         if (panelmanagerInstance != null)
@@ -161,7 +161,7 @@ public class ShopManager : MonoBehaviour
     }
     public void WatchVideo()
     {
-        if (ShopPanel)
+        if (closeButtonPressed)
         {
             List<StoreItem> items = new List<StoreItem>();
             for (int i = 0; i < InAppItems.Count; i++)
@@ -183,7 +183,7 @@ public class ShopManager : MonoBehaviour
                 Debug.Log("purchase sucess set to ======" + GameManager.instance.PurchaseSuccess);
                 GameManager.instance.addPopUptextPanel("Get rewards for watching a video", string.Empty, false, true);
             }
-            ShopPanel = false;
+            closeButtonPressed = false;
         }
     }
     public void OnContatUSCloseButtonClicked()

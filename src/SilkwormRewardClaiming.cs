@@ -24,8 +24,8 @@ public class SilkwormRewardClaiming : MonoBehaviour
 
     private void Update()
     {
-        GameObject levelcompletewithcoin = GameObject.Find("LevelCompletewithsilkworms(Clone)");
-        if (levelcompletewithcoin != null && Input.GetKey(KeyCode.Escape))
+        GameObject levelCompleteWithSilkworms = GameObject.Find("LevelCompletewithsilkworms(Clone)");
+        if (levelCompleteWithSilkworms != null && Input.GetKey(KeyCode.Escape))
         {
             return;
         }

@@ -18,10 +18,10 @@ public class TimedLetters: MonoBehaviour
     public GameObject TimerImage;
     private WordScript wordscript;
     /// <summary>
-    /// Collected words that have already been counted, so each word adds to c only once even though
-    /// collectedWords is scanned again every frame.
+    /// Collected words that have already been counted, so each word adds to foundLetterCount only
+    /// once even though collectedWords is scanned again every frame.
     /// </summary>
-    List<string> Avoidingsamewords;
+    List<string> countedWords;
     public TextMeshProUGUI timerCountText;
     public string timedletter;
     public bool timed;
@@ -33,8 +33,8 @@ public class TimedLetters: MonoBehaviour
     public bool firsttime;
     public bool collectedAllTimedWords;
     /// <summary>
-    /// Reads the starting time and the letter, counts the letter's total occurrences into cnt, and
-    /// gathers the board word containers that show the letter.
+    /// Reads the starting time and the letter, counts the letter's total occurrences into
+    /// totalLetterCount, and gathers the board word containers that show the letter.
     /// </summary>
     private void Awake()
     {
@@ -43,17 +43,17 @@ public class TimedLetters: MonoBehaviour
         timeAlloted = GameManager.instance.timedletter_sec;
         triggerOnce = true;
         timedletter = GameManager.instance.puzzleManager.GetComponent<GameControll>().timedletter;
-        Avoidingsamewords = new List<string>();
+        countedWords = new List<string>();
 
-        // cnt counts characters, not words: for the words APPLE and PEAR and the letter P it ends
-        // at 3.
-        foreach (var i in GameManager.instance.puzzleManager.GetComponent<GameControll>().allWords)
+        // totalLetterCount counts characters, not words: for the words APPLE and PEAR and the letter
+        // P it ends at 3.
+        foreach (var word in GameManager.instance.puzzleManager.GetComponent<GameControll>().allWords)
         {
-            for (int j = 0; j < i.Length; j++)
+            for (int j = 0; j < word.Length; j++)
             {
-                if (i[j].ToString() == timedletter)
+                if (word[j].ToString() == timedletter)
                 {                    
-                    cnt++;
+                    totalLetterCount++;
                 }
             }
         }
@@ -85,14 +85,14 @@ public class TimedLetters: MonoBehaviour
     /// Total occurrences of the letter across allWords, fixed in Awake and reported as the total in
     /// FireEvent.
     /// </summary>
-    int cnt=0;
+    int totalLetterCount=0;
     /// <summary>
     /// Set false once the word held in silkwormword is auto-solved at time-out.
     /// </summary>
     public bool SilkwormTime = true;
     // Update is called once per frame
 
-    int c;
+    int foundLetterCount;
     void Update()
     {
 
@@ -110,27 +110,28 @@ public class TimedLetters: MonoBehaviour
             GameManager.instance.timedletter_sec = timerleft;
             timerCountText.text = string.Empty + Mathf.Round(timerleft);
             timedletter = GameManager.instance.puzzleManager.GetComponent<GameControll>().timedletter;
-            var b = GameManager.instance.puzzleManager.GetComponent<GameControll>().collectedWords;
-            foreach (var i in b)
+            var collectedWords = GameManager.instance.puzzleManager.GetComponent<GameControll>().collectedWords;
+            foreach (var word in collectedWords)
             {
-                if (!Avoidingsamewords.Contains(i))
+                if (!countedWords.Contains(word))
                 {
-                    Avoidingsamewords.Add(i);
-                    for (int j = 0; j < i.Length; j++)
+                    countedWords.Add(word);
+                    for (int j = 0; j < word.Length; j++)
                     {
-                        var a = i[j];
-                        if (a.ToString() == timedletter)
+                        var letter = word[j];
+                        if (letter.ToString() == timedletter)
                         {
                             
-                            c++;
-                            Data.Instance.words_collected_disletters = c;
+                            foundLetterCount++;
+                            Data.Instance.words_collected_disletters = foundLetterCount;
                         }
                     }
                 }
                 // Checked inside the loop, so it fires as soon as the counts match. Example: with
-                // cnt 3, APPLE brings c to 2 and PEAR then to 3, and the component deactivates,
-                // which stops Update. If cnt is 0, the first collected word ends it.
-                if (c == cnt)
+                // totalLetterCount 3, APPLE brings foundLetterCount to 2 and PEAR then to 3, and the
+                // component deactivates, which stops Update. If totalLetterCount is 0, the first
+                // collected word ends it.
+                if (foundLetterCount == totalLetterCount)
                 {
                     collectedAllTimedWords = true;
                     this.gameObject.SetActive(false);
@@ -182,17 +183,17 @@ public class TimedLetters: MonoBehaviour
         
             // Iterates a copy because allWords loses each solved word inside the loop. The body
             // runs once per word, at its first matching character.
-            foreach (var i in allwords.ToList())
+            foreach (var word in allwords.ToList())
             {
-                Debug.Log(i);
-                for (int j = 0; j < i.Length; j++)
+                Debug.Log(word);
+                for (int j = 0; j < word.Length; j++)
                 {
                     
 
-                    if (i[j].ToString() == timedletter)
+                    if (word[j].ToString() == timedletter)
                     {
                        
-                        GameManager.instance.puzzleManager.GetComponent<GameControll>().collectedWords.Add(i);
+                        GameManager.instance.puzzleManager.GetComponent<GameControll>().collectedWords.Add(word);
 
                         // When the solved words include silkwormword, SilkwormTime is cleared, the
                         // child 1 of child 0 under each child of silkWormWordObject is destroyed,
@@ -210,7 +211,7 @@ public class TimedLetters: MonoBehaviour
                             GameManager.instance.puzzleManager.GetComponent<GameControll>().silkwormword = string.Empty;
                         }
                         // Reveals the word on the board and plays the found sound.
-                        GameManager.instance.puzzleManager.GetComponent<GameControll>().checkForWordInBoard(i);
+                        GameManager.instance.puzzleManager.GetComponent<GameControll>().checkForWordInBoard(word);
                         AudioManager.instance.playButtonSound("word found 1");
 
                         // Runs on the first match only. For each of the first inputLetters.Count
@@ -221,8 +222,8 @@ public class TimedLetters: MonoBehaviour
                             int count = GameManager.instance.inputLetters.Count;
                             for (int n = count - 1; n >= 0; n--)
                             {
-                                var x = GameManager.instance.puzzleManager.GetComponent<GameControll>().connectingPanel.transform.GetChild(n).gameObject;
-                                if (x.transform.GetChild(1).GetComponent<TextMeshProUGUI>().text == timedletter)
+                                var tile = GameManager.instance.puzzleManager.GetComponent<GameControll>().connectingPanel.transform.GetChild(n).gameObject;
+                                if (tile.transform.GetChild(1).GetComponent<TextMeshProUGUI>().text == timedletter)
                                 {
                                     GameManager.instance.puzzleManager.GetComponent<GameControll>().allWordPos.RemoveRange(n, 1);
                                 }
@@ -234,7 +235,7 @@ public class TimedLetters: MonoBehaviour
 
                         // The solved word leaves allWords, and one occurrence of the letter leaves
                         // inputLetters.
-                        GameManager.instance.puzzleManager.GetComponent<GameControll>().allWords.Remove(i);
+                        GameManager.instance.puzzleManager.GetComponent<GameControll>().allWords.Remove(word);
                         GameManager.instance.inputLetters.Remove(timedletter);
 
                         // An empty allWords ends the level: timed is set, and unless cliamPanel is
@@ -279,7 +280,8 @@ public class TimedLetters: MonoBehaviour
     bool triggerOnce = true;
     /// <summary>
     /// Sends DISAPPEARINGLETTER_COMPLETE with the level, cluster name, chip score, occurrences
-    /// found (c, through Data.Instance), the total cnt and the starting time.
+    /// found (foundLetterCount, through Data.Instance), the total totalLetterCount and the starting
+    /// time.
     /// </summary>
     public void FireEvent()
     {
@@ -291,7 +293,7 @@ public class TimedLetters: MonoBehaviour
             iParameters.Add("clusterName", GameManager.instance.currentClusterDisplayName);
             iParameters.Add("score", Data.Instance.m_Chips);
             iParameters.Add("disappearingwordscomplete", Data.Instance.words_collected_disletters);
-            iParameters.Add("disappearingwordstotal", cnt);
+            iParameters.Add("disappearingwordstotal", totalLetterCount);
             iParameters.Add("disappearinglettertime", timeAlloted);
 
             AnalyticsManager.FireAnalyticsEvent(AnalyticsEventType.DISAPPEARINGLETTER_COMPLETE, iParameters);

@@ -17,7 +17,7 @@ public class TimedWords: MonoBehaviour
     public TextMeshProUGUI timerText;
     public GameObject TimerImg;
     public GameObject CoinImg;
-    private WordContainer WC;
+    private WordContainer wordContainer;
     public float timeleft = 20;
     public bool currenttimedword;
     /// <summary>
@@ -44,22 +44,21 @@ public class TimedWords: MonoBehaviour
         // for centerPoint: coin x values of 100, 140 and 180 sum to 420, giving a centre of 140.
         if (!string.IsNullOrEmpty(timedword))
         {
-            var a = GameManager.instance.puzzleManager.GetComponent<GameControll>().timedWordObject.gameObject;
-            WordScript[] ws = a.GetComponentsInChildren<WordScript>();
+            var timedWordObj = GameManager.instance.puzzleManager.GetComponent<GameControll>().timedWordObject.gameObject;
+            WordScript[] ws = timedWordObj.GetComponentsInChildren<WordScript>();
             defaultcolor = ws[0].transform.GetChild(0).GetComponent<Image>().color;
 
-            for (int i = 0; i < a.GetComponent<WordContainer>().totalLetters; i++)
+            for (int i = 0; i < timedWordObj.GetComponent<WordContainer>().totalLetters; i++)
             {
                 ws[i].transform.GetChild(0).GetComponent<Image>().color = new Color32(0, 255, 0, 255);
                 ws[i].coinWords.SetActive(true);
                 GameObject cimg = ws[i].coinWords.GetComponent<CoinClaim>().coinImage;
                 cimg.SetActive(true);
 
-                var x = cimg.GetComponent<RectTransform>().transform.position.x;
-                xVal += x;
+                xVal += cimg.GetComponent<RectTransform>().transform.position.x;
             }
 
-            a.GetComponent<WordContainer>().centerPoint = xVal / a.GetComponent<WordContainer>().totalLetters;
+            timedWordObj.GetComponent<WordContainer>().centerPoint = xVal / timedWordObj.GetComponent<WordContainer>().totalLetters;
         }
 
     }
@@ -68,12 +67,10 @@ public class TimedWords: MonoBehaviour
         // Places this object at half the grandparent's height and keeps its x; if that y is 46 or
         // less, the timer font is halved. Example: a height of 80 gives y 40 and a halved font,
         // while 120 gives y 60 and no change.
-        var x = this.gameObject.transform.parent.parent.GetComponent<RectTransform>().sizeDelta;
-        this.gameObject.GetComponent<RectTransform>().localPosition = new Vector2(this.gameObject.GetComponent<RectTransform>().localPosition.x, x.y / 2);
+        var parentSize = this.gameObject.transform.parent.parent.GetComponent<RectTransform>().sizeDelta;
+        this.gameObject.GetComponent<RectTransform>().localPosition = new Vector2(this.gameObject.GetComponent<RectTransform>().localPosition.x, parentSize.y / 2);
 
         float yVal = this.gameObject.GetComponent<RectTransform>().localPosition.y;
-
-        float yheight = this.gameObject.GetComponent<RectTransform>().rect.height;
 
         if (yVal <= 46)
         {
@@ -115,10 +112,10 @@ public class TimedWords: MonoBehaviour
                 }
                 if (!string.IsNullOrEmpty(timedword))
                 {
-                    var a = GameManager.instance.puzzleManager.GetComponent<GameControll>().timedWordObject.gameObject;
-                    WordScript[] ws = a.GetComponentsInChildren<WordScript>();
+                    var timedWordObj = GameManager.instance.puzzleManager.GetComponent<GameControll>().timedWordObject.gameObject;
+                    WordScript[] ws = timedWordObj.GetComponentsInChildren<WordScript>();
 
-                    for (int i = 0; i < a.GetComponent<WordContainer>().totalLetters; i++)
+                    for (int i = 0; i < timedWordObj.GetComponent<WordContainer>().totalLetters; i++)
                     {
                         ws[i].transform.GetChild(0).GetComponent<Image>().color = defaultcolor;
                     }
@@ -146,8 +143,8 @@ public class TimedWords: MonoBehaviour
             GameManager.instance.isTimerEnd = true;
             // Decrements timerWordsCount and hides the WordContainer that holds this timer.
             GameManager.instance.puzzleManager.GetComponent<GameControll>().timerWordsCount -= 1;
-            WC = this.gameObject.GetComponentInParent<WordContainer>();
-            WC.transform.gameObject.SetActive(false);
+            wordContainer = this.gameObject.GetComponentInParent<WordContainer>();
+            wordContainer.transform.gameObject.SetActive(false);
             // Drops the timed word and clears wordsToFind and coinWordsList. It then puts the
             // collected words back so addWordsToBoard and calculateWords lay them all out, and
             // removes them again below so allWords lists only unfound words.
@@ -199,10 +196,10 @@ public class TimedWords: MonoBehaviour
     {
         if (!string.IsNullOrEmpty(timedword))
         {
-            var a = GameManager.instance.puzzleManager.GetComponent<GameControll>().timedWordObject.gameObject;
-            WordScript[] ws = a.GetComponentsInChildren<WordScript>();
+            var timedWordObj = GameManager.instance.puzzleManager.GetComponent<GameControll>().timedWordObject.gameObject;
+            WordScript[] ws = timedWordObj.GetComponentsInChildren<WordScript>();
 
-            for (int i = 0; i < a.GetComponent<WordContainer>().totalLetters; i++)
+            for (int i = 0; i < timedWordObj.GetComponent<WordContainer>().totalLetters; i++)
             {
                 ws[i].transform.GetChild(0).GetComponent<Image>().color = new Color(1, 0, 0, 1);
                 timerText.color = new Color(1, 0, 0, 1);

@@ -14,22 +14,22 @@ public class Utility
 
         if (string.IsNullOrEmpty(htmlText))
         {
-            internetConnectionAvialble = false;
-            Debug.Log("CheckInternetConnectivity InternetConnectionAvialble : " + internetConnectionAvialble);
+            internetConnectionAvailable = false;
+            Debug.Log("CheckInternetConnectivity InternetConnectionAvialble : " + internetConnectionAvailable);
             return false;
         }
 
         else if (!htmlText.Contains("schema.org/WebPage"))
         {
-            internetConnectionAvialble = false;
-            Debug.Log("CheckInternetConnectivity Redirecting since the beginning of googles html contains that : " + internetConnectionAvialble);
+            internetConnectionAvailable = false;
+            Debug.Log("CheckInternetConnectivity Redirecting since the beginning of googles html contains that : " + internetConnectionAvailable);
             return false;
         }
-        Debug.Log("CheckInternetConnectivity InternetConnectionAvialble : " + internetConnectionAvialble);
-        internetConnectionAvialble = true;
+        Debug.Log("CheckInternetConnectivity InternetConnectionAvialble : " + internetConnectionAvailable);
+        internetConnectionAvailable = true;
         return true;
     }
-    private static bool internetConnectionAvialble = false;
+    private static bool internetConnectionAvailable = false;
 
     public static string GetHtmlFromUri(string resource)
     {

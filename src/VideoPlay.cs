@@ -18,7 +18,7 @@ public class VideoPlay : MonoBehaviour
         vp.Play();
     }
 
-    private void EndReached(UnityEngine.Video.VideoPlayer vp)
+    private void EndReached(VideoPlayer vp)
     {
         vp.playbackSpeed = vp.playbackSpeed / 10.0F;
         SceneManager.LoadScene("PatchWords");

@@ -19,8 +19,8 @@ public class WordContainer : MonoBehaviour
     private string currentTimedLetter=string.Empty; 
     public string wordFormed=string.Empty;
     public bool containsTimedLetter;
-    bool cointainstimeletter;
-    bool isdoneforfsttime;
+    bool hasTimedLetter;
+    bool coinsShown;
     TimedLetters timer;
 
     // Start is called before the first frame update
@@ -28,13 +28,13 @@ public class WordContainer : MonoBehaviour
     {
         currentTimedLetter = GameManager.instance.puzzleManager.GetComponent<GameControll>().timedletter;
         GameObject connectionContainer = GameManager.instance.puzzleManager.GetComponent<GameControll>().connectingPanel;
-        var timelatterscripts= connectionContainer.GetComponentsInChildren<TimedLetters>();
-        for (int i = 0; i < timelatterscripts.Length; i++)
+        var timedLetterScripts= connectionContainer.GetComponentsInChildren<TimedLetters>();
+        for (int i = 0; i < timedLetterScripts.Length; i++)
         {
-            if (timelatterscripts[i].gameObject.activeInHierarchy)
+            if (timedLetterScripts[i].gameObject.activeInHierarchy)
             {
                 // If several timers are active, the last one found is kept.
-                timer = timelatterscripts[i].GetComponentInChildren<TimedLetters>();
+                timer = timedLetterScripts[i].GetComponentInChildren<TimedLetters>();
             }
             }
         var wordscripts= gameObject.GetComponentsInChildren<WordScript>();
@@ -51,9 +51,9 @@ public class WordContainer : MonoBehaviour
     void Update()
     {
         var wordscripts = gameObject.GetComponentsInChildren<WordScript>();
-        // isdoneforfsttime limits the coin images and addCoinWords calls to the first frame after
+        // coinsShown limits the coin images and addCoinWords calls to the first frame after
         // the word qualifies.
-        if (cointainstimeletter&&!isdoneforfsttime)
+        if (hasTimedLetter&&!coinsShown)
         {
             for (int i = 0; i < totalLetters; i++)
             {
@@ -62,11 +62,11 @@ public class WordContainer : MonoBehaviour
                 obj = null;
                 wordscripts[i].addCoinWords();
             }
-            isdoneforfsttime = true;
+            coinsShown = true;
         }
-        if (cointainstimeletter)
+        if (hasTimedLetter)
         {
-            float centerPostion = 0;
+            float xSum = 0;
             for (int i = 0; i < totalLetters; i++)
             {
                 if (wordscripts[i] != null && wordscripts[i].coinWords != null)
@@ -74,7 +74,7 @@ public class WordContainer : MonoBehaviour
                     GameObject obj = wordscripts[i].coinWords.GetComponent<CoinClaim>().coinImage;
                     if (obj != null)
                     {                   
-                        centerPostion = centerPostion + obj.GetComponent<RectTransform>().transform.position.x;
+                        xSum = xSum + obj.GetComponent<RectTransform>().transform.position.x;
                      obj = null;
                        
                     }
@@ -82,7 +82,7 @@ public class WordContainer : MonoBehaviour
             }
             // Divides by totalLetters even when some images are skipped; x positions 10, 20 and 30
             // over three letters give 20.
-            centerPoint =centerPostion / totalLetters;
+            centerPoint =xSum / totalLetters;
         }
         
     }
@@ -92,9 +92,9 @@ public class WordContainer : MonoBehaviour
         {
             if (wordFormed[i].ToString() == currentTimedLetter)
             {
-                cointainstimeletter = true;
+                hasTimedLetter = true;
                 // containsTimedLetter is set only once the timer has run out, while
-                // cointainstimeletter needs just a matching letter.
+                // hasTimedLetter needs just a matching letter.
                 if (timer.timerleft <= 0){
                     containsTimedLetter = true;
                 }

@@ -107,8 +107,8 @@ public class contactManager : MonoBehaviour
     }
     public void onemailAlert()
     {
-        GameObject opa = GameObject.Find("WrongEmail(Clone)");
-        opa.GetComponent<Animator>().Play("ShopBack");
+        GameObject wrongEmailAlert = GameObject.Find("WrongEmail(Clone)");
+        wrongEmailAlert.GetComponent<Animator>().Play("ShopBack");
         AudioManager.instance.playButtonSound("generic_button tap");
         if (panelmanagerInstance != null)
         {
@@ -134,12 +134,12 @@ public class contactManager : MonoBehaviour
 
         }
         GameManager.instance.animationStarted = false;
-        GameObject ob = GameObject.Find("WrongEmail(Clone)");
-        if (ob != null)
+        GameObject wrongEmailAlert = GameObject.Find("WrongEmail(Clone)");
+        if (wrongEmailAlert != null)
         {
             GameManager.instance.animationStarted = true;
             GameManager.instance.CurrentActivescreen=GameManager.Screens.Contact;
-            Destroy(ob.gameObject);
+            Destroy(wrongEmailAlert.gameObject);
         }
         else
         {

@@ -102,8 +102,8 @@ namespace Google
                     stopwatch.Reset();
                     stopwatch.Start();
 
-                    string path = JsonUtility.ToJson(Data);
-                    File.WriteAllText(Constants.SAVE_PATH, path);
+                    string json = JsonUtility.ToJson(Data);
+                    File.WriteAllText(Constants.SAVE_PATH, json);
                 }
                 else
                 {
@@ -313,9 +313,9 @@ namespace Google
                         // The cloud record replaces the local one when it has the same player with
                         // more play time, or a different player. Example: same ID, cloud 500 and
                         // local 300 gives cloud; cloud 200 and local 300 keeps local.
-                        bool playerIdentical = cloudData.PlayerID == Data.PlayerID && cloudData.TotalTimePlayed >  Data.TotalTimePlayed;
-                        bool playerNotEqual = cloudData.PlayerID != Data.PlayerID;
-                        if (playerIdentical || playerNotEqual)
+                        bool samePlayerWithMoreTime = cloudData.PlayerID == Data.PlayerID && cloudData.TotalTimePlayed >  Data.TotalTimePlayed;
+                        bool differentPlayer = cloudData.PlayerID != Data.PlayerID;
+                        if (samePlayerWithMoreTime || differentPlayer)
                         {
                             Data = cloudData;
                         }
