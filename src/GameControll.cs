@@ -145,7 +145,7 @@ public class GameControll : MonoBehaviour
     public List<string> hintwords = new List<string>();
     public List<string> hintletters = new List<string>();
     public Dictionary<string, int> hintwordsshown = new Dictionary<string, int>();
-    UILineConnector temp;
+    UILineConnector lineConnector;
     public Cliam claimpanelinst;
     public ShopManager shopinstance;
     public bool specialLevelRewards;
@@ -158,7 +158,7 @@ public class GameControll : MonoBehaviour
     public GameObject connectingPanel;
     public RuntimeAnimatorController wCon;
     private int index;
-    private GameObject dummy;
+    private GameObject centerTile;
     private bool isChecking;
     public bool claimon;
     public bool shownHintOncoin;
@@ -169,7 +169,7 @@ public class GameControll : MonoBehaviour
     public bool showhintword;
     private GameObject wordObjFound;
     private bool disableCurrentTut;
-    private int ranIndx;
+    private int keyCount;
     private Vector3 timedLetterpos;
     private float timedWordTime;
     private bool tappedonce;
@@ -321,14 +321,14 @@ public class GameControll : MonoBehaviour
         GameManager.instance.doubleLetter = string.Empty;
         GameManager.instance.isspeciallevelplaying = false;
         int currentSelectedLevel = int.Parse(Data.Instance.m_CurrentLevel) - 1;
-        string currentCluster;
-        List<Dictionary<string, object>> aDict = GameManager.instance.GamePuzzles[Data.Instance.m_CurrentCluster];
-        string tempAllWordsString = System.Convert.ToString(aDict[currentSelectedLevel]["Words"]);
-        string tempExtrWordsString = System.Convert.ToString(aDict[currentSelectedLevel]["Extra Words"]);
+        string letters;
+        List<Dictionary<string, object>> clusterLevels = GameManager.instance.GamePuzzles[Data.Instance.m_CurrentCluster];
+        string tempAllWordsString = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Words"]);
+        string tempExtrWordsString = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Extra Words"]);
         GameManager.instance.playingLevel = (1 + currentSelectedLevel).ToString();
-        GameManager.instance.playingLevelID = System.Convert.ToString(aDict[currentSelectedLevel]["Level ID"]);
+        GameManager.instance.playingLevelID = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Level ID"]);
         StartCoroutine(AssignBackgroundImageForTopBGAndLevelValuesForHUD());
-        commonletter = System.Convert.ToString(aDict[currentSelectedLevel]["Common Letter"]);
+        commonletter = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Common Letter"]);
         if (commonletter.Length > 0)
         {
             GameManager.instance.commonLetter = commonletter;
@@ -337,18 +337,18 @@ public class GameControll : MonoBehaviour
 
         if (!string.IsNullOrEmpty(commonletter))
         {
-            currentCluster = System.Convert.ToString(aDict[currentSelectedLevel]["Letters"]);
-            currentCluster = System.Convert.ToString(aDict[currentSelectedLevel]["Letters"]) + "," + commonletter;
+            letters = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Letters"]);
+            letters = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Letters"]) + "," + commonletter;
             connectingPanel = null;
         }
         else
         {
-            currentCluster = System.Convert.ToString(aDict[currentSelectedLevel]["Letters"]);
+            letters = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Letters"]);
             connectingPanel = null;
         }
 
-        currentCluster = currentCluster.Replace(" ", string.Empty);
-        string[] chArray = currentCluster.Split(',');
+        letters = letters.Replace(" ", string.Empty);
+        string[] chArray = letters.Split(',');
         List<string> chList = chArray.ToList<string>();
 
         for (int a= 0;a< chList.Count;a++)
@@ -368,9 +368,9 @@ public class GameControll : MonoBehaviour
         }
         GameManager.instance.inputLetters = chList;
 
-        currentCluster = currentCluster.Replace(",", string.Empty);
-        GameManager.instance.inputString = currentCluster.Trim();
-        GameManager.instance.getAllCahracters(currentCluster);
+        letters = letters.Replace(",", string.Empty);
+        GameManager.instance.inputString = letters.Trim();
+        GameManager.instance.getAllCahracters(letters);
         tempAllWordsString = tempAllWordsString.Replace(" ", string.Empty);
         GameManager.instance.allWords = tempAllWordsString;
         if (tempExtrWordsString.Length > 0)
@@ -384,20 +384,20 @@ public class GameControll : MonoBehaviour
         bool isCoinLevelEnabled = false;
         int selectedCluster = GameManager.instance.getPlayingClusterNumber();
         int currentUnLockedCluster = GameManager.instance.getCurrentUnlockedPack();
-        int selUnlockedLevel = 1;
-        int currUnlockedLevel = int.Parse(GameManager.instance.playingLevel);
+        int unlockedLevel = 1;
+        int playingLevel = int.Parse(GameManager.instance.playingLevel);
         if (Data.Instance.m_CurrentLevel != string.Empty)
         {
-            selUnlockedLevel = int.Parse(Data.Instance.m_CurrentLevel);
+            unlockedLevel = int.Parse(Data.Instance.m_CurrentLevel);
         }
 
-        if (selectedCluster >= currentUnLockedCluster && currUnlockedLevel >= selUnlockedLevel)
+        if (selectedCluster >= currentUnLockedCluster && playingLevel >= unlockedLevel)
         {
             isCoinLevelEnabled = true;
         }
         if (isCoinLevelEnabled)
         {
-            string tempcoinWordsString = System.Convert.ToString(aDict[currentSelectedLevel]["Coin Words"]);
+            string tempcoinWordsString = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Coin Words"]);
 
             if (tempcoinWordsString.Length > 0)
             {
@@ -409,36 +409,36 @@ public class GameControll : MonoBehaviour
             GameManager.instance.coinWords = string.Empty;
         }
 
-        silkwormwordscount = System.Convert.ToInt16(aDict[currentSelectedLevel]["Silkworm Words"]);
+        silkwormwordscount = System.Convert.ToInt16(clusterLevels[currentSelectedLevel]["Silkworm Words"]);
         GameManager.instance.silkwormwords = silkwormwordscount;
 
         if (silkwormwordscount > 0)
         { silkworm.SetActive(true); }
         else { silkworm.SetActive(false); }
         collectedsilkwormtext.text = collectedsilkwormcount.ToString();
-        timerWordsCount = System.Convert.ToInt16(aDict[currentSelectedLevel]["Timed Words"]);
+        timerWordsCount = System.Convert.ToInt16(clusterLevels[currentSelectedLevel]["Timed Words"]);
         GameManager.instance.timedWords = timerWordsCount;
-        if (!string.IsNullOrEmpty(aDict[currentSelectedLevel]["Time"].ToString()))
+        if (!string.IsNullOrEmpty(clusterLevels[currentSelectedLevel]["Time"].ToString()))
         {
-            timedletterinsec = System.Convert.ToInt32(aDict[currentSelectedLevel]["Time"]);
+            timedletterinsec = System.Convert.ToInt32(clusterLevels[currentSelectedLevel]["Time"]);
         }
         else { timedletterinsec = 0; }
         GameManager.instance.timedletter_sec = timedletterinsec;
-        specialletter = System.Convert.ToString(aDict[currentSelectedLevel]["Special Letter"]);
+        specialletter = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Special Letter"]);
         if (specialletter.Length > 0)
         {
             GameManager.instance.specialletter = specialletter;
             GameManager.instance.isSpecialLevel = true;
         }
         else { GameManager.instance.specialletter = string.Empty; }
-        string tempSpecialWordsString = System.Convert.ToString(aDict[currentSelectedLevel]["Special Words"]);
+        string tempSpecialWordsString = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Special Words"]);
         if (tempSpecialWordsString.Length > 0)
         {
             GameManager.instance.specialwords = tempSpecialWordsString;
         }
         else { GameManager.instance.specialwords = string.Empty; }
 
-        newtimedletter = System.Convert.ToString(aDict[currentSelectedLevel]["Timed Letters"]);
+        newtimedletter = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Timed Letters"]);
         GameManager.instance.timedletters = newtimedletter;
         collectedWords = new List<string>();
      
@@ -513,51 +513,51 @@ public class GameControll : MonoBehaviour
         int currentSelectedLevel = int.Parse(GameManager.instance.playingLevel) - 1;
 
         GameManager.instance.isspeciallevelplaying = true;
-        string currentCluster;
-        List<Dictionary<string, object>> aDict = GameManager.instance.GamePuzzles[GameManager.instance.playingCluster];
+        string letters;
+        List<Dictionary<string, object>> clusterLevels = GameManager.instance.GamePuzzles[GameManager.instance.playingCluster];
 
         PlayerPrefs.SetString("IsSpecialPlayed" + GameManager.instance.playingLevelID, "TRUE");
         GameManager.instance.WriteToFile();
-        specialletter = System.Convert.ToString(aDict[currentSelectedLevel]["Special Letter"]);
+        specialletter = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Special Letter"]);
         if (specialletter.Length > 0)
         {
             GameManager.instance.specialletter = specialletter;
         }
         else { GameManager.instance.specialletter = string.Empty; }
-        commonletter = System.Convert.ToString(aDict[currentSelectedLevel]["Common Letter"]);
+        commonletter = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Common Letter"]);
         if (commonletter.Length > 0)
         {
             GameManager.instance.commonLetter = commonletter;
         }
         else { GameManager.instance.commonLetter = string.Empty; }
-        string tempSpecialWordsString = System.Convert.ToString(aDict[currentSelectedLevel]["Special Words"]);
+        string tempSpecialWordsString = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Special Words"]);
         if (tempSpecialWordsString.Length > 0)
         {
             GameManager.instance.specialwords = tempSpecialWordsString;
         }
         else { GameManager.instance.specialwords = string.Empty; }
-        string tempAllWordsString = System.Convert.ToString(aDict[currentSelectedLevel]["Words"])+","+ tempSpecialWordsString;
-        string tempExtrWordsString = System.Convert.ToString(aDict[currentSelectedLevel]["Extra Words"]);
+        string tempAllWordsString = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Words"])+","+ tempSpecialWordsString;
+        string tempExtrWordsString = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Extra Words"]);
         GameManager.instance.playingLevel = (1 + currentSelectedLevel).ToString();
-        GameManager.instance.playingCluster = System.Convert.ToString(aDict[currentSelectedLevel]["Cluster"]);
-        GameManager.instance.playingLevelID = System.Convert.ToString(aDict[currentSelectedLevel]["Level ID"]);
+        GameManager.instance.playingCluster = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Cluster"]);
+        GameManager.instance.playingLevelID = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Level ID"]);
         StartCoroutine(AssignBackgroundImageForTopBGAndLevelValuesForHUD());
 
         if (!string.IsNullOrEmpty(commonletter))
         {
-            currentCluster = System.Convert.ToString(aDict[currentSelectedLevel]["Letters"]);
-            currentCluster = System.Convert.ToString(aDict[currentSelectedLevel]["Letters"]) + "," + commonletter+"," + specialletter;
+            letters = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Letters"]);
+            letters = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Letters"]) + "," + commonletter+"," + specialletter;
             connectingPanel = null;
         }
         else
         {
-            currentCluster = System.Convert.ToString(aDict[currentSelectedLevel]["Letters"])+ "," + specialletter;
+            letters = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Letters"])+ "," + specialletter;
             connectingPanel = null;
         }
 
        
-        currentCluster = currentCluster.Replace(" ", string.Empty);
-        string[] chArray = currentCluster.Split(',');
+        letters = letters.Replace(" ", string.Empty);
+        string[] chArray = letters.Split(',');
         List<string> chList = chArray.ToList<string>();
 
         for (int a = 0; a < chList.Count; a++)
@@ -577,9 +577,9 @@ public class GameControll : MonoBehaviour
         }
         GameManager.instance.inputLetters = chList;
 
-        currentCluster = currentCluster.Replace(",", string.Empty);
-        GameManager.instance.inputString = currentCluster.Trim();
-        GameManager.instance.getAllCahracters(currentCluster);
+        letters = letters.Replace(",", string.Empty);
+        GameManager.instance.inputString = letters.Trim();
+        GameManager.instance.getAllCahracters(letters);
         tempAllWordsString = tempAllWordsString.Replace(" ", string.Empty);
         GameManager.instance.allWords = tempAllWordsString;
         if (tempExtrWordsString.Length > 0)
@@ -593,19 +593,19 @@ public class GameControll : MonoBehaviour
         bool isCoinLevelEnabled = false;
         int selectedCluster = GameManager.instance.getPlayingClusterNumber();
         int currentUnLockedCluster = GameManager.instance.getCurrentUnlockedPack();
-        int selUnlockedLevel = 1;
-        int currUnlockedLevel = int.Parse(GameManager.instance.playingLevel);
+        int unlockedLevel = 1;
+        int playingLevel = int.Parse(GameManager.instance.playingLevel);
         if (Data.Instance.m_CurrentLevel != string.Empty)
         {
-            selUnlockedLevel = int.Parse(Data.Instance.m_CurrentLevel);
+            unlockedLevel = int.Parse(Data.Instance.m_CurrentLevel);
         }
-        if (selectedCluster >= currentUnLockedCluster && currUnlockedLevel >= selUnlockedLevel)
+        if (selectedCluster >= currentUnLockedCluster && playingLevel >= unlockedLevel)
         {
             isCoinLevelEnabled = true;
         }
         if (isCoinLevelEnabled)
         {
-            string tempcoinWordsString = System.Convert.ToString(aDict[currentSelectedLevel]["Coin Words"]);
+            string tempcoinWordsString = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Coin Words"]);
 
             if (tempcoinWordsString.Length > 0)
             {
@@ -617,21 +617,21 @@ public class GameControll : MonoBehaviour
             GameManager.instance.coinWords = string.Empty;
         }
 
-        silkwormwordscount = System.Convert.ToInt16(aDict[currentSelectedLevel]["Silkworm Words"]);
+        silkwormwordscount = System.Convert.ToInt16(clusterLevels[currentSelectedLevel]["Silkworm Words"]);
         GameManager.instance.silkwormwords = silkwormwordscount;
         if (silkwormwordscount > 0)
         { silkworm.SetActive(true); }
         else { silkworm.SetActive(false); }
         collectedsilkwormtext.text = collectedsilkwormcount.ToString();
-        timerWordsCount = System.Convert.ToInt16(aDict[currentSelectedLevel]["Timed Words"]);
+        timerWordsCount = System.Convert.ToInt16(clusterLevels[currentSelectedLevel]["Timed Words"]);
         GameManager.instance.timedWords = timerWordsCount;
-        if (!string.IsNullOrEmpty(aDict[currentSelectedLevel]["Time"].ToString()))
+        if (!string.IsNullOrEmpty(clusterLevels[currentSelectedLevel]["Time"].ToString()))
         {
-             timedletterinsec = System.Convert.ToInt32(aDict[currentSelectedLevel]["Time"]);
+             timedletterinsec = System.Convert.ToInt32(clusterLevels[currentSelectedLevel]["Time"]);
         }
         else{ timedletterinsec = 0; }
         GameManager.instance.timedletter_sec = timedletterinsec;
-        newtimedletter = System.Convert.ToString(aDict[currentSelectedLevel]["Timed Letters"]);
+        newtimedletter = System.Convert.ToString(clusterLevels[currentSelectedLevel]["Timed Letters"]);
         GameManager.instance.timedletters = newtimedletter;
         collectedWords = new List<string>();
 
@@ -656,8 +656,8 @@ public class GameControll : MonoBehaviour
     {
         yield return new WaitForSeconds(0.1f);
         string gpack = GameManager.instance.packName;
-        List<Dictionary<string, object>> aDict = GameManager.instance.GamePuzzles[GameManager.instance.packName];
-        int totalLevels = aDict.Count;
+        List<Dictionary<string, object>> clusterLevels = GameManager.instance.GamePuzzles[GameManager.instance.packName];
+        int totalLevels = clusterLevels.Count;
         int bgIndex = 0;
         totalLevelsText.text = GameManager.instance.playingLevel + " / " + totalLevels.ToString();
         if (gpack != string.Empty && !GameManager.instance.isThemelevel)
@@ -665,7 +665,7 @@ public class GameControll : MonoBehaviour
             String[] splitWords = gpack.Split(new Char[] { ' ' });
             if (splitWords != null)
             {
-                int clusterCountSplit = int.Parse(splitWords[1]);
+                int clusterNumber = int.Parse(splitWords[1]);
                 if (bgIndex >= 15)
                 {
                     bgIndex = 0;
@@ -717,7 +717,7 @@ public class GameControll : MonoBehaviour
         int selectedCluster = GameManager.instance.getPlayingClusterNumber();
         int currentUnLockedpack = GameManager.instance.getCurrentUnlockedPack();
         string currentLevel = GameManager.instance.playingLevel;
-        int unlokedLevel = int.Parse(Data.Instance.m_CurrentLevel);
+        int unlockedLevel = int.Parse(Data.Instance.m_CurrentLevel);
         if (selectedCluster > currentUnLockedpack)
         {
             showAddAnimating = false;
@@ -730,7 +730,7 @@ public class GameControll : MonoBehaviour
 
         if (selectedCluster == currentUnLockedpack)
         {
-            if (int.Parse(currentLevel) < unlokedLevel)
+            if (int.Parse(currentLevel) < unlockedLevel)
             {
                 showAddAnimating = false;
             }
@@ -769,14 +769,12 @@ public class GameControll : MonoBehaviour
 
         if (GameManager.instance.extraWords.Length > 0)
         {
-            var cphw = GameManager.instance.extraWords;
-            string[] words = cphw.Split(',');
+            string[] words = GameManager.instance.extraWords.Split(',');
             extraWords = words.ToList<string>();
         }
         if (GameManager.instance.coinWords.Length > 0)
         {
-            var cphw = GameManager.instance.coinWords;
-            string[] words = cphw.Split(',');
+            string[] words = GameManager.instance.coinWords.Split(',');
             coinWords = words.ToList<string>();
         }
         silkwormwordscount = GameManager.instance.silkwormwords;
@@ -789,21 +787,20 @@ public class GameControll : MonoBehaviour
         }
         if (GameManager.instance.specialwords.Length > 0)
         {
-            var cphw = GameManager.instance.specialwords;
-            string[] words = cphw.Split(',');
+            string[] words = GameManager.instance.specialwords.Split(',');
             specialletterwords = words.ToList<string>();
         }
 
-        var dMTransform1 = clusterIndicationPanel.transform.GetComponent<RectTransform>().anchoredPosition;
+        var panelPosition = clusterIndicationPanel.transform.GetComponent<RectTransform>().anchoredPosition;
         if (silkwormwordscount > 0)
         {
             silkworm.SetActive(true);
-            clusterIndicationPanel.GetComponent<RectTransform>().anchoredPosition = new Vector3(dMTransform1.x - 27, dMTransform1.y, 0);
+            clusterIndicationPanel.GetComponent<RectTransform>().anchoredPosition = new Vector3(panelPosition.x - 27, panelPosition.y, 0);
         }
         else
         {
             silkworm.SetActive(false);
-            clusterIndicationPanel.GetComponent<RectTransform>().anchoredPosition = new Vector3(dMTransform1.x, dMTransform1.y, 0);
+            clusterIndicationPanel.GetComponent<RectTransform>().anchoredPosition = new Vector3(panelPosition.x, panelPosition.y, 0);
         }
 
         int inputStringLetter = GameManager.instance.inputString.Length;
@@ -825,11 +822,11 @@ public class GameControll : MonoBehaviour
 
         string currCluster = GameManager.instance.playingCluster;
         string[] splitWords = currCluster.Split(' ');
-        int clusterCountSplit = int.Parse(splitWords[1]);
+        int clusterNumber = int.Parse(splitWords[1]);
 
         if (AdsManager.Instance != null)
         {
-            if (clusterCountSplit > 10)
+            if (clusterNumber > 10)
             {
 
                 if (GameManager.instance.startLevelClicked)
@@ -936,7 +933,7 @@ public class GameControll : MonoBehaviour
 
     void addWordsAl()
     {
-        List<Dictionary<string, object>> aDict = GameManager.instance.GamePuzzles[GameManager.instance.playingCluster];
+        List<Dictionary<string, object>> clusterLevels = GameManager.instance.GamePuzzles[GameManager.instance.playingCluster];
         int totalRowsObj = allRows.Count;
         if (totalRowsObj > 0)
         {
@@ -979,7 +976,7 @@ public class GameControll : MonoBehaviour
 
         for (int i = 0; i < total_rows; i++)
         {
-            GameObject rowInst = Instantiate(rowObj) as GameObject;
+            GameObject rowInst = Instantiate(rowObj);
             rowInst.transform.SetParent(wordBoard.transform, false);
             rowInst.transform.GetComponent<RectTransform>().localScale = Vector3.one;
             rowInst.transform.GetComponent<RectTransform>().localScale = Vector3.one;
@@ -988,15 +985,15 @@ public class GameControll : MonoBehaviour
         string currWord = allWords[(total_rows - 1)];
         string lastWord = allWords[(allWords.Count - 1)];
 
-        int check = 0;
-        int currWord1 = 0;
+        int rowIndex = 0;
+        int wordLengthIndex = 0;
         int totalLetters = 0;
         List<int> wordLetters = new List<int>();
         wordLetters.Add(currWord.Length);
         totalLetters = totalLetters + currWord.Length;
         wordLetters.Add(lastWord.Length);
         totalLetters = totalLetters + lastWord.Length;
-        int outputString = wordLetters[currWord1];
+        int wordLength = wordLetters[wordLengthIndex];
         if (allWords.Count >= 17)
         {
             wordLetters.Insert(1, allWords[((total_rows * 2) - 1)].Length);
@@ -1006,15 +1003,15 @@ public class GameControll : MonoBehaviour
         {
             for (int j = 0; j < total_words; j++)
             {
-                GameObject instWordCont = Instantiate(wordContainer) as GameObject;
+                GameObject instWordCont = Instantiate(wordContainer);
                 WordContainer wordContainerInst = instWordCont.GetComponent<WordContainer>();
-                GameObject containerTransform = allRows[check];
+                GameObject containerTransform = allRows[rowIndex];
                 instWordCont.transform.SetParent(containerTransform.transform, false);
 
 
                 if (totalLetters >= 14)
                 {
-                    allRows[check].GetComponent<HorizontalLayoutGroup>().spacing = 60;
+                    allRows[rowIndex].GetComponent<HorizontalLayoutGroup>().spacing = 60;
                 }
 
                 bool isCoin = false;
@@ -1052,7 +1049,7 @@ public class GameControll : MonoBehaviour
                             issTimer = true;
                         }
                     }
-                    Dictionary<string, object> dictIt = aDict[0];
+                    Dictionary<string, object> dictIt = clusterLevels[0];
                     if (!specialletterwords.Contains(wordString) && PlayerPrefs.GetString("IsSpecialPlayed" + GameManager.instance.playingLevelID) == "TRUE" && GameManager.instance.isspeciallevelplaying)
                     {
                         iSpecialWord = true;
@@ -1081,10 +1078,10 @@ public class GameControll : MonoBehaviour
                 {
                     specialwordObject.Add(instWordCont);
                 }
-                for (int cInWord = 0; cInWord < outputString; cInWord++)
+                for (int cInWord = 0; cInWord < wordLength; cInWord++)
                 {
                     char currentChar = ' ';
-                    GameObject charInst = Instantiate(cahracterObj) as GameObject;
+                    GameObject charInst = Instantiate(cahracterObj);
                     if (cInWord == 0 && !hasFirstCharacter)
                     {
                         hasFirstCharacter = true;
@@ -1144,15 +1141,15 @@ public class GameControll : MonoBehaviour
                         cahracterObj.GetComponent<LayoutElement>().preferredHeight = maxWidthOverWord;
                     }
                 }
-                check++;
-                if (check >= allRows.Count)
+                rowIndex++;
+                if (rowIndex >= allRows.Count)
                 {
-                    currWord1++;
-                    if (currWord1 < wordLetters.Count)
+                    wordLengthIndex++;
+                    if (wordLengthIndex < wordLetters.Count)
                     {
-                        outputString = wordLetters[currWord1];
+                        wordLength = wordLetters[wordLengthIndex];
                     }
-                    check = 0;
+                    rowIndex = 0;
                 }
                 wordInd++;
             }
@@ -1187,10 +1184,10 @@ public class GameControll : MonoBehaviour
                     {
                         GameObject cwCh1 = cw.transform.GetChild(a).gameObject;
                         WordScript ws1 = cwCh1.GetComponent<WordScript>();
-                        GameObject ws2 = ws1.coinWords.GetComponent<CoinClaim>().coinImage;
-                        centerPointOverWord += ws2.GetComponent<RectTransform>().transform.position.x;
+                        GameObject coinImage = ws1.coinWords.GetComponent<CoinClaim>().coinImage;
+                        centerPointOverWord += coinImage.GetComponent<RectTransform>().transform.position.x;
                         
-                        ws2 = null;
+                        coinImage = null;
                         if (!ws1.isEmpty)
                         {
                             if (!collectedWords.Contains(wd))
@@ -1313,20 +1310,20 @@ public class GameControll : MonoBehaviour
         int totLen = WC.GetComponent<WordContainer>().totalLetters;
         for (int i = 0; i < totLen; i++)
         {
-            GameObject ws2 = ws1[i].coinWords.GetComponent<CoinClaim>().coinImage;
+            GameObject coinImage = ws1[i].coinWords.GetComponent<CoinClaim>().coinImage;
 
-            centerPointOverWord += ws2.GetComponent<RectTransform>().transform.position.x;
+            centerPointOverWord += coinImage.GetComponent<RectTransform>().transform.position.x;
 
-            ws2.SetActive(true);
-            ws2 = null;
+            coinImage.SetActive(true);
+            coinImage = null;
             ws1[i].addCoinWords();
         }
     }
     GameObject getPanelForConnecting()
     {
         GameObject obj = null;
-        int totl = GameManager.instance.inputLetters.Count;
-        switch (totl)
+        int letterCount = GameManager.instance.inputLetters.Count;
+        switch (letterCount)
         {
             case 3:
                 obj = panel_3;
@@ -1352,8 +1349,8 @@ public class GameControll : MonoBehaviour
     GameObject getPanelForConnectingwhenCommonLetterisadded()
     {
         GameObject obj = null;
-        int totl = GameManager.instance.inputLetters.Count;
-        switch (totl)
+        int letterCount = GameManager.instance.inputLetters.Count;
+        switch (letterCount)
         {
             case 4:
                 obj = panel_3_1;
@@ -1412,9 +1409,9 @@ public class GameControll : MonoBehaviour
 
             if (wordString == timedletter)
             {
-                GameObject ttext = childWord.transform.GetChild(2).gameObject;
-                ttext.SetActive(true);
-                ttext.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = timedletterinsec.ToString();
+                GameObject timerObj = childWord.transform.GetChild(2).gameObject;
+                timerObj.SetActive(true);
+                timerObj.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = timedletterinsec.ToString();
             }
             if (wordString.Length > 1)
             {
@@ -1430,7 +1427,6 @@ public class GameControll : MonoBehaviour
         for (int cInWord = 0; cInWord < totalLetters; cInWord++)
         {
             GameObject childWord = connectingPanel.transform.GetChild(cInWord).gameObject;
-            Vector3 cwpos = childWord.GetComponent<RectTransform>().anchoredPosition;
             allWordPos.Add(childWord.transform.position);
         }
         connectingPanel.transform.GetComponent<RectTransform>().localScale = Vector3.one;
@@ -1491,13 +1487,13 @@ public class GameControll : MonoBehaviour
             GameObject childWord = connectingPanel.transform.GetChild(a).gameObject;
             if (childWord.transform.GetChild(1).GetComponent<TextMeshProUGUI>().text == commonletter)
             {
-                float bye = 0;
-                var abc = childWord.transform.position;
-                bye = Mathf.Abs(abc.y) - Mathf.Abs(connectingPanel.transform.position.y);
-                bye = Mathf.Abs(bye);
-                if (bye < 0.1)
+                float yDistance = 0;
+                var tilePosition = childWord.transform.position;
+                yDistance = Mathf.Abs(tilePosition.y) - Mathf.Abs(connectingPanel.transform.position.y);
+                yDistance = Mathf.Abs(yDistance);
+                if (yDistance < 0.1)
                 {
-                    dummy = childWord.gameObject;
+                    centerTile = childWord.gameObject;
                     newallWordPosi.RemoveRange(a, 1);
                 }
             }
@@ -1508,7 +1504,7 @@ public class GameControll : MonoBehaviour
         for (int a = 0; a < wordLength; a++)
         {
             GameObject childWord = connectingPanel.transform.GetChild(a).gameObject;
-            if (childWord != dummy)
+            if (childWord != centerTile)
             {
                 childWord.transform.DOMove(connectingPanel.transform.position, 0.2f).SetEase(animType);
             }
@@ -1519,14 +1515,14 @@ public class GameControll : MonoBehaviour
         allWordPosDummy.AddRange(newallWordPosi);
         for (int a = 0; a < wordLength; a++)
         {
-            int randomNum2 = UnityEngine.Random.Range(0, allWordPosDummy.Count);
+            int randomIndex = UnityEngine.Random.Range(0, allWordPosDummy.Count);
             touch.SetActive(false);
             GameObject childWord = connectingPanel.transform.GetChild(a).gameObject;
-            if (childWord != dummy)
+            if (childWord != centerTile)
             {
-                Vector3 worPos = allWordPosDummy[randomNum2];
-                childWord.transform.DOMove(worPos, 0.2f).SetEase(animType);
-                allWordPosDummy.Remove(worPos);
+                Vector3 wordPos = allWordPosDummy[randomIndex];
+                childWord.transform.DOMove(wordPos, 0.2f).SetEase(animType);
+                allWordPosDummy.Remove(wordPos);
             }
         }
         yield return new WaitForSeconds(0.2f);
@@ -1555,7 +1551,7 @@ public class GameControll : MonoBehaviour
                 {
                     for (int i = 0; i < selectedCharObj.name.Length; i++)
                     {
-                        GameObject instCharObj = Instantiate(cahracterObj) as GameObject;
+                        GameObject instCharObj = Instantiate(cahracterObj);
                         instCharObj.transform.SetParent(selectedWordContainer.transform, false);
                         instCharObj.GetComponent<LayoutElement>().preferredWidth = 194;
                         instCharObj.GetComponent<LayoutElement>().preferredHeight = 194;
@@ -1589,10 +1585,10 @@ public class GameControll : MonoBehaviour
                         lineOrder.removeLineWhenTracedBack(allWordsGobjects, selectedCharObj);
                     }
 
-                    int curIDAS = selectedWordContainer.transform.childCount - 1;
+                    int lastChildIndex = selectedWordContainer.transform.childCount - 1;
                     for (int i = 0; i < obj.name.Length; i++)
                     {
-                        GameObject poppedWord = selectedWordContainer.transform.GetChild(curIDAS - i).gameObject;
+                        GameObject poppedWord = selectedWordContainer.transform.GetChild(lastChildIndex - i).gameObject;
                         if (poppedWord != null) Destroy(poppedWord);
                     }
                 }
@@ -1814,14 +1810,13 @@ public class GameControll : MonoBehaviour
     }
     void saveWordTocompletedDict(string collectdwords)
     {
-        string dec = collectdwords;
         if (!string.IsNullOrEmpty(collectedWordsString))
         {
-            collectedWordsString = collectedWordsString + "," + dec;
+            collectedWordsString = collectedWordsString + "," + collectdwords;
         }
         else
         {
-            collectedWordsString = dec;
+            collectedWordsString = collectdwords;
         }
         Data.Instance.m_collectedwords = collectedWordsString;
         Google.CloudSave.Instance.Data.collectedWords = Data.Instance.m_collectedwords;
@@ -1864,7 +1859,6 @@ public class GameControll : MonoBehaviour
     bool checkWordIfAlreadyCollected(string collectedwrd)
     {
         bool isAlreadyCollected = false;
-        string word = collectedwrd;
         if (!string.IsNullOrEmpty(collectedWordsString))
         {
             string[] words = collectedWordsString.Split(',');
@@ -1872,7 +1866,7 @@ public class GameControll : MonoBehaviour
             {
                 if (words.Count() > 0)
                 {
-                    if (words.Contains(word))
+                    if (words.Contains(collectedwrd))
                     {
                         isAlreadyCollected = true;
                     }
@@ -1988,7 +1982,7 @@ public class GameControll : MonoBehaviour
         {
             progressBar.rectTransform.localScale = new Vector3(1, 1, 1);
         }
-        float tofill = (float)extrawordCount / (float)TotalClaim;
+        float tofill = (float)extrawordCount / TotalClaim;
         progressBar.fillAmount = tofill;
         if (extrawordCount >= TotalClaim)
         {
@@ -2021,8 +2015,8 @@ public class GameControll : MonoBehaviour
 
     public void bToGame()
     {
-        List<Dictionary<string, object>> aDict = GameManager.instance.GamePuzzles[GameManager.instance.packName];
-        int totalLevels = aDict.Count;
+        List<Dictionary<string, object>> clusterLevels = GameManager.instance.GamePuzzles[GameManager.instance.packName];
+        int totalLevels = clusterLevels.Count;
         string currentLevel = GameManager.instance.playingLevel;
 
         if (!isClaimOn && !AdsManager.Instance.isVideoAdClaimScreenOn && allWords.Count <= 0 && !isChecking && int.Parse(currentLevel) <= totalLevels)
@@ -2172,42 +2166,42 @@ public class GameControll : MonoBehaviour
     }
     void cahngeClusterAfterCompletion()
     {
-        List<Dictionary<string, object>> aDict = GameManager.instance.GamePuzzles[GameManager.instance.packName];
-        int totalLevels = aDict.Count;
-        string currentLevel = GameManager.instance.playingLevel;
+        List<Dictionary<string, object>> clusterLevels = GameManager.instance.GamePuzzles[GameManager.instance.packName];
+        int totalLevels = clusterLevels.Count;
+        string playedLevel = GameManager.instance.playingLevel;
 
         string currentCluster = Data.Instance.m_CurrentCluster;
-        string currwntLevel = Data.Instance.m_CurrentLevel;
-        string[] splitWords1 = currentCluster.Split(' ');
-        int clusterNum = int.Parse(splitWords1[1]);
-        string[] splitWords2 = GameManager.instance.packName.Split(' ');
-        int selclusterNum = int.Parse(splitWords2[1]);
-        if (clusterNum == selclusterNum)
+        string unlockedLevel = Data.Instance.m_CurrentLevel;
+        string[] clusterParts = currentCluster.Split(' ');
+        int clusterNum = int.Parse(clusterParts[1]);
+        string[] packParts = GameManager.instance.packName.Split(' ');
+        int packClusterNum = int.Parse(packParts[1]);
+        if (clusterNum == packClusterNum)
         {
-            string currLevumber = Data.Instance.m_CurrentLevel;
-            if (int.Parse(currentLevel) == totalLevels)
+            string savedLevel = Data.Instance.m_CurrentLevel;
+            if (int.Parse(playedLevel) == totalLevels)
             {
                 clusterNum += 1;
-                currentCluster = splitWords1[0] + " " + clusterNum.ToString();
-                currwntLevel = "1";
+                currentCluster = clusterParts[0] + " " + clusterNum.ToString();
+                unlockedLevel = "1";
                 GameManager.instance.clusterCompleted = true;
 
             }
             else
             {
 
-                if (int.Parse(currentLevel) >= int.Parse(currwntLevel))
+                if (int.Parse(playedLevel) >= int.Parse(unlockedLevel))
                 {
-                    int newLevNumber = int.Parse(currLevumber);
+                    int newLevNumber = int.Parse(savedLevel);
                     newLevNumber += 1;
-                    currwntLevel = newLevNumber.ToString();
+                    unlockedLevel = newLevNumber.ToString();
                     GameManager.instance.LevelNumberChanged = true;
                 }
 
             }
 
         }
-        GameManager.instance.saveCurrnelevel(currentCluster, currwntLevel);
+        GameManager.instance.saveCurrnelevel(currentCluster, unlockedLevel);
     }
     IEnumerator FadeTo(float aValue, float aTime)
     {
@@ -2284,10 +2278,10 @@ public class GameControll : MonoBehaviour
             tutbg.SetActive(false);
             tuttext.SetActive(false);
             PlayerPrefs.Save();
-            temp = connectingPanel.GetComponent<UILineConnector>();
-            temp.enableConnector("C");
-            temp.enableConnector("A");
-            temp.enableConnector("N");
+            lineConnector = connectingPanel.GetComponent<UILineConnector>();
+            lineConnector.enableConnector("C");
+            lineConnector.enableConnector("A");
+            lineConnector.enableConnector("N");
             Dictionary<string, object> parameters = new Dictionary<string, object>();
             parameters.Add("levelNo", GameManager.instance.playingLevel);
             parameters.Add("clusterName", GameManager.instance.currentClusterDisplayName);
@@ -2320,7 +2314,7 @@ public class GameControll : MonoBehaviour
             List<string> keys = new List<string>();
             if (specialletterwords.Count > 0 && GameManager.instance.inputLetters.Contains(specialletter))
             {
-                ranIndx = specialletterwords.Count;
+                keyCount = specialletterwords.Count;
                 keys = specialletterwords.ToList();
 
                 for (int i = 0; i < keys.Count; i++)
@@ -2333,7 +2327,7 @@ public class GameControll : MonoBehaviour
             }
             else if (wordsToFind.Keys.Count > 0)
             {
-                ranIndx = wordsToFind.Keys.Count;
+                keyCount = wordsToFind.Keys.Count;
                 keys = wordsToFind.Keys.ToList();
 
                 for (int i = 0; i < keys.Count; i++)
@@ -2347,24 +2341,24 @@ public class GameControll : MonoBehaviour
 
             for (int i = 0; i < wordLength; i++)
             {
-                for (int j = 0; j < ranIndx; j++)
+                for (int j = 0; j < keyCount; j++)
                 {
-                    string ww = keys[j];
-                    wordObjFound = wordsToFind[ww];
-                    lengthToFind = ww.Length;
-                    hintwords.Add(ww);
+                    string hintWord = keys[j];
+                    wordObjFound = wordsToFind[hintWord];
+                    lengthToFind = hintWord.Length;
+                    hintwords.Add(hintWord);
                     if (currentINdex < lengthToFind)
                     {
                         touch.SetActive(true);
-                        GameObject currwords = wordObjFound.transform.GetChild(currentINdex).gameObject;
-                        if (currwords.GetComponent<Animator>().enabled == false)
+                        GameObject letterObj = wordObjFound.transform.GetChild(currentINdex).gameObject;
+                        if (letterObj.GetComponent<Animator>().enabled == false)
                         {
-                            WordScript charIns = currwords.GetComponent<WordScript>();
+                            WordScript charIns = letterObj.GetComponent<WordScript>();
                             if (charIns.coinWords.activeInHierarchy == false && charIns.silkwormwords.activeInHierarchy == false && charIns.timer.activeInHierarchy == false)
                             {
                                 showhintword = true;
-                                currwords.GetComponent<Animator>().enabled = true;
-                                currwords.GetComponent<Animator>().Play("Hint");
+                                letterObj.GetComponent<Animator>().enabled = true;
+                                letterObj.GetComponent<Animator>().Play("Hint");
                                 if (Google.CloudSave.Instance.Data.freeHint == false)
                                 {
                                     hintAnim.SetActive(true);
@@ -2373,13 +2367,13 @@ public class GameControll : MonoBehaviour
                                 }
                                 AudioManager.instance.playButtonSound("hint");
                                 isWordFound = true;
-                                if (hintwordsshown.ContainsKey(ww))
+                                if (hintwordsshown.ContainsKey(hintWord))
                                 {
-                                    hintwordsshown[ww] = currentINdex + 1;
+                                    hintwordsshown[hintWord] = currentINdex + 1;
                                 }
                                 else
                                 {
-                                    hintwordsshown.Add(ww, currentINdex + 1);
+                                    hintwordsshown.Add(hintWord, currentINdex + 1);
                                 }
                                 break;
                             }
@@ -2391,8 +2385,8 @@ public class GameControll : MonoBehaviour
                                     charIns.coinWords.GetComponent<CoinClaim>().coinImage.SetActive(false);
                                     shownHintOncoin = true;
                                     HintShownCoins += 1;
-                                    currwords.GetComponent<Animator>().enabled = true;
-                                    currwords.GetComponent<Animator>().Play("Hint");
+                                    letterObj.GetComponent<Animator>().enabled = true;
+                                    letterObj.GetComponent<Animator>().Play("Hint");
                                     if (Google.CloudSave.Instance.Data.freeHint == false)
                                     {
                                         hintAnim.SetActive(true);
@@ -2401,13 +2395,13 @@ public class GameControll : MonoBehaviour
                                     }
                                     AudioManager.instance.playButtonSound("hint");
                                     isWordFound = true;
-                                    if (hintwordsshown.ContainsKey(ww))
+                                    if (hintwordsshown.ContainsKey(hintWord))
                                     {
-                                        hintwordsshown[ww] = currentINdex + 1;
+                                        hintwordsshown[hintWord] = currentINdex + 1;
                                     }
                                     else
                                     {
-                                        hintwordsshown.Add(ww, currentINdex + 1);
+                                        hintwordsshown.Add(hintWord, currentINdex + 1);
                                     }
                                     break;
                                 }
@@ -2419,8 +2413,8 @@ public class GameControll : MonoBehaviour
                                     Data.Instance.m_silkwormwordcount = GameManager.instance.puzzleManager.GetComponent<GameControll>().silkwormwordscount;
                                     CheckNextSilkWormWord();
                                     showhintonSilkworm = true;
-                                    currwords.GetComponent<Animator>().enabled = true;
-                                    currwords.GetComponent<Animator>().Play("Hint");
+                                    letterObj.GetComponent<Animator>().enabled = true;
+                                    letterObj.GetComponent<Animator>().Play("Hint");
                                     if (Google.CloudSave.Instance.Data.freeHint == false)
                                     {
                                         hintAnim.SetActive(true);
@@ -2429,13 +2423,13 @@ public class GameControll : MonoBehaviour
                                     }
                                     AudioManager.instance.playButtonSound("hint");
                                     isWordFound = true;
-                                    if (hintwordsshown.ContainsKey(ww))
+                                    if (hintwordsshown.ContainsKey(hintWord))
                                     {
-                                        hintwordsshown[ww] = currentINdex + 1;
+                                        hintwordsshown[hintWord] = currentINdex + 1;
                                     }
                                     else
                                     {
-                                        hintwordsshown.Add(ww, currentINdex + 1);
+                                        hintwordsshown.Add(hintWord, currentINdex + 1);
                                     }
                                     break;
                                 }
@@ -2447,20 +2441,20 @@ public class GameControll : MonoBehaviour
                                     Data.Instance.m_timedwordcount = timerWordsCount;
                                     checkNextTimerWord();
                                     showhintonTimedWords = true;
-                                    currwords.GetComponent<Animator>().enabled = true;
-                                    currwords.GetComponent<Animator>().Play("Hint");
+                                    letterObj.GetComponent<Animator>().enabled = true;
+                                    letterObj.GetComponent<Animator>().Play("Hint");
                                     hintAnim.SetActive(true);
                                     hintAnim.GetComponent<Animator>().enabled = true;
                                     hintAnim.GetComponent<Animator>().Play("ButtonAniV1");
                                     AudioManager.instance.playButtonSound("hint");
                                     isWordFound = true;
-                                    if (hintwordsshown.ContainsKey(ww))
+                                    if (hintwordsshown.ContainsKey(hintWord))
                                     {
-                                        hintwordsshown[ww] = currentINdex + 1;
+                                        hintwordsshown[hintWord] = currentINdex + 1;
                                     }
                                     else
                                     {
-                                        hintwordsshown.Add(ww, currentINdex + 1);
+                                        hintwordsshown.Add(hintWord, currentINdex + 1);
                                     }
                                     break;
                                 }
@@ -2510,8 +2504,7 @@ public class GameControll : MonoBehaviour
             hintcointextObj.SetActive(false);
             hintTapImg.SetActive(true);
             hintTapImg.GetComponent<Animator>().Play("TapLoop");
-            int freecount = Google.CloudSave.Instance.Data.countOfFreeHint;
-            Google.CloudSave.Instance.Data.countOfFreeHint = freecount - 1;
+            Google.CloudSave.Instance.Data.countOfFreeHint -= 1;
             freehintscounttext.text = Google.CloudSave.Instance.Data.countOfFreeHint.ToString();
         }
         else if (hintTapImg.activeInHierarchy && Google.CloudSave.Instance.Data.countOfFreeHint <= 1)
@@ -2653,15 +2646,15 @@ public class GameControll : MonoBehaviour
     {
         var tutPos = tutbg.GetComponent<RectTransform>().anchoredPosition;
         string[] splitWords = GameManager.instance.playingCluster.Split(' ');
-        int clusterCountSplit = int.Parse(splitWords[1]);
-        if (clusterCountSplit == 1 && GameManager.instance.playingLevel == "1")
+        int clusterNumber = int.Parse(splitWords[1]);
+        if (clusterNumber == 1 && GameManager.instance.playingLevel == "1")
         {
             if (PlayerPrefs.GetString("TUT1_1") != "true" )
             {
                 FireEventForTutorialStart();
-                temp = connectingPanel.GetComponent<UILineConnector>();
-                temp.disableConnector("G");
-                temp.disableConnector("N");
+                lineConnector = connectingPanel.GetComponent<UILineConnector>();
+                lineConnector.disableConnector("G");
+                lineConnector.disableConnector("N");
                 GameManager.instance.currentTutStep = 1;
                 handImg.SetActive(true);
                 GameManager.instance.isTutorialActive = true;
@@ -2670,21 +2663,21 @@ public class GameControll : MonoBehaviour
                 tutbg.SetActive(true);
                 tuttext.SetActive(true);
                 tuttext.GetComponent<TextMeshProUGUI>().SetText("Let's get started on the fine art of patching words. Trace the letters to form In.");
-                GameObject DrawLine = (GameObject)Resources.Load("DrawLine") as GameObject;
-                GameObject DrawlineObj = Instantiate(DrawLine);
-                DrawlineObj.transform.SetParent(connectingPanel.transform.GetChild(1).transform, false);
+                GameObject drawLinePrefab = Resources.Load("DrawLine") as GameObject;
+                GameObject drawLineObj = Instantiate(drawLinePrefab);
+                drawLineObj.transform.SetParent(connectingPanel.transform.GetChild(1).transform, false);
 
                 ShowTutStep1();
             }
         }
-        else if (clusterCountSplit == 1 && GameManager.instance.playingLevel == "2")
+        else if (clusterNumber == 1 && GameManager.instance.playingLevel == "2")
         {
             if (PlayerPrefs.GetString("TUT1_2") != "true")
             {
-                temp = connectingPanel.GetComponent<UILineConnector>();
-                temp.disableConnector("C");
-                temp.disableConnector("A");
-                temp.disableConnector("N");
+                lineConnector = connectingPanel.GetComponent<UILineConnector>();
+                lineConnector.disableConnector("C");
+                lineConnector.disableConnector("A");
+                lineConnector.disableConnector("N");
                 handImg.SetActive(false);
                 tutanimhint.SetActive(true);
                 tutanimhint.GetComponent<Animator>().Play("tutanim");
@@ -2695,7 +2688,7 @@ public class GameControll : MonoBehaviour
                 tutbg.SetActive(true);
             }
         }
-        else if (clusterCountSplit == 1 && GameManager.instance.playingLevel == "3")
+        else if (clusterNumber == 1 && GameManager.instance.playingLevel == "3")
         {
              if (PlayerPrefs.GetString("TUT1_3") != "true")
             {
@@ -2708,7 +2701,7 @@ public class GameControll : MonoBehaviour
                 StartCoroutine("ShowTut2_1");
             }
         }
-        else if (clusterCountSplit == 3 && GameManager.instance.playingLevel == "5")
+        else if (clusterNumber == 3 && GameManager.instance.playingLevel == "5")
         {
             if (PlayerPrefs.GetString("TUT3_5") != "true")
             {
@@ -2721,7 +2714,7 @@ public class GameControll : MonoBehaviour
                 StartCoroutine("ShowTut3_1");
             }
         }
-        else if (clusterCountSplit == 4 && GameManager.instance.playingLevel == "3")
+        else if (clusterNumber == 4 && GameManager.instance.playingLevel == "3")
         {
             if (PlayerPrefs.GetString("TUT4_3") != "true")
             {
@@ -2734,7 +2727,7 @@ public class GameControll : MonoBehaviour
                 StartCoroutine("ShowTut4_1");
             }
         }
-        else if (clusterCountSplit == 4 && GameManager.instance.playingLevel == "8")
+        else if (clusterNumber == 4 && GameManager.instance.playingLevel == "8")
         {
             if (PlayerPrefs.GetString("TUT4_8") != "true")
             {
@@ -2840,7 +2833,7 @@ public class GameControll : MonoBehaviour
     void ShowTutStep1()
     {
         handImg.transform.position = allWordPos[0];
-        temp.enableConnector("I");
+        lineConnector.enableConnector("I");
         iTween.MoveFrom(handImg.gameObject, allWordPos[1], 3.0f);
         if (collectedWords.Count > 0)
         {
@@ -2856,10 +2849,10 @@ public class GameControll : MonoBehaviour
                 tuttext.SetActive(false);
                 GameObject childWord = connectingPanel.transform.GetChild(1).GetChild(connectingPanel.transform.GetChild(1).childCount-1).gameObject;
                 childWord.SetActive(false);
-                temp = connectingPanel.GetComponent<UILineConnector>();
-                temp.enableConnector("G");
-                temp.disableConnector("I");
-                temp.disableConnector("N");
+                lineConnector = connectingPanel.GetComponent<UILineConnector>();
+                lineConnector.enableConnector("G");
+                lineConnector.disableConnector("I");
+                lineConnector.disableConnector("N");
                 StartCoroutine("ShowTutStep2");
                 FireEventForTutorial_1();
             }
@@ -2901,9 +2894,9 @@ public class GameControll : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         tuttext.SetActive(true);
         tutbg.SetActive(true);
-        GameObject DrawLine = (GameObject)Resources.Load("DrawLine1") as GameObject;
-        GameObject DrawlineObj = Instantiate(DrawLine);
-        DrawlineObj.transform.SetParent(connectingPanel.transform.GetChild(2).transform, false);
+        GameObject drawLinePrefab = Resources.Load("DrawLine1") as GameObject;
+        GameObject drawLineObj = Instantiate(drawLinePrefab);
+        drawLineObj.transform.SetParent(connectingPanel.transform.GetChild(2).transform, false);
         tuttext.GetComponent<TextMeshProUGUI>().SetText("Well done! Let's form a bigger word now.");
       
         yield return new WaitForSeconds(0.2f);
@@ -3199,14 +3192,14 @@ public class GameControll : MonoBehaviour
     }
     public void CheckWordForTut(String wordString)
     {
-        if (PlayerPrefs.GetString("TUT1_1") != "true" && GameManager.instance.playingCluster == "Cluster 1" && GameManager.instance.playingLevel == "1" && temp!= null)
+        if (PlayerPrefs.GetString("TUT1_1") != "true" && GameManager.instance.playingCluster == "Cluster 1" && GameManager.instance.playingLevel == "1" && lineConnector!= null)
         {
             if (GameManager.instance.currentTutStep == 1)
             {
                 if (wordString == "IN")
                 {
-                    temp.disableConnector("N");
-                    temp.disableConnector("I");
+                    lineConnector.disableConnector("N");
+                    lineConnector.disableConnector("I");
                     SetInactiveLine1();
                     tutbg.SetActive(false);
                     tuttext.SetActive(false);
@@ -3215,8 +3208,8 @@ public class GameControll : MonoBehaviour
                 else
                 {
                     StopCoroutine("moveback");
-                    temp.disableConnector("N");
-                    temp.enableConnector("I");
+                    lineConnector.disableConnector("N");
+                    lineConnector.enableConnector("I");
                     ShowTutStep1();
                 }
             }
@@ -3232,8 +3225,8 @@ public class GameControll : MonoBehaviour
                 }
                 else
                 {
-                    temp.disableConnector("N");
-                    temp.disableConnector("I");
+                    lineConnector.disableConnector("N");
+                    lineConnector.disableConnector("I");
                 }
             }
         }
