@@ -78,7 +78,7 @@ public class GameControll : MonoBehaviour
     public GameObject currentWord;
     private bool addPuzzle;
     public Dictionary<string, GameObject> wordsToFind = new Dictionary<string, GameObject>();
-    private int currentINdex;
+    private int currentIndex;
     public List<string> allWords = new List<string>();
     public List<string> extraWords = new List<string>();
     public List<string> coinWords = new List<string>();
@@ -308,7 +308,7 @@ public class GameControll : MonoBehaviour
         GameManager.instance.isPlaying = true;
         tocuhEnable.SetActive(false);
         isChecking = false;
-        currentINdex = 0;
+        currentIndex = 0;
         silkwormword = string.Empty;
         silkWormWordObject = null;
         timedWord = string.Empty;
@@ -503,7 +503,7 @@ public class GameControll : MonoBehaviour
         GameManager.instance.isPlaying = true;
         tocuhEnable.SetActive(false);
         isChecking = false;
-        currentINdex = 0;
+        currentIndex = 0;
         silkwormword = string.Empty;
         silkWormWordObject = null;
         timedWord = string.Empty;
@@ -1290,11 +1290,11 @@ public class GameControll : MonoBehaviour
                         showhintword = true;
                         if (hintwordsshown.ContainsKey(word2))
                         {
-                            hintwordsshown[word2] = currentINdex + 1;
+                            hintwordsshown[word2] = currentIndex + 1;
                         }
                         else
                         {
-                            hintwordsshown.Add(word2, currentINdex + 1);
+                            hintwordsshown.Add(word2, currentIndex + 1);
                         }
                     }
                 }
@@ -2304,7 +2304,7 @@ public class GameControll : MonoBehaviour
                 return;
             }
             int inputStringLength = GameManager.instance.inputString.Length;
-            if (currentINdex > inputStringLength - 1)
+            if (currentIndex > inputStringLength - 1)
             {
                 return;
             }
@@ -2347,10 +2347,10 @@ public class GameControll : MonoBehaviour
                     wordObjFound = wordsToFind[hintWord];
                     lengthToFind = hintWord.Length;
                     hintwords.Add(hintWord);
-                    if (currentINdex < lengthToFind)
+                    if (currentIndex < lengthToFind)
                     {
                         touch.SetActive(true);
-                        GameObject letterObj = wordObjFound.transform.GetChild(currentINdex).gameObject;
+                        GameObject letterObj = wordObjFound.transform.GetChild(currentIndex).gameObject;
                         if (letterObj.GetComponent<Animator>().enabled == false)
                         {
                             WordScript charIns = letterObj.GetComponent<WordScript>();
@@ -2369,11 +2369,11 @@ public class GameControll : MonoBehaviour
                                 isWordFound = true;
                                 if (hintwordsshown.ContainsKey(hintWord))
                                 {
-                                    hintwordsshown[hintWord] = currentINdex + 1;
+                                    hintwordsshown[hintWord] = currentIndex + 1;
                                 }
                                 else
                                 {
-                                    hintwordsshown.Add(hintWord, currentINdex + 1);
+                                    hintwordsshown.Add(hintWord, currentIndex + 1);
                                 }
                                 break;
                             }
@@ -2397,11 +2397,11 @@ public class GameControll : MonoBehaviour
                                     isWordFound = true;
                                     if (hintwordsshown.ContainsKey(hintWord))
                                     {
-                                        hintwordsshown[hintWord] = currentINdex + 1;
+                                        hintwordsshown[hintWord] = currentIndex + 1;
                                     }
                                     else
                                     {
-                                        hintwordsshown.Add(hintWord, currentINdex + 1);
+                                        hintwordsshown.Add(hintWord, currentIndex + 1);
                                     }
                                     break;
                                 }
@@ -2425,11 +2425,11 @@ public class GameControll : MonoBehaviour
                                     isWordFound = true;
                                     if (hintwordsshown.ContainsKey(hintWord))
                                     {
-                                        hintwordsshown[hintWord] = currentINdex + 1;
+                                        hintwordsshown[hintWord] = currentIndex + 1;
                                     }
                                     else
                                     {
-                                        hintwordsshown.Add(hintWord, currentINdex + 1);
+                                        hintwordsshown.Add(hintWord, currentIndex + 1);
                                     }
                                     break;
                                 }
@@ -2450,11 +2450,11 @@ public class GameControll : MonoBehaviour
                                     isWordFound = true;
                                     if (hintwordsshown.ContainsKey(hintWord))
                                     {
-                                        hintwordsshown[hintWord] = currentINdex + 1;
+                                        hintwordsshown[hintWord] = currentIndex + 1;
                                     }
                                     else
                                     {
-                                        hintwordsshown.Add(hintWord, currentINdex + 1);
+                                        hintwordsshown.Add(hintWord, currentIndex + 1);
                                     }
                                     break;
                                 }
@@ -2468,13 +2468,13 @@ public class GameControll : MonoBehaviour
                 }
                 if (isWordFound == false)
                 {
-                    currentINdex += 1;
+                    currentIndex += 1;
                 }
                 else
                 {
                     break;
                 }
-                if (currentINdex >= inputStringLength - 1)
+                if (currentIndex >= inputStringLength - 1)
                 {
                     break;
                 }
